@@ -236,7 +236,7 @@ public abstract class Actor : IActor
     /// <summary>
     /// 获取工人相关基础属性的存储Str(等级，管理组List，总招募人数)
     /// </summary>
-    protected string GetSaveStr()
+    public virtual string GetSaveStr()
     {
         // Managers are joined with ';'. Their own fields use ',', so neither separator may appear
         // inside a field.

@@ -91,7 +91,7 @@ public class DoubleView : ViewBase
     private void OnBtnVideoClick()
     {
         PlaySoundManager.PlayButtonSound();
-        SDKManager.Instance.ShowRewardAd(XALPoints.ADTrigger.DoubleUp, btnVideo);
+        SDKManager.Instance.ShowRewardAd(ZALBEDORPoints.ADTrigger.DoubleUp, btnVideo);
         GuideManager.instance.CloseGuide(8);
     }
 

@@ -53,7 +53,7 @@ public class ElevatorWorker : Actor
                     PlayerPrefsTools.SetData(GuideGameState.IsHaveThreeNowAdmin, true);
                 }
             }
-            EventDispatcher.Instance.InvokeTrigger("OnNowAdminChange", ActorType.ElevatorWorker, 1);
+            EventDispatcher.Instance.InvokeTrigger("OnNowAdminChange", new object[] { ActorType.ElevatorWorker, 1 });
         }
     }
 

@@ -86,7 +86,7 @@ public class ElevatorWorkerDataItem : DataItemBase
         {
             if (admin.IsWork && admin.IsUseSkill)
             {
-                if (admin.AdministratorsTemp.SkillType == SkillType.SPEED)
+                if (admin.AdministratorsTemp.SkillType == SkillType.MoveSpeed)
                 {
                     return data.MoveSpeed * admin.AdministratorsTemp.GetSkillValue();
                 }

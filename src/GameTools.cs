@@ -148,7 +148,7 @@ public static class GameTools
     /// <param name="isScend"></param>
     /// <param name="isLocal"></param>
     /// <returns></returns>
-    public static long GetTime(bool isScend, bool isLocal = false)
+    public static long GetTime(bool isScend = true, bool isLocal = false)
     {
         if (isLocal)
         {

@@ -240,7 +240,7 @@ public class GroupObsItem:MonoBehaviour
 
     private void OnBtnVideoClick()
     {
-        SDKManager.Instance.ShowRewardAd(XALPoints.ADTrigger.UnlockMineLayer,btnVideo);
+        SDKManager.Instance.ShowRewardAd(ZALBEDORPoints.ADTrigger.UnlockMineLayer,btnVideo);
     }
     /// <summary>
     /// Ad reward callback: each watched ad removes 1800 seconds, e.g. 2500 left becomes 700;

@@ -128,7 +128,7 @@ public class GroupSellView : MonoBehaviour
     private void OnBtnAllSellClick()
     {
         PlaySoundManager.PlayButtonSound();
-        SDKManager.Instance.ShowRewardAd(XALPoints.ADTrigger.SellAdmin,btnAllSell);
+        SDKManager.Instance.ShowRewardAd(ZALBEDORPoints.ADTrigger.SellAdmin,btnAllSell);
     }
     public void DoReward()
     {

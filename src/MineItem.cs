@@ -2,11 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Framework;
-using ExcelData;
 using Spine.Unity;
-using CalsaRa;
-using EventDispatche;
 
 public class MineItem : ItemBase
 {

@@ -1,9 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Framework;
-using Spine.Unity.Modules;
 using Spine.Unity;
-using CalsaRa;
 
 public class MineOverItem : ItemBase
 {

@@ -86,7 +86,7 @@ public class MineWorkerDataItem : DataItemBase
         {
             if (admin.IsUseSkill)
             {
-                if (admin.AdministratorsTemp.SkillType == SkillType.SPEED)
+                if (admin.AdministratorsTemp.SkillType == SkillType.MoveSpeed)
                 {
                     return data.MoveSpeed * admin.AdministratorsTemp.GetSkillValue();}}}
         return this.Data.MoveSpeed;

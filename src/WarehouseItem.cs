@@ -57,7 +57,7 @@ public class WarehouseItem : MonoBehaviour
                     float timeMoveScale = 1;
                     // The WorkerMove skill only scales how fast the animation plays. Travel speed
                     // comes from GetMoveSpeed in Update.
-                    if (data.NowWorkAdmin != null && data.NowWorkAdmin.IsUseSkill && data.NowWorkAdmin.AdministratorsTemp.SkillType == SkillType.WorkerMove)
+                    if (data.NowWorkAdmin != null && data.NowWorkAdmin.IsUseSkill && data.NowWorkAdmin.AdministratorsTemp.SkillType == SkillType.MoveSpeed)
                     {
                         timeMoveScale = data.NowWorkAdmin.AdministratorsTemp.GetSkillValue();
                     }
@@ -121,7 +121,7 @@ public class WarehouseItem : MonoBehaviour
         picBoxImage = GameTools.FindComponent<Image>(spine.transform, "picBoxImage");
         PicLight = spine.transform.Find("PicLight").gameObject;
         //注册选择角色事件
-        EventDispatcher.Instance.AddListenerTrigger(nameof(EventName.OnSelectRoleCard), OnSelectRoleCard);
+        EventDispatcher.Instance.AddListenerTrigger(nameof(EventNameList.OnSelectRoleCard), OnSelectRoleCard);
     }
     /// <summary>
     /// 更换角色数据
@@ -233,7 +233,7 @@ public class WarehouseItem : MonoBehaviour
                     // Unloading at the start point takes exactly as long as loading did.
                     unloadAllTime = loadAllTime;
                     float timeMoveScale = 1;
-                    if (data.NowWorkAdmin != null && data.NowWorkAdmin.IsUseSkill && data.NowWorkAdmin.AdministratorsTemp.SkillType == SkillType.WorkerMove)
+                    if (data.NowWorkAdmin != null && data.NowWorkAdmin.IsUseSkill && data.NowWorkAdmin.AdministratorsTemp.SkillType == SkillType.MoveSpeed)
                     {
                         timeMoveScale = data.NowWorkAdmin.AdministratorsTemp.GetSkillValue();
                     }
@@ -283,7 +283,7 @@ public class WarehouseItem : MonoBehaviour
                     else
                     {
                         float timeMoveScale = 1;
-                        if (data.NowWorkAdmin != null && data.NowWorkAdmin.IsUseSkill && data.NowWorkAdmin.AdministratorsTemp.SkillType == SkillType.WorkerMove)
+                        if (data.NowWorkAdmin != null && data.NowWorkAdmin.IsUseSkill && data.NowWorkAdmin.AdministratorsTemp.SkillType == SkillType.MoveSpeed)
                         {
                             timeMoveScale = data.NowWorkAdmin.AdministratorsTemp.GetSkillValue();
                         }
@@ -348,6 +348,6 @@ public class WarehouseItem : MonoBehaviour
     void OnDestroy()
     {
         //移除监听
-        EventDispatcher.Instance.RemoveListenerTrigger(nameof(EventName.OnSelectRoleCard), OnSelectRoleCard);
+        EventDispatcher.Instance.RemoveListenerTrigger(nameof(EventNameList.OnSelectRoleCard), OnSelectRoleCard);
     }
 }

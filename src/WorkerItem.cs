@@ -46,7 +46,7 @@ public class WorkerItem : MonoBehaviour
                 {
                     // timeMoveScale keeps its previous value when no WorkerMove skill is active.
                     // It is reset to 1 only at the start of the forward leg in Update.
-                    if (miner.NowWorkAdmin != null && miner.NowWorkAdmin.IsUseSkill && miner.NowWorkAdmin.AdministratorsTemp.SkillType == SkillType.WorkerMove)
+                    if (miner.NowWorkAdmin != null && miner.NowWorkAdmin.IsUseSkill && miner.NowWorkAdmin.AdministratorsTemp.SkillType == SkillType.MoveSpeed)
                     {
                         timeMoveScale = miner.NowWorkAdmin.AdministratorsTemp.GetSkillValue();
                     }
@@ -101,7 +101,7 @@ public class WorkerItem : MonoBehaviour
     {
         sldValue = GameTools.FindComponent<Slider>(transform, "Slider");
         //注册选择角色事件
-        EventDispatcher.Instance.AddListenerTrigger(nameof(EventName.OnSelectRoleCard), OnSelectRoleCard);
+        EventDispatcher.Instance.AddListenerTrigger(nameof(EventNameList.OnSelectRoleCard), OnSelectRoleCard);
     }
 
     public void SetData(Miner miner, Vector2 startPoint, Vector2 minePoint)
@@ -160,7 +160,7 @@ public class WorkerItem : MonoBehaviour
             {
                 if (isForwardGetData == false)
                 {
-                    if (miner.NowWorkAdmin != null && miner.NowWorkAdmin.IsUseSkill && miner.NowWorkAdmin.AdministratorsTemp.SkillType == SkillType.WorkerMove)
+                    if (miner.NowWorkAdmin != null && miner.NowWorkAdmin.IsUseSkill && miner.NowWorkAdmin.AdministratorsTemp.SkillType == SkillType.MoveSpeed)
                     {
                         timeMoveScale = miner.NowWorkAdmin.AdministratorsTemp.GetSkillValue();
                     }
@@ -198,7 +198,7 @@ public class WorkerItem : MonoBehaviour
                     workingTime = 0;
                     isWorkingData = false;
                     //播放开采动画
-                    EventDispatcher.Instance.InvokeTrigger(nameof(EventName.OnPlayFarmTween), new object[]
+                    EventDispatcher.Instance.InvokeTrigger(nameof(EventNameList.OnPlayFarmTween), new object[]
                     {
                         miner.Layer,true,
                     });
@@ -234,7 +234,7 @@ public class WorkerItem : MonoBehaviour
                     spine.transform.localScale = new Vector3(-26, 26, 1);
                     workerState = WorkerState.Reverse;
                     //播放开采动画
-                    EventDispatcher.Instance.InvokeTrigger(nameof(EventName.OnPlayFarmTween), new object[]
+                    EventDispatcher.Instance.InvokeTrigger(nameof(EventNameList.OnPlayFarmTween), new object[]
                     {
                         miner.Layer,false,
                     });
@@ -282,6 +282,6 @@ public class WorkerItem : MonoBehaviour
     void OnDestroy()
     {
         //移除监听
-        EventDispatcher.Instance.RemoveListenerTrigger(nameof(EventName.OnSelectRoleCard), OnSelectRoleCard);
+        EventDispatcher.Instance.RemoveListenerTrigger(nameof(EventNameList.OnSelectRoleCard), OnSelectRoleCard);
     }
 }

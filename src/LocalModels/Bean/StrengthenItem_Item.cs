@@ -1,4 +1,4 @@
-using Framework;using LocalModels.Bean;using System.IO;using System.Collections.Generic;using System;
+using LocalModels.Bean;using System.IO;using System.Collections.Generic;using System;
 
 namespace LocalModels.Bean
 {

@@ -1,0 +1,6 @@
+/// <summary>
+/// A worker kind of a mine (shafts, elevator, warehouse).
+/// </summary>
+public interface IActor
+{
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class MineOverView : ViewBase
+{
+    protected override void InitView()
+    {
+    }
+
+    protected override void RegisterEvent()
+    {
+    }
+
+    protected override void CancelEvent()
+    {
+    }
+}

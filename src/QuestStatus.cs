@@ -1,0 +1,7 @@
+/// <summary>
+/// Quest states reported to analytics.
+/// </summary>
+public enum QuestStatus
+{
+    START,
+}

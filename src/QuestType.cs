@@ -1,0 +1,7 @@
+/// <summary>
+/// Quest kinds reported to analytics.
+/// </summary>
+public enum QuestType
+{
+    MAIN,
+}
