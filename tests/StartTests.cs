@@ -1,0 +1,30 @@
+using Xunit;
+
+/// <summary>
+/// The start: from the start command to the main screen, and the save read back.
+/// </summary>
+public class StartTests
+{
+    private const string Main = "MainView(Clone)/";
+    private const string Obs = Main + "Scroll View/Viewport/Content/GroupMine/GroupObs/GroupButton/btnGoldUnlock";
+    private const string Shaft = Main + "Scroll View/Viewport/Content/GroupMine/MineItem(Clone)/";
+
+    [Fact]
+    public void NewGameShowsTheMainScreenAndASecondStartReadsItsSave()
+    {
+        using (GameRun game = new GameRun())
+        {
+            var screen = game.Play("show", "tap " + Obs, "wait 1", "show")[0];
+            Assert.Equal("10", screen[Main + "GroupTop/GroupGold/picBg/lblValue"]);
+            Assert.Equal("0", screen[Main + "GroupTop/GroupDiamond/picBg/lblValue"]);
+            Assert.Equal("10", screen[Obs + "/lblGoldValue"]);
+            Assert.Equal("[button]", screen[Main + "Scroll View/Viewport/Content/GroupTop/GroupWarehouse/btnWork"]);
+            Assert.Equal("0", screen[Main + "Scroll View/Viewport/Content/GroupTop/GroupElevator/lblGoldValue"]);
+
+            var again = game.Play("show")[0];
+            Assert.Equal("1", again[Shaft + "GroupElevator/GroupLayer/picBg/lblLayer"]);
+            Assert.Equal("1", again[Shaft + "btnLevelUp/lbllevel"]);
+            Assert.False(again.ContainsKey(Obs));
+        }
+    }
+}
