@@ -1,0 +1,98 @@
+using System.Linq;
+using Xunit;
+
+/// <summary>
+/// The mining loop: shafts, elevator and warehouse earn gold, and the save keeps it.
+/// </summary>
+public class MiningTests
+{
+    public const string Main = "MainView(Clone)/";
+    public const string Content = Main + "Scroll View/Viewport/Content/";
+    public const string Unlock = Content + "GroupMine/GroupObs/GroupButton/btnGoldUnlock";
+    public const string Shaft = Content + "GroupMine/MineItem(Clone)/";
+    public const string Gold = Main + "GroupTop/GroupGold/picBg/lblValue";
+
+    /// <summary>
+    /// A new game's first shaft, elevator and warehouse, each sent once in turn.
+    /// </summary>
+    public static readonly string[] FirstTrip =
+    {
+        "tap " + Unlock, "wait 1",
+        "tap " + Shaft + "GroupPoint/btnWork", "wait 8",
+        "tap " + Content + "GroupTop/GroupElevator/ElevatorItem/btnWork", "wait 10",
+        "tap " + Content + "GroupTop/GroupWarehouse/btnWork", "wait 10",
+    };
+
+    [Fact]
+    public void OneTripOfTheFirstShaftSellsItsLoad()
+    {
+        using (GameRun game = new GameRun())
+        {
+            var screen = game.Play(FirstTrip.Append("show").ToArray())[0];
+            // The shaft costs 10 of the 10 starting gold. One worker (MineWorker level 1) digs
+            // 20 × layer 1's WorkerAbility 1 × reset multiple 1 = 20, which the elevator and the
+            // warehouse carry and sell at multiple 1.
+            Assert.Equal("20", screen[Gold]);
+        }
+    }
+
+    [Fact]
+    public void GoldLevelsAndShaftsComeBackAfterARestart()
+    {
+        using (GameRun game = new GameRun())
+        {
+            game.Play(FirstTrip);
+            var screen = game.Play("show")[0];
+            // The few seconds between the two starts pay 2 gold a second, the rate of one shaft.
+            int gold = int.Parse(screen[Gold]);
+            Assert.InRange(gold, 22, 30);
+            Assert.Equal("1", screen[Shaft + "GroupElevator/GroupLayer/picBg/lblLayer"]);
+            Assert.Equal("1", screen[Shaft + "btnLevelUp/lbllevel"]);
+            Assert.True(screen.ContainsKey(Content + "GroupTop/GroupElevator/ElevatorItem/btnWork"));
+        }
+    }
+}
+
+[Collection("in-process")]
+public class MiningRulesTests
+{
+    private static MiningArea Area
+    {
+        get { return GameTools.GetNowActor<MiningArea>(ActorType.MiningArea); }
+    }
+
+    [Fact]
+    public void SaveStringsReadBack()
+    {
+        Miner miner = Area.GetMinerByLayer(2);
+        miner.CumulativeMine = 1234.5;
+        Area.ListMiner[0].MineLockType = MineLockType.Unlock;
+        Assert.Equal(miner.GetSaveStr(), new Miner(miner.GetSaveStr(), Area).GetSaveStr());
+        string area = Area.GetSaveStr();
+        Assert.Equal(area, new MiningArea(1, 1, area).GetSaveStr());
+
+        ElevatorWorker elevator = GameTools.GetNowActor<ElevatorWorker>(ActorType.ElevatorWorker);
+        elevator.AddAdministrators(100);
+        elevator.NowLoadVlaue = 42;
+        elevator.CumulativeLoadValue = 7;
+        string lift = elevator.GetSaveStr();
+        ElevatorWorker back = new ElevatorWorker(1, 1, lift);
+        Assert.Equal(lift, back.GetSaveStr());
+        Assert.Equal(elevator.ListAdmin[0].AdminId, back.NowWorkAdmin.AdminId);
+
+        WarehouseWorker warehouse = GameTools.GetNowActor<WarehouseWorker>(ActorType.WarehouseWorker);
+        warehouse.AddAdministrators(100);
+        string store = warehouse.GetSaveStr();
+        Assert.Equal(store, new WarehouseWorker(1, 1, store).GetSaveStr());
+    }
+
+    [Fact]
+    public void AShaftEarnsItsWorkersLoadPerTrip()
+    {
+        // Level 1: ability 20 (20 × WorkerAbility 1), one worker, speed 2: 20 / (4 + 4 / 2) = 3.33.
+        Assert.Equal(3, NumericalFormula.GetAllWorkerAbility(ActorType.MiningArea, 1, 1));
+        // Level 6: 20 × 1.2^5 = 49.77 rounds to 50, two workers, speed 2.5: 100 / 5.6 = 17.86.
+        Area.GetMinerByLayer(1).Level = 6;
+        Assert.Equal(18, NumericalFormula.GetAllWorkerAbility(ActorType.MiningArea, 1, 6));
+    }
+}
