@@ -51,7 +51,11 @@ internal static class Program
             case "":
                 break;
             case "tap":
-                Tap(rest);
+                Tap(rest, 0);
+                break;
+            case "press":
+                int space = rest.LastIndexOf(' ');
+                Tap(rest.Substring(0, space), float.Parse(rest.Substring(space + 1)));
                 break;
             case "wait":
                 Engine.Run(float.Parse(rest));
@@ -91,10 +95,11 @@ internal static class Program
     }
 
     /// <summary>
-    /// Pointer down, click and pointer up, as Unity's event system sends them; the click is
-    /// refused on an inactive node or a button that is not interactable.
+    /// Pointer down, held for that much game time, then click and pointer up, as Unity's event
+    /// system sends them; the click is refused on an inactive node or a button that is not
+    /// interactable.
     /// </summary>
-    private static void Tap(string path)
+    private static void Tap(string path, float hold)
     {
         Transform node = UIRoot == null ? null : UIRoot.Find(path);
         if (node == null)
@@ -115,6 +120,7 @@ internal static class Program
                 Guard(() => handler.OnPointerDown(pointer));
             }
         }
+        Engine.Run(hold);
         Button button = node.GetComponent<Button>();
         if (button != null && button.enabled && button.interactable)
         {

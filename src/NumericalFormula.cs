@@ -413,9 +413,7 @@ public static class NumericalFormula
             }
             else
             {
-                // On a cache miss it computes with index i - 1. GetMaxLevelUp uses i for the same
-                // cache slot.
-                tempSpend = GetLevelUpSpendByLevel(i - 1, actorType, layer, normalSpend);
+                tempSpend = GetLevelUpSpendByLevel(i, actorType, layer, normalSpend);
             }
             result += tempSpend;
         }

@@ -14,8 +14,17 @@ internal sealed class GameRun : IDisposable
     public readonly string Prefs = Path.Combine(Path.GetTempPath(), "game-" + Guid.NewGuid().ToString("N") + ".txt");
 
     /// <summary>
+    /// The save as the test gives it before the first start: one key a line, as PlayerPrefs keeps
+    /// it (type, key and value separated by tabs).
+    /// </summary>
+    public void Save(params string[] lines)
+    {
+        File.WriteAllLines(Prefs, lines);
+    }
+
+    /// <summary>
     /// Runs one start of the game to its quit; gives the screen of each `show`, as PATH to text
-    /// (buttons map to "[button]" or "[button, off]").
+    /// (buttons map to "[button]" or "[button, off]"; a path shown again gets "#2", "#3").
     /// </summary>
     public List<Dictionary<string, string>> Play(params string[] commands)
     {
@@ -41,7 +50,6 @@ internal sealed class GameRun : IDisposable
             string output = process.StandardOutput.ReadToEnd();
             Assert.True(process.WaitForExit(120000), "the game did not quit");
             Assert.DoesNotContain("Exception:", error.Result);
-            Assert.DoesNotContain("tap refused", output);
             return Screens(output);
         }
     }
@@ -60,15 +68,25 @@ internal sealed class GameRun : IDisposable
             else if (line.EndsWith("]") && line.Contains(" [button"))
             {
                 int at = line.LastIndexOf(" [button");
-                screen[line.Substring(0, at)] = line.Substring(at + 1);
+                Add(screen, line.Substring(0, at), line.Substring(at + 1));
             }
             else if (line.Contains(": "))
             {
                 int at = line.IndexOf(": ");
-                screen[line.Substring(0, at)] = line.Substring(at + 2);
+                Add(screen, line.Substring(0, at), line.Substring(at + 2));
             }
         }
         return screens;
+    }
+
+    private static void Add(Dictionary<string, string> screen, string path, string text)
+    {
+        string key = path;
+        for (int n = 2; screen.ContainsKey(key); n++)
+        {
+            key = path + "#" + n;
+        }
+        screen[key] = text;
     }
 
     public void Dispose()

@@ -1,0 +1,135 @@
+using System.Linq;
+using Xunit;
+
+/// <summary>
+/// Upgrades, new shafts and the mine overview.
+/// </summary>
+public class UpgradeTests
+{
+    private const string Shaft = MiningTests.Shaft;
+    private const string Level = "LevelUpView(Clone)/GroupBackGround/GroupBottom/";
+    private const string Obs = MiningTests.Content + "GroupMine/GroupObs/";
+    private const string Diamonds = MiningTests.Main + "GroupTop/GroupDiamond/picBg/lblValue";
+
+    /// <summary>
+    /// Unlocks the first shaft and levels it from 1 to 11 at once, which shows the second shaft.
+    /// </summary>
+    private static readonly string[] ToLevelEleven =
+    {
+        "tap " + MiningTests.Unlock, "wait 1", "tap " + Shaft + "btnLevelUp",
+        "tap " + Level + "GorupLevel/lblLevel_10", "tap " + Level + "GroupLevelUp/btnLevel",
+        "tap LevelUpView(Clone)/picMask", "wait 1",
+    };
+
+    private static GameRun WithGold(int gold)
+    {
+        GameRun game = new GameRun();
+        game.Save("s\tPlayerInfo_Gold_1_\t" + gold);
+        return game;
+    }
+
+    [Fact]
+    public void AShaftLevelsUpOnceTenTimesAndWhileHeld()
+    {
+        using (GameRun game = WithGold(1000))
+        {
+            var screens = game.Play("tap " + MiningTests.Unlock, "wait 1", "tap " + Shaft + "btnLevelUp", "show",
+                "tap " + Level + "GroupLevelUp/btnLevel", "show",
+                "tap " + Level + "GorupLevel/lblLevel_10", "show",
+                "tap " + Level + "GroupLevelUp/btnLevel", "show",
+                "tap " + Level + "GorupLevel/lblLevel_1", "press " + Level + "GroupLevelUp/btnLevel 1.25", "show");
+            // A level costs the mine's 10 × the layer's 1 × 1.2 for each level above the first.
+            Assert.Equal("10", screens[0][Level + "GroupLevelUp/LevelGold/lblGoldValue"]);
+            Assert.Equal("2", screens[1][Shaft + "btnLevelUp/lbllevel"]);
+            Assert.Equal("980", screens[1][MiningTests.Gold]);
+            // Levels 2 to 11: 12 + 14.4 + ... + 61.9 = 311.5.
+            Assert.Equal("312", screens[2][Level + "GroupLevelUp/LevelGold/lblGoldValue"]);
+            Assert.Equal("12", screens[3][Shaft + "btnLevelUp/lbllevel"]);
+            Assert.Equal("668", screens[3][MiningTests.Gold]);
+            // Level 10's row gives 5 diamonds.
+            Assert.Equal("5", screens[3][Diamonds]);
+            // Held down, the button levels up until gold runs out: levels 12 to 16 cost 552.9.
+            Assert.Equal("17", screens[4][Shaft + "btnLevelUp/lbllevel"]);
+            Assert.Equal("116", screens[4][MiningTests.Gold]);
+        }
+    }
+
+    [Fact]
+    public void WithoutTheGoldTheLevelStaysAndATipShows()
+    {
+        using (GameRun game = new GameRun())
+        {
+            var screen = game.Play("tap " + MiningTests.Unlock, "wait 1", "tap " + Shaft + "btnLevelUp",
+                "tap " + Level + "GroupLevelUp/btnLevel", "show")[0];
+            Assert.Equal("[button, off]", screen[Level + "GroupLevelUp/btnLevel"]);
+            Assert.Equal("1", screen[Shaft + "btnLevelUp/lbllevel"]);
+            Assert.Equal("Not enough Cash", screen["TipsView(Clone)/lblText"]);
+        }
+    }
+
+    [Fact]
+    public void TheSecondShaftOpensWithGold()
+    {
+        using (GameRun game = WithGold(1000))
+        {
+            var screens = game.Play(ToLevelEleven.Concat(new[] { "show", "tap " + Obs + "GroupButton/btnGoldUnlock", "wait 1", "show" }).ToArray());
+            Assert.Equal("500", screens[0][Obs + "GroupButton/btnGoldUnlock/lblGoldValue"]);
+            Assert.Equal("730", screens[0][MiningTests.Gold]);
+            Assert.Equal("2", screens[1][Shaft + "GroupElevator/GroupLayer/picBg/lblLayer#2"]);
+            Assert.Equal("230", screens[1][MiningTests.Gold]);
+        }
+    }
+
+    [Fact]
+    public void AnObstacleIsClearedOverTimeOrByAnAdThenTheShaftOpens()
+    {
+        using (GameRun game = WithGold(5000))
+        {
+            var screens = game.Play(ToLevelEleven.Concat(new[]
+            {
+                "tap " + Obs + "GroupButton/btnGoldUnlock", "wait 1",
+                "tap " + Obs + "GroupTime/picRemoveObj/btnRemoveObs", "wait 30", "show",
+                "tap " + Obs + "GroupTime/picTimeSliderBg/btnVideo", "tap " + Obs + "GroupTime/picUnlockBg",
+                "tap " + Obs + "GroupButton/btnGoldUnlock", "wait 1", "show",
+            }).ToArray());
+            // Layer 3's obstacle takes 600 s; 30 have passed.
+            Assert.Equal("00:09:30", screens[0][Obs + "GroupTime/picTimeSliderBg/sldTime/lblTime"]);
+            Assert.Equal("9", screens[0][Obs + "GroupTime/picTimeSliderBg/btnDiamond/lblDiamondValue"]);
+            // The ad takes 1800 s off, the obstacle is gone, and 2000 gold opens the shaft.
+            Assert.Equal("3", screens[1][Shaft + "GroupElevator/GroupLayer/picBg/lblLayer#3"]);
+            Assert.Equal("1.23K", screens[1][MiningTests.Gold]);
+        }
+    }
+
+    [Fact]
+    public void TheOverviewListsTheWarehouseTheElevatorAndEachShaft()
+    {
+        using (GameRun game = WithGold(1000))
+        {
+            var screen = game.Play(ToLevelEleven.Concat(new[] { "tap MainView(Clone)/GroupBottom/Right/btnMineOverView", "show" }).ToArray())[0];
+            string row = "MineOverView(Clone)/GroupBackGround/Scroll View/Viewport/Content/MineOverItem(Clone)/";
+            Assert.Equal("Warehouse Level 1", screen[row + "lblActor"]);
+            Assert.Equal("Haulier Level 1", screen[row + "lblActor#2"]);
+            Assert.Equal("Farmer 1 Level 11", screen[row + "lblActor#3"]);
+            Assert.False(screen.ContainsKey(row + "lblActor#4"));
+        }
+    }
+}
+
+[Collection("in-process")]
+public class UpgradeRulesTests
+{
+    [Fact]
+    public void LevelUpCostsFollowTheTables()
+    {
+        Miner miner = GameTools.GetNowActor<MiningArea>(ActorType.MiningArea).GetMinerByLayer(2);
+        miner.Level = 1;
+        // Layer 2: the mine's 10 × the layer's LevelUp 1.5 = 15, × 1.2 a level after the first.
+        Assert.Equal(15 * (1.2 * 1.2 * 1.2 - 1) / 0.2, NumericalFormula.GetLevelUpSpend(2, 4, ActorType.MiningArea), 3);
+        // The elevator: the mine's 20 × its level 1 row's LevelUpSpend 1.
+        Assert.Equal(20, NumericalFormula.GetLevelUpSpend(1, 2, ActorType.ElevatorWorker), 6);
+        // With 50 gold, layer 2 affords 15 + 18 = 33 but not 54.6 more.
+        Singletons<Playerinfo>.Instance.Gold = 50;
+        Assert.Equal(2, NumericalFormula.GetMaxLevelUp(2, ActorType.MiningArea));
+    }
+}
