@@ -172,17 +172,6 @@ public class GameManager
         //初始化时间
         InitTime();
         Singletons<Playerinfo>.Instance.Init();
-
-        for (int i = 0; i < GameTools.GetNowActor<MiningArea>(ActorType.MiningArea).ListMiner.Count; i++)
-        {
-            Miner miner = GameTools.GetNowActor<MiningArea>(ActorType.MiningArea).ListMiner[i];
-            // Timed miner unlocks keep counting down while the player is away; UnLockTime may go
-            // below zero here.
-            if (miner.MineLockType == MineLockType.OnTime && miner.UnLockTime > 0)
-            {
-                miner.UnLockTime -= GameTools.GetOffLineTime(GameTools.GetNowMine.Data.ID, GameTools.GetNowMainland.Data.ID);
-            }
-        }
     }
 
     /// <summary>

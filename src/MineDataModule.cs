@@ -121,12 +121,19 @@ public class MineDataItem:DataItemBase
     public MiningArea miningArea;
 
     /// <summary>
-    /// SetData runs before MainlandId is assigned by the island, so the worker and area objects are
-    /// created with island ID 0.
+    /// The island is looked up in its table before SetData, so the workers and the area read their
+    /// offline time under the key it was saved with.
     /// </summary>
     public MineDataItem(Mine_Item data,string saveStr)
     {
         Data = data;
+        foreach (Mainland_Item mainland in Singletons<DataModuleManger>.Instance.localModelManager.GetMainland_ItemModelInstance().GetAllElements())
+        {
+            if (Array.IndexOf(mainland.MineID.Split(','), data.ID.ToString()) >= 0)
+            {
+                mainlandId = mainland.ID;
+            }
+        }
         unlockValue = double.Parse(data.UnlockValue);
         unlockCurrency = (CurrencyType)data.UnlockCurrency;
         useCurrency = (CurrencyType)data.UseCurrency;

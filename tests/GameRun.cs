@@ -9,7 +9,7 @@ using Xunit;
 /// Starts the game as the README's start command does, on a save file of its own, types the
 /// commands and reads what each `show` printed.
 /// </summary>
-internal sealed class GameRun : IDisposable
+public sealed class GameRun : IDisposable
 {
     public readonly string Prefs = Path.Combine(Path.GetTempPath(), "game-" + Guid.NewGuid().ToString("N") + ".txt");
 

@@ -23,6 +23,28 @@ public class MiningTests
         "tap " + Content + "GroupTop/GroupWarehouse/btnWork", "wait 10",
     };
 
+    /// <summary>
+    /// Unlocks the first shaft and levels it from 1 to 11 at once, which shows the second shaft
+    /// and the manager buttons.
+    /// </summary>
+    public static readonly string[] ToLevelEleven =
+    {
+        "tap " + Unlock, "wait 1", "tap " + Shaft + "btnLevelUp",
+        "tap LevelUpView(Clone)/GroupBackGround/GroupBottom/GorupLevel/lblLevel_10",
+        "tap LevelUpView(Clone)/GroupBackGround/GroupBottom/GroupLevelUp/btnLevel",
+        "tap LevelUpView(Clone)/picMask", "wait 1",
+    };
+
+    /// <summary>
+    /// A new game whose save holds that much gold.
+    /// </summary>
+    public static GameRun WithGold(double gold)
+    {
+        GameRun game = new GameRun();
+        game.Save("s\tPlayerInfo_Gold_1_\t" + gold);
+        return game;
+    }
+
     [Fact]
     public void OneTripOfTheFirstShaftSellsItsLoad()
     {

@@ -11,27 +11,10 @@ public class UpgradeTests
     private const string Obs = MiningTests.Content + "GroupMine/GroupObs/";
     private const string Diamonds = MiningTests.Main + "GroupTop/GroupDiamond/picBg/lblValue";
 
-    /// <summary>
-    /// Unlocks the first shaft and levels it from 1 to 11 at once, which shows the second shaft.
-    /// </summary>
-    private static readonly string[] ToLevelEleven =
-    {
-        "tap " + MiningTests.Unlock, "wait 1", "tap " + Shaft + "btnLevelUp",
-        "tap " + Level + "GorupLevel/lblLevel_10", "tap " + Level + "GroupLevelUp/btnLevel",
-        "tap LevelUpView(Clone)/picMask", "wait 1",
-    };
-
-    private static GameRun WithGold(int gold)
-    {
-        GameRun game = new GameRun();
-        game.Save("s\tPlayerInfo_Gold_1_\t" + gold);
-        return game;
-    }
-
     [Fact]
     public void AShaftLevelsUpOnceTenTimesAndWhileHeld()
     {
-        using (GameRun game = WithGold(1000))
+        using (GameRun game = MiningTests.WithGold(1000))
         {
             var screens = game.Play("tap " + MiningTests.Unlock, "wait 1", "tap " + Shaft + "btnLevelUp", "show",
                 "tap " + Level + "GroupLevelUp/btnLevel", "show",
@@ -46,8 +29,9 @@ public class UpgradeTests
             Assert.Equal("312", screens[2][Level + "GroupLevelUp/LevelGold/lblGoldValue"]);
             Assert.Equal("12", screens[3][Shaft + "btnLevelUp/lbllevel"]);
             Assert.Equal("668", screens[3][MiningTests.Gold]);
-            // Level 10's row gives 5 diamonds.
+            // Level 10's row gives 5 diamonds, and they fly to the top bar.
             Assert.Equal("5", screens[3][Diamonds]);
+            Assert.Equal("Super Cash", screens[3]["MoneyAnimationView(Clone)/picIcon/lblName"]);
             // Held down, the button levels up until gold runs out: levels 12 to 16 cost 552.9.
             Assert.Equal("17", screens[4][Shaft + "btnLevelUp/lbllevel"]);
             Assert.Equal("116", screens[4][MiningTests.Gold]);
@@ -70,9 +54,9 @@ public class UpgradeTests
     [Fact]
     public void TheSecondShaftOpensWithGold()
     {
-        using (GameRun game = WithGold(1000))
+        using (GameRun game = MiningTests.WithGold(1000))
         {
-            var screens = game.Play(ToLevelEleven.Concat(new[] { "show", "tap " + Obs + "GroupButton/btnGoldUnlock", "wait 1", "show" }).ToArray());
+            var screens = game.Play(MiningTests.ToLevelEleven.Concat(new[] { "show", "tap " + Obs + "GroupButton/btnGoldUnlock", "wait 1", "show" }).ToArray());
             Assert.Equal("500", screens[0][Obs + "GroupButton/btnGoldUnlock/lblGoldValue"]);
             Assert.Equal("730", screens[0][MiningTests.Gold]);
             Assert.Equal("2", screens[1][Shaft + "GroupElevator/GroupLayer/picBg/lblLayer#2"]);
@@ -83,9 +67,9 @@ public class UpgradeTests
     [Fact]
     public void AnObstacleIsClearedOverTimeOrByAnAdThenTheShaftOpens()
     {
-        using (GameRun game = WithGold(5000))
+        using (GameRun game = MiningTests.WithGold(5000))
         {
-            var screens = game.Play(ToLevelEleven.Concat(new[]
+            var screens = game.Play(MiningTests.ToLevelEleven.Concat(new[]
             {
                 "tap " + Obs + "GroupButton/btnGoldUnlock", "wait 1",
                 "tap " + Obs + "GroupTime/picRemoveObj/btnRemoveObs", "wait 30", "show",
@@ -104,9 +88,9 @@ public class UpgradeTests
     [Fact]
     public void TheOverviewListsTheWarehouseTheElevatorAndEachShaft()
     {
-        using (GameRun game = WithGold(1000))
+        using (GameRun game = MiningTests.WithGold(1000))
         {
-            var screen = game.Play(ToLevelEleven.Concat(new[] { "tap MainView(Clone)/GroupBottom/Right/btnMineOverView", "show" }).ToArray())[0];
+            var screen = game.Play(MiningTests.ToLevelEleven.Concat(new[] { "tap MainView(Clone)/GroupBottom/Right/btnMineOverView", "show" }).ToArray())[0];
             string row = "MineOverView(Clone)/GroupBackGround/Scroll View/Viewport/Content/MineOverItem(Clone)/";
             Assert.Equal("Warehouse Level 1", screen[row + "lblActor"]);
             Assert.Equal("Haulier Level 1", screen[row + "lblActor#2"]);

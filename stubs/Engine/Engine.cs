@@ -102,6 +102,8 @@ namespace UnityEngine
                 if (!b.started && b.enabledState && !b.destroyed)
                 {
                     b.started = true;
+                    // As in Unity, an object hears OnApplicationPause(false) as it starts.
+                    Call(b, "OnApplicationPause", false);
                     if (Call(b, "Start") is IEnumerator routine)
                     {
                         b.StartCoroutine(routine);
