@@ -2,6 +2,7 @@
 // registers the builder of scene 1, runs the frames and reads commands, one a line, from
 // standard input.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -101,7 +102,7 @@ internal static class Program
     /// </summary>
     private static void Tap(string path, float hold)
     {
-        Transform node = UIRoot == null ? null : UIRoot.Find(path);
+        Transform node = Find(path);
         if (node == null)
         {
             Console.WriteLine("tap refused: no node " + path);
@@ -140,6 +141,34 @@ internal static class Program
         Engine.Frame();
     }
 
+    /// <summary>
+    /// A path under the UI root; "name#2" is the second child of that name, as `show` prints it.
+    /// </summary>
+    private static Transform Find(string path)
+    {
+        Transform node = UIRoot;
+        foreach (string segment in path.Split('/'))
+        {
+            if (node == null)
+            {
+                break;
+            }
+            string[] parts = segment.Split('#');
+            int wanted = parts.Length > 1 ? int.Parse(parts[1]) : 1;
+            Transform found = null;
+            foreach (Transform child in node.children)
+            {
+                if (child.name == parts[0] && --wanted == 0)
+                {
+                    found = child;
+                    break;
+                }
+            }
+            node = found;
+        }
+        return node;
+    }
+
     private static void Guard(Action action)
     {
         try
@@ -153,17 +182,20 @@ internal static class Program
     }
 
     /// <summary>
-    /// Each active Text as "PATH: text", each active button as "PATH [button]".
+    /// Each active Text as "PATH: text", each active button as "PATH [button]"; the second child
+    /// of a name is "name#2", and so on.
     /// </summary>
     private static void Show(Transform node, string path)
     {
+        Dictionary<string, int> seen = new Dictionary<string, int>();
         foreach (Transform child in node.children.ToArray())
         {
+            seen[child.name] = seen.TryGetValue(child.name, out int count) ? count + 1 : 1;
             if (!child.gameObject.activeSelf)
             {
                 continue;
             }
-            string childPath = path + child.name;
+            string childPath = path + child.name + (seen[child.name] > 1 ? "#" + seen[child.name] : string.Empty);
             Text text = child.GetComponent<Text>();
             if (text != null && text.enabled)
             {

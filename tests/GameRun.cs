@@ -24,7 +24,7 @@ public sealed class GameRun : IDisposable
 
     /// <summary>
     /// Runs one start of the game to its quit; gives the screen of each `show`, as PATH to text
-    /// (buttons map to "[button]" or "[button, off]"; a path shown again gets "#2", "#3").
+    /// (buttons map to "[button]" or "[button, off]").
     /// </summary>
     public List<Dictionary<string, string>> Play(params string[] commands)
     {
@@ -68,25 +68,15 @@ public sealed class GameRun : IDisposable
             else if (line.EndsWith("]") && line.Contains(" [button"))
             {
                 int at = line.LastIndexOf(" [button");
-                Add(screen, line.Substring(0, at), line.Substring(at + 1));
+                screen[line.Substring(0, at)] = line.Substring(at + 1);
             }
             else if (line.Contains(": "))
             {
                 int at = line.IndexOf(": ");
-                Add(screen, line.Substring(0, at), line.Substring(at + 2));
+                screen[line.Substring(0, at)] = line.Substring(at + 2);
             }
         }
         return screens;
-    }
-
-    private static void Add(Dictionary<string, string> screen, string path, string text)
-    {
-        string key = path;
-        for (int n = 2; screen.ContainsKey(key); n++)
-        {
-            key = path + "#" + n;
-        }
-        screen[key] = text;
     }
 
     public void Dispose()

@@ -14,6 +14,7 @@ public sealed class InProcessGame
     {
         Engine.PlayerPrefsFile = Path.Combine(Path.GetTempPath(), "inprocess-" + Guid.NewGuid().ToString("N") + ".txt");
         new GameManager();
+        new GameObject("SoundManager").AddComponent<PlaySoundManager>();
         NumericalFormula.GetPool();
         Singletons<DataModuleManger>.Instance.RegisterDataModule();
         Singletons<Playerinfo>.Instance.Init();

@@ -68,7 +68,7 @@ public class ManagerTests
             string[] hires = Enumerable.Repeat("tap " + Hire, 11).ToArray();
             var screens = game.Play(new[] { "tap " + MiningTests.Main + "GroupTop/GroupGold/btnAdd" }
                 .Concat(Managers(hires)).Concat(new[] { "tap " + View + "GroupBackGround/GroupIdle/GroupList/GroupButton/btnMoveSpeed", "show" }).ToArray());
-            var skills = screens[0].Where(e => e.Key.StartsWith(Idle + "GroupInfo/lblSKillValue")).Select(e => e.Value).ToList();
+            var skills = screens[0].Where(e => e.Key.Contains("/Content/AdministratorsItem(Clone)") && e.Key.EndsWith("/GroupInfo/lblSKillValue")).Select(e => e.Value).ToList();
             Assert.NotEmpty(skills);
             Assert.All(skills, s => Assert.StartsWith("Walking speed", s));
             Assert.True(skills.Count < 10);

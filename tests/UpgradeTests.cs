@@ -59,7 +59,7 @@ public class UpgradeTests
             var screens = game.Play(MiningTests.ToLevelEleven.Concat(new[] { "show", "tap " + Obs + "GroupButton/btnGoldUnlock", "wait 1", "show" }).ToArray());
             Assert.Equal("500", screens[0][Obs + "GroupButton/btnGoldUnlock/lblGoldValue"]);
             Assert.Equal("730", screens[0][MiningTests.Gold]);
-            Assert.Equal("2", screens[1][Shaft + "GroupElevator/GroupLayer/picBg/lblLayer#2"]);
+            Assert.Equal("2", screens[1][MiningTests.Content + "GroupMine/MineItem(Clone)#2/GroupElevator/GroupLayer/picBg/lblLayer"]);
             Assert.Equal("230", screens[1][MiningTests.Gold]);
         }
     }
@@ -80,7 +80,7 @@ public class UpgradeTests
             Assert.Equal("00:09:30", screens[0][Obs + "GroupTime/picTimeSliderBg/sldTime/lblTime"]);
             Assert.Equal("9", screens[0][Obs + "GroupTime/picTimeSliderBg/btnDiamond/lblDiamondValue"]);
             // The ad takes 1800 s off, the obstacle is gone, and 2000 gold opens the shaft.
-            Assert.Equal("3", screens[1][Shaft + "GroupElevator/GroupLayer/picBg/lblLayer#3"]);
+            Assert.Equal("3", screens[1][MiningTests.Content + "GroupMine/MineItem(Clone)#3/GroupElevator/GroupLayer/picBg/lblLayer"]);
             Assert.Equal("1.23K", screens[1][MiningTests.Gold]);
         }
     }
@@ -91,11 +91,11 @@ public class UpgradeTests
         using (GameRun game = MiningTests.WithGold(1000))
         {
             var screen = game.Play(MiningTests.ToLevelEleven.Concat(new[] { "tap MainView(Clone)/GroupBottom/Right/btnMineOverView", "show" }).ToArray())[0];
-            string row = "MineOverView(Clone)/GroupBackGround/Scroll View/Viewport/Content/MineOverItem(Clone)/";
-            Assert.Equal("Warehouse Level 1", screen[row + "lblActor"]);
-            Assert.Equal("Haulier Level 1", screen[row + "lblActor#2"]);
-            Assert.Equal("Farmer 1 Level 11", screen[row + "lblActor#3"]);
-            Assert.False(screen.ContainsKey(row + "lblActor#4"));
+            string row = "MineOverView(Clone)/GroupBackGround/Scroll View/Viewport/Content/MineOverItem(Clone)";
+            Assert.Equal("Warehouse Level 1", screen[row + "/lblActor"]);
+            Assert.Equal("Haulier Level 1", screen[row + "#2/lblActor"]);
+            Assert.Equal("Farmer 1 Level 11", screen[row + "#3/lblActor"]);
+            Assert.False(screen.ContainsKey(row + "#4/lblActor"));
         }
     }
 }
