@@ -98,7 +98,7 @@ internal static class Scenes
             Group((int)GuideEnum.OpenBox, "Open a box and choose a card", false,
                 Guide(0, "", ""),
                 Guide(0, "", ""),
-                Guide(0, "Open the box", "OpenBoxView(Clone)/GroupBoxItem/btnBox"),
+                Guide(0, "Open the box", "OpenBoxView(Clone)/GroupBox/GroupList/GroupBoxItem(Clone)/btnBox"),
                 Guide(0, "Use the card", "RoleCardView(Clone)/GroupBottom/btnStart")),
         };
     }

@@ -15,6 +15,7 @@ public sealed class InProcessGame
         Engine.PlayerPrefsFile = Path.Combine(Path.GetTempPath(), "inprocess-" + Guid.NewGuid().ToString("N") + ".txt");
         new GameManager();
         new GameObject("SoundManager").AddComponent<PlaySoundManager>();
+        new GameObject("SdkManager").AddComponent<SDKManager>();
         NumericalFormula.GetPool();
         Singletons<DataModuleManger>.Instance.RegisterDataModule();
         Singletons<Playerinfo>.Instance.Init();
