@@ -798,5 +798,7 @@ public class Playerinfo : Singletons<Playerinfo> {
             scienceCoinDataStr += listScienceCoinData[i].GetSaveStr();
         }
         PlayerPrefsTools.SetData("ListScienceCoinData", scienceCoinDataStr);
+        // The research levels load without applying their effects again, so the effects are kept too.
+        scienceCoinAttribute.SaveData();
     }
 }

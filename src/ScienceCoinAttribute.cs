@@ -110,8 +110,8 @@ public class ScienceCoinAttribute
 
     private void ReadData(string saveStr)
     {
-        // The sections are split on ';'. Each dictionary section holds "key,value" pairs separated
-        // by '|'.
+        // The sections are split on ';', in the order SaveData writes them. Each dictionary section
+        // holds "key,value" pairs, each followed by '|'.
         string[] strs = saveStr.Split(new string[] { ";" }, StringSplitOptions.None);
 
         //矿井机收益
@@ -119,81 +119,111 @@ public class ScienceCoinAttribute
         string[] strs2 = str.Split(new string[] { "|" }, StringSplitOptions.None);
         for (int i = 0; i < strs2.Length; i++)
         {
+            if (string.IsNullOrEmpty(strs2[i]))
+            {
+                continue;
+            }
             string[] strs3 = strs2[i].Split(new string[] { "," }, StringSplitOptions.None);
 
-            DicMineIncome[int.Parse(strs3[0])] = (float)int.Parse(strs3[1]);
+            DicMineIncome[int.Parse(strs3[0])] = float.Parse(strs3[1]);
         }
 
         //修改解锁障碍物时间数值
-        string str2 = strs[1];
+        RemoveObsTime = float.Parse(strs[1]);
         //修改解锁障碍物花费
-        string str3 = strs[2];
+        RemoveObsSpend = float.Parse(strs[2]);
         //修改视频加倍收益时间数值
-        string str4 = strs[3];
+        DoubleVideoTime = float.Parse(strs[3]);
         //修改视频加倍收益倍数
-        string str5 = strs[4];
+        DoubleVideoIncome = float.Parse(strs[4]);
         //修改视频加倍收益最大事件
-        string str6 = strs[5];
+        DoubleVideoMaxTime = float.Parse(strs[5]);
+        //使用视频重置游戏花费
+        ResetGameSpend = float.Parse(strs[6]);
         //修改离线收益
-        string str7 = strs[6];
-        string str8 = strs[7];
+        OffLineRewardGold = float.Parse(strs[7]);
 
         //管理员移动速度
         string str9 = strs[8];
         strs2 = str9.Split(new string[] { "|" }, StringSplitOptions.None);
         for (int i = 0; i < strs2.Length; i++)
         {
+            if (string.IsNullOrEmpty(strs2[i]))
+            {
+                continue;
+            }
             string[] strs3 = strs2[i].Split(new string[] { "," }, StringSplitOptions.None);
 
-            DicAdmiMoveSpeed[(ActorType)int.Parse(strs3[0])] = (float)int.Parse(strs3[1]);
+            DicAdmiMoveSpeed[(ActorType)int.Parse(strs3[0])] = float.Parse(strs3[1]);
         }
         //管理员工作速度
         string str10 = strs[9];
         strs2 = str10.Split(new string[] { "|" }, StringSplitOptions.None);
         for (int i = 0; i < strs2.Length; i++)
         {
+            if (string.IsNullOrEmpty(strs2[i]))
+            {
+                continue;
+            }
             string[] strs3 = strs2[i].Split(new string[] { "," }, StringSplitOptions.None);
 
-            DicAdmiWorkSpeed[(ActorType)int.Parse(strs3[0])] = (float)int.Parse(strs3[1]);
+            DicAdmiWorkSpeed[(ActorType)int.Parse(strs3[0])] = float.Parse(strs3[1]);
         }
         //管理员工作能力
         string str11 = strs[10];
         strs2 = str11.Split(new string[] { "|" }, StringSplitOptions.None);
         for (int i = 0; i < strs2.Length; i++)
         {
+            if (string.IsNullOrEmpty(strs2[i]))
+            {
+                continue;
+            }
             string[] strs3 = strs2[i].Split(new string[] { "," }, StringSplitOptions.None);
 
-            DicAdmiWorkAbility[(ActorType)int.Parse(strs3[0])] = (float)int.Parse(strs3[1]);
+            DicAdmiWorkAbility[(ActorType)int.Parse(strs3[0])] = float.Parse(strs3[1]);
         }
         //管理员技能时间
         string str12 = strs[11];
         strs2 = str12.Split(new string[] { "|" }, StringSplitOptions.None);
         for (int i = 0; i < strs2.Length; i++)
         {
+            if (string.IsNullOrEmpty(strs2[i]))
+            {
+                continue;
+            }
             string[] strs3 = strs2[i].Split(new string[] { "," }, StringSplitOptions.None);
 
-            DicAdmiSkillTime[(ActorType)int.Parse(strs3[0])] = (float)int.Parse(strs3[1]);
+            DicAdmiSkillTime[(ActorType)int.Parse(strs3[0])] = float.Parse(strs3[1]);
         }
         //管理员CD时间
         string str13 = strs[12];
         strs2 = str13.Split(new string[] { "|" }, StringSplitOptions.None);
         for (int i = 0; i < strs2.Length; i++)
         {
+            if (string.IsNullOrEmpty(strs2[i]))
+            {
+                continue;
+            }
             string[] strs3 = strs2[i].Split(new string[] { "," }, StringSplitOptions.None);
 
-            DicAdmiCDTime[(ActorType)int.Parse(strs3[0])] = (float)int.Parse(strs3[1]);
+            DicAdmiCDTime[(ActorType)int.Parse(strs3[0])] = float.Parse(strs3[1]);
         }
 
-        string str14 = strs[13];
+        //雇佣管理员 花费金币倍数
+        HireAdminSpend = float.Parse(strs[13]);
 
         //管理员升级花费
         string str15 = strs[14];
         strs2 = str15.Split(new string[] { "|" }, StringSplitOptions.None);
         for (int i = 0; i < strs2.Length; i++)
         {
+            if (string.IsNullOrEmpty(strs2[i]))
+            {
+                continue;
+            }
             string[] strs3 = strs2[i].Split(new string[] { "," }, StringSplitOptions.None);
 
-            DicAdmiLevelUpSpend[(ActorType)int.Parse(strs3[0])] = (float)int.Parse(strs3[1]);
+            DicAdmiLevelUpSpend[(ActorType)int.Parse(strs3[0])] = float.Parse(strs3[1]);
         }
     }
 
@@ -217,19 +247,19 @@ public class ScienceCoinAttribute
         }
 
         //修改解锁障碍物时间数值
-        string str1 = RemoveObsTime.ToString();
+        string str1 = RemoveObsTime + ";";
         //修改解锁障碍物花费
-        string str2 = RemoveObsSpend.ToString();
+        string str2 = RemoveObsSpend + ";";
         //修改视频加倍收益时间数值
-        string str3 = DoubleVideoTime.ToString();
+        string str3 = DoubleVideoTime + ";";
         //修改视频加倍收益倍数
-        string str4 = DoubleVideoIncome.ToString();
+        string str4 = DoubleVideoIncome + ";";
         //修改视频加倍收益最大事件
-        string str5 = DoubleVideoMaxTime.ToString();
+        string str5 = DoubleVideoMaxTime + ";";
         //使用视频重置游戏花费
-        string str6 = ResetGameSpend.ToString();
+        string str6 = ResetGameSpend + ";";
         //修改离线收益
-        string str7 = OffLineRewardGold.ToString();
+        string str7 = OffLineRewardGold + ";";
 
         //管理员移动速度
         string str8 = string.Empty;
@@ -298,7 +328,7 @@ public class ScienceCoinAttribute
         }
 
         //雇佣管理员 花费金币倍数
-        string str13 = HireAdminSpend.ToString();
+        string str13 = HireAdminSpend + ";";
 
         //管理员升级花费
         string str14 = string.Empty;

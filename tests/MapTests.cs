@@ -1,0 +1,152 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The map and other mines, resetting a mine, research.
+/// </summary>
+public class MapTests
+{
+    private const string Map = "MapView(Clone)/GroupMap/Map/";
+    private const string OpenMap = "tap " + MiningTests.Main + "GroupBottom/Right/btnMap";
+    private const string Diamonds = MiningTests.Main + "GroupTop/GroupDiamond/picBg/lblValue";
+
+    /// <summary>
+    /// A game past the fourth shaft (the map shows) with that much gold on the first mainland.
+    /// </summary>
+    private static GameRun WithMap(double gold, params string[] more)
+    {
+        GameRun game = new GameRun();
+        game.Save(new[] { "i\tOpenFourthMiner\t1", "s\tPlayerInfo_Gold_1_\t" + gold }.Concat(more).ToArray());
+        return game;
+    }
+
+    [Fact]
+    public void TheSecondMineIsBoughtAndVisitedAndTheFirstIsAsItWas()
+    {
+        using (GameRun game = WithMap(1000000))
+        {
+            var screens = game.Play("tap " + MiningTests.Unlock, "wait 1",
+                OpenMap, "wait 1", "tap " + Map + "GroupMainland1/btnMine2/btnUnlock", "wait 3", "show",
+                OpenMap, "wait 1", "tap " + Map + "GroupMainland1/btnMine1/btnGo", "wait 1", "show");
+            // The new mine starts with its first shaft locked; the mine cost 5000 of the mainland's
+            // gold, and the first mine's shaft 10.
+            Assert.Equal("10", screens[0][MiningTests.Unlock + "/lblGoldValue"]);
+            Assert.False(screens[0].ContainsKey(MiningTests.Shaft + "btnLevelUp/lbllevel"));
+            Assert.Equal("994K", screens[0][MiningTests.Gold]);
+            Assert.Equal("1", screens[1][MiningTests.Shaft + "btnLevelUp/lbllevel"]);
+            Assert.False(screens[1].ContainsKey(MiningTests.Unlock));
+        }
+    }
+
+    [Fact]
+    public void AMainlandOpensOnlyOnceEveryMineThatPaysForItIsOpen()
+    {
+        using (GameRun game = WithMap(2000000))
+        {
+            string mainland = "tap " + Map + "GroupMainland2/btnUnlock";
+            var screens = game.Play(OpenMap, "wait 1", mainland, "show",
+                "tap " + Map + "GroupMainland1/btnMine2/btnUnlock", "wait 3",
+                OpenMap, "wait 1", mainland, "wait 1", "show");
+            Assert.Equal("1.00M", screens[0][Map + "GroupMainland2/btnUnlock/lblUnlockGold"]);
+            Assert.Equal("2.00M", screens[0]["MapView(Clone)/GroupTop/picBg/MapGroupGold(Clone)/picBg/lblValue"]);
+            // Mine 2 opened, the mainland's first mine (mine 3) is where the game now runs: its
+            // gold is the new mainland's own 13, and its shafts cost 1.2 times as much (10 × 1.2f
+            // rounds up to 13).
+            Assert.Equal("13", screens[1][MiningTests.Gold]);
+            Assert.Equal("13", screens[1][MiningTests.Unlock + "/lblGoldValue"]);
+        }
+    }
+
+    [Fact]
+    public void AResetStartsTheMineOverAndPaysItsRowsDiamonds()
+    {
+        using (GameRun game = WithMap(20000000))
+        {
+            string reset = "tap " + MiningTests.Main + "GroupButton/btnReset";
+            string restart = "tap RestartGameView(Clone)/GroupBackGround/btnRestartGame";
+            var screens = game.Play("tap " + MiningTests.Unlock, "wait 1", reset, restart, "wait 3", "show", reset, restart, "wait 3", "show");
+            // Reset 1 of mine 1 costs 100K and gives 50 diamonds; reset 2 costs 10M and gives 100.
+            Assert.Equal("50", screens[0][Diamonds]);
+            Assert.Equal("10", screens[0][MiningTests.Unlock + "/lblGoldValue"]);
+            Assert.Equal("150", screens[1][Diamonds]);
+            Assert.Equal("9.90M", screens[1][MiningTests.Gold]);
+        }
+    }
+
+    [Fact]
+    public void AResearchNodeRaisesTheIncome()
+    {
+        using (GameRun game = WithMap(10, "i\tOpenFiveMiner\t1", "i\tOnScienceCoinUnlock\t1", "i\tPlayerInfo_ScienceCoin_1_\t5"))
+        {
+            string science = "ScienceCoinView(Clone)/";
+            var screens = game.Play(new[] { OpenMap, "wait 1", "tap " + Map + "btnScienceCoin",
+                "tap " + science + "GroupScienceCoin/ScienceCoin/ScienceCoinItem1/picBg", "tap " + science + "GroupBottom/btnUnlock", "show",
+                "tap " + science + "btnClose", "tap MapView(Clone)/GroupTop/btnClose", "wait 1" }.Concat(MiningTests.FirstTrip).Append("show").ToArray());
+            Assert.Equal("Level1", screens[0][science + "GroupScienceCoin/ScienceCoin/ScienceCoinItem1/picLevelBg/lblLevel"]);
+            Assert.Equal("4", screens[0][science + "GroupTop/GroupScienceCoin1/picBg/lblValue"]);
+            // Node 1's level 1 adds 0.1 to the farms' income: the first trip's 20 sells for 22.
+            Assert.Equal("22", screens[1][MiningTests.Gold]);
+        }
+    }
+}
+
+[Collection("in-process")]
+public class MapRulesTests
+{
+    [Fact]
+    public void ResearchEffectsAreSavedAndReadBack()
+    {
+        ScienceCoinAttribute attribute = new ScienceCoinAttribute();
+        attribute.RemoveObsTime = 0.8f;
+        attribute.OffLineRewardGold = 0.3f;
+        attribute.HireAdminSpend = 0.9f;
+        attribute.DicMineIncome[2] = 0.2f;
+        attribute.DicAdmiCDTime[ActorType.WarehouseWorker] = 0.7f;
+        attribute.SaveData();
+        ScienceCoinAttribute back = new ScienceCoinAttribute();
+        Assert.Equal(0.8f, back.RemoveObsTime);
+        Assert.Equal(0.3f, back.OffLineRewardGold);
+        Assert.Equal(0.9f, back.HireAdminSpend);
+        Assert.Equal(0.2f, back.DicMineIncome[2]);
+        Assert.Equal(0.7f, back.DicAdmiCDTime[ActorType.WarehouseWorker]);
+        Assert.Equal(1f, back.ResetGameSpend);
+    }
+
+    [Fact]
+    public void TheMapPansWithOneFingerAndZoomsWithTwo()
+    {
+        Singletons<ViewManager>.Instance.SetRoot(new GameObject("UIRoot").transform);
+        MapView view = Singletons<ViewManager>.Instance.OpenView<MapView>();
+        Transform map = view.transform.Find("GroupMap/Map");
+        Engine.Frame();
+        // The first moved frame only marks where the finger is; the four after it move the map.
+        Finger(TouchPhase.Began, 540);
+        for (int i = 1; i <= 5; i++)
+        {
+            Finger(TouchPhase.Moved, 540 + 20 * i);
+        }
+        Finger(TouchPhase.Ended, 640);
+        Assert.Equal(80, map.localPosition.x, 3);
+
+        Fingers(TouchPhase.Began, 200);
+        Fingers(TouchPhase.Moved, 300);
+        Engine.SetTouches();
+        Engine.Frame();
+        // 100 points more between the fingers scale the map by 100 / 500.
+        Assert.Equal(1.2f, map.localScale.x, 3);
+    }
+
+    private static void Finger(TouchPhase phase, float x)
+    {
+        Engine.SetTouches(new Touch { phase = phase, position = new Vector2(x, 960) });
+        Engine.Frame();
+    }
+
+    private static void Fingers(TouchPhase phase, float apart)
+    {
+        Engine.SetTouches(new Touch { phase = TouchPhase.Moved, position = new Vector2(540 - apart / 2, 960) },
+            new Touch { phase = phase, position = new Vector2(540 + apart / 2, 960) });
+        Engine.Frame();
+    }
+}
