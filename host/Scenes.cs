@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-internal static class Scenes
+public static class Scenes
 {
     private const string Main = "MainView(Clone)/";
     private const string Mine = Main + "Scroll View/Viewport/Content/GroupMine/";
@@ -90,7 +90,7 @@ internal static class Scenes
             Group((int)GuideEnum.Alliance, "Role cards", false,
                 Guide(0, "Open the map", Main + "GroupBottom/Right/btnMap"),
                 Guide(0, "Open the role cards", "MapView(Clone)/GroupMap/Map/btnRoleCard"),
-                Guide(0, "Open a box", "RoleCardView(Clone)/GroupBox/btnOpenBox")),
+                Guide(0, "Unlock the role cards", "RoleCardView(Clone)/GroupLock/btnUnlock")),
             Group((int)GuideEnum.OpenOther, "Use a boost", false,
                 Guide(0, "Open the boosts", Main + "GroupBottom/Left/btnProp"),
                 Guide(0, "Choose the boost", "StrengthenItemView(Clone)/GroupBackGround/Scroll View/Viewport/Content/GroupBoxItem/GroupList/StrengthenItem(Clone)/btnUse"),

@@ -81,9 +81,6 @@ public class CardRulesTests
     [Fact]
     public void ABoxDrawsItsGradesByTheirChances()
     {
-        Singletons<ViewManager>.Instance.SetRoot(new GameObject("UIRoot").transform);
-        GuideManager guide = new GameObject("GuideManager").AddComponent<GuideManager>();
-        guide.listGuide.Add(new GuideItem { ID = (int)GuideEnum.OpenBox, NextID = string.Empty });
         PlayerPrefsTools.SetData(PlayerPrefsTools.GetGuideKey((int)GuideEnum.OpenBox), true);
         Engine.Seed(3);
         const int boxes = 300;

@@ -14,6 +14,19 @@ public sealed class GameRun : IDisposable
     public readonly string Prefs = Path.Combine(Path.GetTempPath(), "game-" + Guid.NewGuid().ToString("N") + ".txt");
 
     /// <summary>
+    /// The time-server replacement, as the start command runs it, shared by every game of the run.
+    /// </summary>
+    public static readonly Lazy<string> TimeServer = new Lazy<string>(() =>
+    {
+        ProcessStartInfo start = new ProcessStartInfo("python3") { RedirectStandardOutput = true };
+        start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "timeserver.py"));
+        start.ArgumentList.Add("0");
+        Process server = Process.Start(start);
+        AppDomain.CurrentDomain.ProcessExit += (sender, e) => server.Kill();
+        return "http://127.0.0.1:" + server.StandardOutput.ReadLine();
+    });
+
+    /// <summary>
     /// The save as the test gives it before the first start: one key a line, as PlayerPrefs keeps
     /// it (type, key and value separated by tabs).
     /// </summary>
@@ -39,6 +52,7 @@ public sealed class GameRun : IDisposable
         start.ArgumentList.Add(Prefs);
         start.ArgumentList.Add("--seed");
         start.ArgumentList.Add("7");
+        start.Environment["http_proxy"] = TimeServer.Value;
         using (Process process = Process.Start(start))
         {
             var error = process.StandardError.ReadToEndAsync();

@@ -4,21 +4,19 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The game's data and player state loaded in this process, as GameManager.GameStart loads them,
-/// on a save file of its own. Tests that use it share the game's singletons, so they run one at
-/// a time in this collection.
+/// The game started in this process as the start command starts it (scene 0, then the main
+/// screen), on a save file of its own. Tests that use it share the game's singletons, so they run
+/// one at a time in this collection.
 /// </summary>
 public sealed class InProcessGame
 {
     public InProcessGame()
     {
         Engine.PlayerPrefsFile = Path.Combine(Path.GetTempPath(), "inprocess-" + Guid.NewGuid().ToString("N") + ".txt");
-        new GameManager();
-        new GameObject("SoundManager").AddComponent<PlaySoundManager>();
-        new GameObject("SdkManager").AddComponent<SDKManager>();
-        NumericalFormula.GetPool();
-        Singletons<DataModuleManger>.Instance.RegisterDataModule();
-        Singletons<Playerinfo>.Instance.Init();
+        Environment.SetEnvironmentVariable("http_proxy", GameRun.TimeServer.Value);
+        Scenes.Register();
+        Engine.LoadScene(0);
+        Engine.Run(1f);
     }
 }
 

@@ -116,7 +116,6 @@ public class MapRulesTests
     [Fact]
     public void TheMapPansWithOneFingerAndZoomsWithTwo()
     {
-        Singletons<ViewManager>.Instance.SetRoot(new GameObject("UIRoot").transform);
         MapView view = Singletons<ViewManager>.Instance.OpenView<MapView>();
         Transform map = view.transform.Find("GroupMap/Map");
         Engine.Frame();

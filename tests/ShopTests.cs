@@ -86,8 +86,7 @@ public class ShopRulesTests
     [Fact]
     public void APaidPurchaseGrantsTheOffersRewards()
     {
-        GameManager.Instance.PurchaseUnity = new GameObject("PurchaseUnity").AddComponent<PurchaseUnity>();
-        PaymentManager payment = new GameObject("PaymentManager").AddComponent<PaymentManager>();
+        PaymentManager payment = PaymentManager.Instance;
         Playerinfo player = Singletons<Playerinfo>.Instance;
         int diamonds = player.Diamond;
         bool done = false;

@@ -55,9 +55,13 @@ namespace UnityEngine
             request = Task.Run(() => Web.Get(url));
         }
 
+        /// <summary>
+        /// The frames run faster than real time, so a frame waits for the answer (10 s at most):
+        /// the coroutine goes on in the frame after the request, as with a quick network.
+        /// </summary>
         public override bool keepWaiting
         {
-            get { return !request.IsCompleted; }
+            get { return !request.Wait(TimeSpan.FromSeconds(10)); }
         }
 
         public string text

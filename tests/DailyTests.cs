@@ -1,0 +1,103 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Daily rewards and server time, the diamond card, the guide for new players, the pool.
+/// </summary>
+public class DailyTests
+{
+    private const string Daily = "DailyRewardView(Clone)/GroupBackGround/GroupList/";
+    private const string DailyButton = MiningTests.Main + "GroupButton/btnDailyReward";
+
+    [Fact]
+    public void ADaysRewardIsCollectedOnceAndTheNextDayBringsTheNext()
+    {
+        using (GameRun game = new GameRun())
+        {
+            game.Save("i\tOpenFourthMiner\t1");
+            var first = game.Play("wait 1", "show", "tap " + Daily + "btnCollect", "show");
+            Assert.Equal("Day 1", first[0][Daily + "Scroll View/Viewport/Content/DailyRewardItem(Clone)/picBottom/lblDay"]);
+            Assert.Equal("[button]", first[0][Daily + "btnCollect"]);
+            // Day 1 gives 1000 gold.
+            Assert.Equal("1.01K", first[1][MiningTests.Gold]);
+            Assert.Equal("[button, off]", first[1][Daily + "btnCollect"]);
+
+            var again = game.Play("wait 1", "show")[0];
+            Assert.False(again.ContainsKey(DailyButton));
+            Assert.DoesNotContain(again.Keys, k => k.StartsWith("DailyRewardView"));
+
+            // The next day: today's login mark is gone from the save.
+            File.WriteAllLines(game.Prefs, File.ReadAllLines(game.Prefs).Where(l => !l.Contains("\tLoginDay_")));
+            var next = game.Play("wait 1", "tap " + Daily + "btnCollect", "show")[0];
+            // Day 2 gives 50 diamonds.
+            Assert.Equal("50", next[MiningTests.Main + "GroupTop/GroupDiamond/picBg/lblValue"]);
+        }
+    }
+
+    [Fact]
+    public void TheGuidesFingerMovesOnWithEachStepAndStaysDoneAfterARestart()
+    {
+        using (GameRun game = new GameRun())
+        {
+            const string finger = "/GuideFinger(Clone)/lblTap";
+            var screens = game.Play("show", "tap " + MiningTests.Unlock, "wait 1", "show",
+                "tap " + MiningTests.Shaft + "GroupPoint/btnWork", "wait 8", "show");
+            Assert.Equal("Tap", screens[0][MiningTests.Unlock + finger]);
+            Assert.Equal("Tap", screens[1][MiningTests.Shaft + "GroupPoint/btnWork" + finger]);
+            Assert.DoesNotContain(screens[1].Keys, k => k.StartsWith(MiningTests.Unlock));
+            Assert.Equal("Tap", screens[2][MiningTests.Content + "GroupTop/GroupElevator/ElevatorItem/btnWork" + finger]);
+            Assert.DoesNotContain(screens[2].Keys, k => k.StartsWith(MiningTests.Shaft + "GroupPoint/btnWork" + finger));
+
+            var again = game.Play("show")[0];
+            Assert.DoesNotContain(again.Keys, k => k.EndsWith(finger));
+        }
+    }
+}
+
+[Collection("in-process")]
+public class DailyRulesTests
+{
+    [Fact]
+    public void TheBoughtDiamondCardGivesItsDiamondsOnceADay()
+    {
+        MainView main = Singletons<ViewManager>.Instance.GetView<MainView>();
+        AppStore.SetPaid(true);
+        try
+        {
+            PaymentManager.Instance.BuyShopItem(8, null);
+        }
+        finally
+        {
+            AppStore.SetPaid(false);
+        }
+        // The main screen asks the time server for today once it opens.
+        main.OnOpen();
+        Engine.Run(1);
+        Assert.True(main.btnDiamondGift.gameObject.activeSelf);
+
+        int diamonds = Singletons<Playerinfo>.Instance.Diamond;
+        main.btnDiamondGift.onClick.Invoke();
+        Singletons<ViewManager>.Instance.GetView<DailyDiamondView>().transform.Find("GroupBackGround/btnYes").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        Assert.Equal(diamonds + 100, Singletons<Playerinfo>.Instance.Diamond);
+        Assert.Equal(1, PlayerPrefsTools.GetInt("DiamondGiftDay"));
+
+        main.OnOpen();
+        Engine.Run(1);
+        Assert.False(main.btnDiamondGift.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void APooledItemIsHandedOutAndTakenBack()
+    {
+        Transform parent = Singletons<ViewManager>.Instance.UIRoot;
+        PoolPrefab pool = PoolManager.instance.poolPrefab;
+        CollectItem item = pool.DoSpawnItem<CollectItem>("CollectItem", parent, Vector3.zero);
+        Assert.Same(parent, item.transform.parent);
+        Assert.True(item.gameObject.activeSelf);
+        pool.DoDeSpawn(item.transform);
+        Assert.False(item.gameObject.activeSelf);
+        Assert.Same(item, pool.DoSpawnItem<CollectItem>("CollectItem", parent, Vector3.zero));
+    }
+}
