@@ -55,7 +55,7 @@ public class WarehouseItem : MonoBehaviour
                 if (workerState == WorkerState.Forward)
                 {
                     float timeMoveScale = 1;
-                    // The WorkerMove skill only scales how fast the animation plays. Travel speed
+                    // The move-speed skill only scales how fast the animation plays. Travel speed
                     // comes from GetMoveSpeed in Update.
                     if (data.NowWorkAdmin != null && data.NowWorkAdmin.IsUseSkill && data.NowWorkAdmin.AdministratorsTemp.SkillType == SkillType.MoveSpeed)
                     {

@@ -44,7 +44,7 @@ public class WorkerItem : MonoBehaviour
             {
                 if(workerState == WorkerState.Forward)
                 {
-                    // timeMoveScale keeps its previous value when no WorkerMove skill is active.
+                    // timeMoveScale keeps its previous value when no move-speed skill is active.
                     // It is reset to 1 only at the start of the forward leg in Update.
                     if (miner.NowWorkAdmin != null && miner.NowWorkAdmin.IsUseSkill && miner.NowWorkAdmin.AdministratorsTemp.SkillType == SkillType.MoveSpeed)
                     {

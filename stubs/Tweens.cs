@@ -52,17 +52,12 @@ public abstract class UITweener : MonoBehaviour
     private void Update()
     {
         float step = duration > 0 ? Time.deltaTime / duration : 1f;
-        factor = Mathf01(forward ? factor + step : factor - step);
+        factor = System.Math.Clamp(forward ? factor + step : factor - step, 0f, 1f);
         Apply(factor);
         if ((forward && factor >= 1f) || (!forward && factor <= 0f))
         {
             enabled = false;
         }
-    }
-
-    private static float Mathf01(float value)
-    {
-        return value < 0 ? 0 : value > 1 ? 1 : value;
     }
 
     protected abstract void Apply(float t);

@@ -122,18 +122,13 @@ public class ManagerTests
 [Collection("in-process")]
 public class ManagerRulesTests
 {
-    private static MiningArea Area
-    {
-        get { return GameTools.GetNowActor<MiningArea>(ActorType.MiningArea); }
-    }
-
     [Fact]
     public void HiringCostsFollowTheTableThenGrowFourAndAHalfTimes()
     {
         double[] expected = { 100, 200, 400, 800, 3200, 14400, 64800 };
         for (int count = 0; count < expected.Length; count++)
         {
-            Area.CreateAdminCount = count;
+            MiningRulesTests.Area.CreateAdminCount = count;
             Assert.Equal(expected[count], NumericalFormula.GetCreateAdminSpend(ActorType.MiningArea), 3);
         }
     }
@@ -145,9 +140,9 @@ public class ManagerRulesTests
         int[] counts = new int[3];
         for (int i = 0; i < 900; i++)
         {
-            Administrators admin = Area.AddAdministrators(0, 1);
+            Administrators admin = MiningRulesTests.Area.AddAdministrators(0, 1);
             counts[(int)admin.AdministratorsTemp.AdminLevel]++;
-            Area.RemoveAdministrators(admin, false);
+            MiningRulesTests.Area.RemoveAdministrators(admin, false);
         }
         // Two Implement rows weigh 3 each, one Primary 2, one Senior 1: 600, 200, 100 of 900.
         Assert.InRange(counts[0], 540, 660);

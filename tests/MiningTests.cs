@@ -78,7 +78,7 @@ public class MiningTests
 [Collection("in-process")]
 public class MiningRulesTests
 {
-    private static MiningArea Area
+    internal static MiningArea Area
     {
         get { return GameTools.GetNowActor<MiningArea>(ActorType.MiningArea); }
     }

@@ -5,9 +5,9 @@ using Xunit;
 /// </summary>
 public class StartTests
 {
-    private const string Main = "MainView(Clone)/";
-    private const string Obs = Main + "Scroll View/Viewport/Content/GroupMine/GroupObs/GroupButton/btnGoldUnlock";
-    private const string Shaft = Main + "Scroll View/Viewport/Content/GroupMine/MineItem(Clone)/";
+    private const string Main = MiningTests.Main;
+    private const string Obs = MiningTests.Unlock;
+    private const string Shaft = MiningTests.Shaft;
 
     [Fact]
     public void NewGameShowsTheMainScreenAndASecondStartReadsItsSave()
