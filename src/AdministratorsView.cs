@@ -144,7 +144,8 @@ public class AdministratorsView : ViewBase
 
     void OnGoldChange(object value)
     {
-        btnCreateAdmin.interactable = Singletons<Playerinfo>.Instance.Gold >= createAdminSpend;
+        // On only below the hire limit and with the gold.
+        btnCreateAdmin.interactable = GameTools.GetNowActor<Actor>(actorType).ListAdmin.Count < 100 && Singletons<Playerinfo>.Instance.Gold >= createAdminSpend;
     }
 
     /// <summary>
@@ -243,13 +244,10 @@ public class AdministratorsView : ViewBase
         // Cleared only after the list is built, because OnGoToCenter reads it during the refresh.
         createAdmin = null;
 
-        // The hire-limit result is overwritten two lines down by the gold check, so at 100
-        // managers the button still enables when gold suffices; only the label reflects the limit.
         bool canCreateAdmin = GameTools.GetNowActor<Actor>(actorType).ListAdmin.Count < 100;
-        btnCreateAdmin.interactable = canCreateAdmin;
         lblCreateAdminText.text = canCreateAdmin ? "Hire manager" : "Upper limit";
 
-        btnCreateAdmin.interactable = Singletons<Playerinfo>.Instance.Gold >= createAdminSpend;
+        OnGoldChange(null);
     }
 
     /// <summary>

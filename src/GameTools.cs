@@ -520,22 +520,21 @@ public static class GameTools
         string adminID = string.Empty;
         int adminIndex = 0;
         // The ID is built as a type digit, then a level digit, then a two-digit index, e.g. an
-        // elevator Senior with 4 existing admins gives 1304.
+        // elevator Senior after 4 hired admins gives 1304.
         switch (dataTemp.ActorType)
         {
             case ActorType.ElevatorWorker:
                 adminID = "1";
-                // The index is the current admin count, so IDs are unique only while no admin is
-                // removed.
-                adminIndex = GetNowActor<ElevatorWorker>(dataTemp.ActorType).ListAdmin.Count;
+                // The index is the count of admins ever hired, which a sale doesn't lower.
+                adminIndex = GetNowActor<ElevatorWorker>(dataTemp.ActorType).CreateAdminCount;
                 break;
             case ActorType.MiningArea:
                 adminID = "2";
-                adminIndex = GetNowActor<MiningArea>(dataTemp.ActorType).ListAdmin.Count;
+                adminIndex = GetNowActor<MiningArea>(dataTemp.ActorType).CreateAdminCount;
                 break;
             case ActorType.WarehouseWorker:
                 adminID = "3";
-                adminIndex = GetNowActor<WarehouseWorker>(dataTemp.ActorType).ListAdmin.Count;
+                adminIndex = GetNowActor<WarehouseWorker>(dataTemp.ActorType).CreateAdminCount;
                 break;
         }
         switch (dataTemp.AdminLevel)

@@ -75,10 +75,6 @@ public class Playerinfo : Singletons<Playerinfo> {
         // zero.
         LimitedTimeGiftTime = PlayerPrefsTools.GetInt("LimitedTimeGiftTime", 2592000);
         LimitedTimeGiftTime = LimitedTimeGiftTime - GameTools.GetOffLineTime();
-        if (scienceCoinAttribute == null)
-        {
-            scienceCoinAttribute = new ScienceCoinAttribute();
-        }
         isBuyDiamondGift = PlayerPrefsTools.GetBool("IsBuyDiamondGift", false);
         isBuyLimitedTimeGiftTime = PlayerPrefsTools.GetBool("IsBuyLimitedTimeGiftTime", false);
         isBuyStrengthenItemGift = PlayerPrefsTools.GetBool("IsBuyStrengthenItemGift", false);
@@ -89,6 +85,11 @@ public class Playerinfo : Singletons<Playerinfo> {
     {
         get
         {
+            // Made at the first read: the mines load their managers before Init runs.
+            if (scienceCoinAttribute == null)
+            {
+                scienceCoinAttribute = new ScienceCoinAttribute();
+            }
             return scienceCoinAttribute;
         }
     }

@@ -24,6 +24,16 @@ public class ManagerTests
         return MiningTests.ToLevelEleven.Concat(new[] { "tap " + Admin + "btnAdmin" }).Concat(then).ToArray();
     }
 
+    /// <summary>
+    /// Moves the save's quit times that many seconds back, as if the player had been away.
+    /// </summary>
+    public static void Away(GameRun game, int seconds)
+    {
+        string away = (GameTools.GetTime(true) - seconds).ToString();
+        File.WriteAllLines(game.Prefs, File.ReadAllLines(game.Prefs).Select(line =>
+            line.Contains("\tApplication_Quit_Time_\t") || line.Contains("\tMineOffLine") ? string.Join("\t", line.Split('\t').Take(2).Append(away)) : line));
+    }
+
     [Fact]
     public void AHiredManagerWorksItsShaftAndTheNextCostsMore()
     {
@@ -89,6 +99,33 @@ public class ManagerTests
     }
 
     [Fact]
+    public void AStartAfterASkillRanOutWhileAwayShowsTheMainScreen()
+    {
+        using (GameRun game = MiningTests.WithGold(2000))
+        {
+            game.Play(Managers("tap " + Hire, "tap " + View + "picMask", "tap " + Admin + "btnUseSkill", "wait 1"));
+            Away(game, 400);
+            var screen = game.Play("show")[0];
+            Assert.Equal("[button]", screen[Admin + "btnUseSkill"]);
+        }
+    }
+
+    [Fact]
+    public void AfterASaleTheNextHireKeepsItsOwnPlaceAtWork()
+    {
+        using (GameRun game = MiningTests.WithGold(1e9))
+        {
+            // Dan works; Cleo, Cleo, Ben and four Dans wait. Ben is sold, Ann is hired and assigned.
+            string[] hires = Enumerable.Repeat("tap " + Hire, 8).ToArray();
+            game.Play(Managers(hires).Concat(new[] { "tap " + Idle.Replace("Item(Clone)/", "Item(Clone)#3/") + "btnSell",
+                "tap " + View + "GroupSell/picBg/GroupButton/btnHalfSell", "tap " + Hire, "tap " + Idle.Replace("Item(Clone)/", "Item(Clone)#7/") + "btnWorkState" }).ToArray());
+            var screen = game.Play("tap " + Admin + "btnAdmin", "show")[0];
+            Assert.Equal("Ann", screen[Working + "lblName"]);
+            Assert.Equal("Dan", screen[Idle.Replace("Item(Clone)/", "Item(Clone)#7/") + "lblName"]);
+        }
+    }
+
+    [Fact]
     public void AWatchedAdDoublesTheIncome()
     {
         using (GameRun game = new GameRun())
@@ -107,9 +144,7 @@ public class ManagerTests
         using (GameRun game = new GameRun())
         {
             game.Play("tap " + MiningTests.Unlock, "wait 1");
-            string away = (GameTools.GetTime(true) - 7200).ToString();
-            File.WriteAllLines(game.Prefs, File.ReadAllLines(game.Prefs).Select(line =>
-                line.Contains("\tApplication_Quit_Time_\t") || line.Contains("\tMineOffLine") ? string.Join("\t", line.Split('\t').Take(2).Append(away)) : line));
+            Away(game, 7200);
             var screens = game.Play("show", "tap OffLineRewardView(Clone)/GroupBackGround/btnVideo", "show");
             // One shaft earns 20 / 10 = 2 gold a second: 7200 s give 14400, and 2 more for the
             // start's own second.
