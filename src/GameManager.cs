@@ -209,8 +209,8 @@ public class GameManager
             // second.
             int allTime = GameTools.GetOffLineTime();
             int mineTime = GameTools.GetOffLineTime(GameTools.GetNowMine.Data.ID, GameTools.GetNowMainland.Data.ID);
-            // DoubleIncomeTime is not clamped and can go negative; the per-second tick only counts
-            // it down while above zero.
+            // The setter clamps DoubleIncomeTime at zero; the per-second tick only counts it down
+            // while above zero.
             Singletons<Playerinfo>.Instance.DoubleIncomeTime -= allTime;
 
             // Keys are copied first because changing dictionary values inside a foreach over it

@@ -340,7 +340,7 @@ public class GroupObsItem:MonoBehaviour
                     objUnlock.SetActive(false);
                     lblGoldSpend.text = GameTools.GoldToString(data.RemoveObstaclesSpend(mainlandId));
                     string h, m, s;
-                    lblRemoveObsTime.text = GameTools.TimeToString(out h, out m, out s, data.Data.RemoveObstaclesTime);
+                    lblTime.text = GameTools.TimeToString(out h, out m, out s, data.Data.RemoveObstaclesTime);
                     break;
                 case MineLockType.OnTime:
                     // Restarts the countdown when the panel is reopened on a layer already timing.

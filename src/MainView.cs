@@ -357,7 +357,7 @@ public class MainView : ViewBase
         //-------------科技点-------------------
         fValue += Singletons<Playerinfo>.Instance.ScienceCoinAttribute.DicMineIncome[GameTools.GetNowMine.Data.ID];
         scendGold *= fValue;
-        offlineGold += scendGold;
+        offlineGold = offlineGold * fValue + scendGold;
         if (offLineTime >= 60)
         {
             Singletons<ViewManager>.Instance.OpenView<OffLineRewardView>(offlineGold);

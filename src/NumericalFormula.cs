@@ -258,7 +258,7 @@ public static class NumericalFormula
         switch (type)
         {
             case ActorType.ElevatorWorker:
-                ElevatorWorkerDataItem elevatorWorker = GameTools.GetActorByMine<ElevatorWorker>(ActorType.ElevatorWorker, mineID).GetNowLevelDataTemp;
+                ElevatorWorkerDataItem elevatorWorker = GameTools.GetActorByMine<ElevatorWorker>(ActorType.ElevatorWorker, mineID).GetDataTempByLevel(level);
 
                 // The elevator cycle is 8 plus travel time, where travel is 0.5 + 0.5 × the
                 // current mine's layer count, divided by move speed. The layer count always comes
@@ -268,7 +268,7 @@ public static class NumericalFormula
 
                 break;
             case ActorType.MiningArea:
-                MineWorkerDataItem mineWorker = GameTools.GetActorByMine<MiningArea>(ActorType.MiningArea, mineID).GetMinerByLayer(layer).GetNowLevelDataTemp;
+                MineWorkerDataItem mineWorker = GameTools.GetActorByMine<MiningArea>(ActorType.MiningArea, mineID).GetMinerByLayer(layer).GetDataTempByLevel(level);
 
                 // The mine cycle is 4 plus 4 divided by speed, and ability is multiplied by the
                 // number of workers on that layer. For example, ability 60, 3 workers and speed 2
@@ -277,7 +277,7 @@ public static class NumericalFormula
 
                 break;
             case ActorType.WarehouseWorker:
-                WarehouseWorkerDataItem warehouseWorker = GameTools.GetActorByMine<WarehouseWorker>(ActorType.WarehouseWorker, mineID).GetNowLevelDataTemp;
+                WarehouseWorkerDataItem warehouseWorker = GameTools.GetActorByMine<WarehouseWorker>(ActorType.WarehouseWorker, mineID).GetDataTempByLevel(level);
 
                 // The warehouse cycle is 8 plus 20 divided by speed.
                 result = ability / (8f + 20f / warehouseWorker.GetMoveSpeed(GameTools.GetActorByMine<WarehouseWorker>(ActorType.WarehouseWorker, mineID).NowWorkAdmin));

@@ -53,17 +53,15 @@ public class Playerinfo : Singletons<Playerinfo> {
         resetGameCount = PlayerPrefsTools.GetInt(PlayerPrefsTools.PlayerInfo_ResetGameCount, 0);
         doubleIncomeTime = PlayerPrefsTools.GetInt(PlayerPrefsTools.PlayerInfo_DoubleIncomeTime, 0);
         // DoubleUpTime keeps the remaining boost time as saved, before the offline time is taken
-        // off on the next line.
+        // off below.
         DoubleUpTime = doubleIncomeTime;
-        // Assigns the field directly, so this bypasses the setter's clamp and the value can go
-        // negative until DoubleIncomeTime is next set; AllMultiple treats a non-positive value as
-        // no boost.
-        doubleIncomeTime = doubleIncomeTime - GameTools.GetOffLineTime();
         incomeMultiple = PlayerPrefsTools.GetFloat(PlayerPrefsTools.PlayerInfo_IncomeMultiple, 2);
         // Default 14400 seconds is four hours added per boost; the default cap 72000 seconds is
         // twenty hours.
         addDoubleIncomeTimeValue = PlayerPrefsTools.GetInt(PlayerPrefsTools.PlayerInfo_AddDoubleIncomeTimeValue, 14400);
         maxDoubleIncomeTime = PlayerPrefsTools.GetInt(PlayerPrefsTools.PlayerInfo_MaxDoubleIncomeTime, 72000);
+        // Through the setter, after the cap is read, so it clamps at zero and saves.
+        DoubleIncomeTime = doubleIncomeTime - GameTools.GetOffLineTime();
         // Goes through the setter, which saves the value again and raises OnScienceCoinChange with
         // the current mainland, so GameTools.GetNowMainland must already be valid here.
         ScienceCoin = PlayerPrefsTools.GetInt(PlayerPrefsTools.PlayerInfo_ScienceCoin, 0);

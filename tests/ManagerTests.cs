@@ -139,6 +139,34 @@ public class ManagerTests
     }
 
     [Fact]
+    public void ABoostThatRanOutWhileAwayStaysGoneAndAnAdGivesFourHours()
+    {
+        using (GameRun game = new GameRun())
+        {
+            game.Save("i\tOpenThirdMiner\t1", "i\tPlayerInfo_DoubleIncomeTime_1_1_\t100", "s\tApplication_Quit_Time_\t" + (GameTools.GetTime(true) - 3600));
+            game.Play();
+            var screens = game.Play("show", "tap " + MiningTests.Main + "GroupBottom/btnDouble", "tap DoubleView(Clone)/GroupBackGround/btnVideo", "wait 1", "show");
+            Assert.False(screens[0].ContainsKey(MiningTests.Content + "GroupTop/GroupWarehouse/GroupStrengthenItem/lblAllMultiple"));
+            Assert.Equal("03:59:59", screens[1]["DoubleView(Clone)/GroupBackGround/GroupInfo/lblTime"]);
+        }
+    }
+
+    [Fact]
+    public void TheFarmsIncomeResearchRaisesTheOfflineReward()
+    {
+        using (GameRun game = new GameRun())
+        {
+            game.Save("i\tOpenFourthMiner\t1", "i\tOpenFiveMiner\t1", "i\tOnScienceCoinUnlock\t1", "i\tPlayerInfo_ScienceCoin_1_\t5");
+            string science = "ScienceCoinView(Clone)/";
+            game.Play(MapTests.OpenMap, "wait 1", "tap " + MapTests.Map + "btnScienceCoin", "tap " + science + "GroupScienceCoin/ScienceCoin/ScienceCoinItem1/picBg",
+                "tap " + science + "GroupBottom/btnUnlock", "tap " + science + "btnClose", "tap MapView(Clone)/GroupTop/btnClose", "tap " + MiningTests.Unlock, "wait 1");
+            Away(game, 3600);
+            // Node 1's level 1 adds 0.1: (3600 s × 2 + the start's second's 2) × 1.1.
+            Assert.Equal("7.92K", game.Play("show")[0]["OffLineRewardView(Clone)/GroupBackGround/lblGoldValue"]);
+        }
+    }
+
+    [Fact]
     public void TwoHoursAwayPayTheOfflineRewardTwiceAfterAnAd()
     {
         using (GameRun game = new GameRun())

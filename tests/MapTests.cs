@@ -7,8 +7,8 @@ using Xunit;
 /// </summary>
 public class MapTests
 {
-    private const string Map = "MapView(Clone)/GroupMap/Map/";
-    private const string OpenMap = "tap " + MiningTests.Main + "GroupBottom/Right/btnMap";
+    public const string Map = "MapView(Clone)/GroupMap/Map/";
+    public const string OpenMap = "tap " + MiningTests.Main + "GroupBottom/Right/btnMap";
     private const string Diamonds = MiningTests.Main + "GroupTop/GroupDiamond/picBg/lblValue";
 
     /// <summary>

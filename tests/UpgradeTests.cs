@@ -28,6 +28,9 @@ public class UpgradeTests
             // Levels 2 to 11: 12 + 14.4 + ... + 61.9 = 311.5.
             Assert.Equal("312", screens[2][Level + "GroupLevelUp/LevelGold/lblGoldValue"]);
             Assert.Equal("12", screens[3][Shaft + "btnLevelUp/lbllevel"]);
+            // The x10 preview of the total collection is what level 12 then gives.
+            string total = "LevelUpView(Clone)/GroupBackGround/GroupInfo/LevelUpItemValue(Clone)/GroupValue/";
+            Assert.Equal(screens[3][total + "lblValue"], screens[2][total + "lblAddValue"]);
             Assert.Equal("668", screens[3][MiningTests.Gold]);
             // Level 10's row gives 5 diamonds, and they fly to the top bar.
             Assert.Equal("5", screens[3][Diamonds]);
