@@ -10,6 +10,8 @@ public class MapGroupGold : MonoBehaviour
     Image picIcon;
     /// <summary>资源值</summary>
     Text lblGoldValue;
+    /// <summary>大陆ID</summary>
+    int mainID;
 
     /// <summary>
     /// Binds the child controls on Awake, so RefreshItem can be called right after the object is
@@ -31,6 +33,7 @@ public class MapGroupGold : MonoBehaviour
     {
         // The icon and the amount both depend on the region ID, so each region shows its own
         // currency.
+        this.mainID = mainID;
         picIcon.sprite = ResourceManager.LoadTextureByMainland("UI_Icon_Cu02", mainID);
         lblGoldValue.text = GameTools.GoldToString(Singletons<Playerinfo>.Instance.GetGoldByMainID(mainID));
     }
@@ -51,5 +54,6 @@ public class MapGroupGold : MonoBehaviour
 
     private void OnGoldChange(object value)
     {
+        RefreshItem(mainID);
     }
 }

@@ -458,8 +458,8 @@ public class MapView : ViewBase
     private void OnBtnMineClick(int index)
     {
         // The tapped mine's go button plays in reverse and every other unlocked mine's plays
-        // forward, so at most one shows at a time. The loop reads listData for all 15 slots.
-        for (int i = 0; i < btnMineGoArray.Length; i++)
+        // forward, so at most one shows at a time.
+        for (int i = 0; i < listData.Count; i++)
         {
             if (listData[i].IsUnlock)
             {
@@ -727,7 +727,7 @@ public class MapView : ViewBase
         // for mines that were paid.
         if (gold > 0)
         {
-            Singletons<Playerinfo>.Instance.Gold += gold;
+            Singletons<Playerinfo>.Instance.SetGoldByMainID(mainlandData.Data.ID, Singletons<Playerinfo>.Instance.GetGoldByMainID(mainlandData.Data.ID) + gold);
         }
         mainlandData = null;
         Singletons<ViewManager>.Instance.OpenView<WindownBoxView>(WindowBoxType.GroupVideoCollect);

@@ -157,7 +157,8 @@ public static  class  PlayerPrefsTools
 
     public static string PlayerInfo__ResetGameCountByMine(int mineID)
     {
-        return "PlayerInfo_ResetGameCount_" + GameTools.GetNowMainland.Data.ID + "_" + mineID + "_";
+        // The mine's own mainland, so a mine reset from another mainland keeps its count.
+        return "PlayerInfo_ResetGameCount_" + GameTools.GetMineByID(mineID).MainlandId + "_" + mineID + "_";
     }
 
     //保存矿井离线标志

@@ -45,10 +45,9 @@ public class Playerinfo : Singletons<Playerinfo> {
     public void Init()
     {
         gold = PlayerPrefsTools.GetDouble(PlayerPrefsTools.PlayerInfo_Gold, 10);
-        // Overwrites the stored gold of main areas 2 and 3 with fixed starting values on every
-        // Init, whatever was saved for them before.
-        SetGoldByMainID(2, 13);
-        SetGoldByMainID(3, 20);
+        // Main areas 2 and 3 start with 13 and 20; their saved gold stays.
+        SetGoldByMainID(2, PlayerPrefsTools.GetDouble(PlayerPrefsTools.PlayerInfo_GoldByMain(2), 13));
+        SetGoldByMainID(3, PlayerPrefsTools.GetDouble(PlayerPrefsTools.PlayerInfo_GoldByMain(3), 20));
         diamond = PlayerPrefsTools.GetInt("PlayerInfo_Diamond_", 0);
         resetGameCount = PlayerPrefsTools.GetInt(PlayerPrefsTools.PlayerInfo_ResetGameCount, 0);
         doubleIncomeTime = PlayerPrefsTools.GetInt(PlayerPrefsTools.PlayerInfo_DoubleIncomeTime, 0);
@@ -115,7 +114,14 @@ public class Playerinfo : Singletons<Playerinfo> {
 
     public void SetGoldByMainID(int mainId,double value)
     {
+        // The current mainland's gold goes through Gold, so the field and the screens follow.
+        if (mainId == GameTools.GetNowMainland.Data.ID)
+        {
+            Gold = value;
+            return;
+        }
         PlayerPrefsTools.SetData(PlayerPrefsTools.PlayerInfo_GoldByMain(mainId), value);
+        EventDispatcher.Instance.InvokeTrigger("OnGoldChange", gold);
     }
 
 
@@ -375,9 +381,9 @@ public class Playerinfo : Singletons<Playerinfo> {
     }
 
     /// <summary>
-    /// Refunds spent research coins: clears saved research progress, rebuilds it from the data
-    /// tables, then moves each mainland's consumed total back into its balance. Only mainlands 1 to
-    /// 3 are handled.
+    /// Refunds spent research coins: clears saved research progress and its effects, rebuilds it
+    /// from the data tables, then moves each mainland's consumed total back into its balance. Only
+    /// mainlands 1 to 3 are handled.
     /// </summary>
     public void ResetScienceCoin()
     {
@@ -396,6 +402,12 @@ public class Playerinfo : Singletons<Playerinfo> {
         AddConsumeScienceCoin(1, -coin1);
         AddConsumeScienceCoin(2, -coin2);
         AddConsumeScienceCoin(3, -coin3);
+        // The effects go back to their start, in memory and in the save.
+        PlayerPrefsTools.SetData("ScienceCoinAttribute", string.Empty);
+        scienceCoinAttribute = new ScienceCoinAttribute();
+        IncomeMultiple = 2;
+        AddDoubleIncomeTimeValue = GameConfigs.NormalAddDoubleIncomeTimeValue;
+        MaxDoubleIncomeTime = GameConfigs.NormalMaxDoubleIncomeTime;
     }
 
     /// <summary>

@@ -95,9 +95,7 @@ public class RestartGameView : ViewBase
 
             lblNowMultiple.text = Data.Data.ResetMultiple + "x";
             lblNextMultiple.text = nextData.Data.ResetMultiple + "x";
-            // The diamond label reads data (current row) while the click handler grants nextData's
-            // RewardDiamond, so the two can differ.
-            lblDiamond.text = data.Data.RewardDiamond.ToString();
+            lblDiamond.text = nextData.Data.RewardDiamond.ToString();
             lblGoldValue.text = GameTools.GoldToString(nextData.ResetSpend);
 
             // Set here as well as in OnGoldChange because the gold event only fires on later

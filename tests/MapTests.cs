@@ -40,6 +40,25 @@ public class MapTests
     }
 
     [Fact]
+    public void ACollectOnTheSecondMainlandPaysTheFirstAndTheMapFollows()
+    {
+        // Mine 2 and mainland 2 take all but the first shaft's earnings.
+        using (GameRun game = WithMap(1005010))
+        {
+            game.Play("tap " + MiningTests.Unlock, "wait 1", OpenMap, "wait 1", "tap " + Map + "GroupMainland1/btnMine2/btnUnlock", "wait 3",
+                OpenMap, "wait 1", "tap " + Map + "GroupMainland2/btnUnlock", "wait 1");
+            ManagerTests.Away(game, 3600);
+            var screen = game.Play(OpenMap, "wait 1", "tap " + Map + "GroupMainland1/btnMine1", "tap MapView(Clone)/GroupCollect/btnCollect",
+                "tap MapView(Clone)/GroupCollect/picBg/Scroll View/Viewport/Content/GroupCollectItem(Clone)/GroupButton/btnCollect", "wait 1", "show")[0];
+            // Mine 1's shaft earned 2 gold a second for the hour and the seconds between the starts.
+            string gold = "MapView(Clone)/GroupTop/picBg/MapGroupGold(Clone)";
+            Assert.StartsWith("7.2", screen[gold + "/picBg/lblValue"]);
+            Assert.Equal("13", screen[gold + "#2/picBg/lblValue"]);
+            Assert.Equal("13", screen[MiningTests.Gold]);
+        }
+    }
+
+    [Fact]
     public void AMainlandOpensOnlyOnceEveryMineThatPaysForItIsOpen()
     {
         using (GameRun game = WithMap(2000000))
@@ -94,6 +113,41 @@ public class MapTests
 [Collection("in-process")]
 public class MapRulesTests
 {
+    [Fact]
+    public void AMainlandsSavedGoldStaysAtTheNextStart()
+    {
+        Singletons<Playerinfo>.Instance.SetGoldByMainID(2, 40000);
+        Singletons<Playerinfo>.Instance.Init();
+        Assert.Equal(40000, Singletons<Playerinfo>.Instance.GetGoldByMainID(2));
+        Assert.Equal(20, Singletons<Playerinfo>.Instance.GetGoldByMainID(3));
+    }
+
+    [Fact]
+    public void AMinesResetCountIsReadOnItsOwnMainland()
+    {
+        Singletons<Playerinfo>.Instance.SetResetGameCount(3, 1);
+        var mainlands = Singletons<DataModuleManger>.Instance.GetDataModule<MainlandDataModule>().listData;
+        mainlands[0].IsNow = false;
+        mainlands[1].IsNow = true;
+        int count = Singletons<Playerinfo>.Instance.GetResetGameCount(3);
+        mainlands[1].IsNow = false;
+        mainlands[0].IsNow = true;
+        Assert.Equal(1, count);
+    }
+
+    [Fact]
+    public void AResearchResetUndoesItsEffects()
+    {
+        Playerinfo info = Singletons<Playerinfo>.Instance;
+        info.listScienceCoinData[0].Level++;
+        info.SaveScienceCoinData();
+        Assert.Equal(0.1f, info.ScienceCoinAttribute.DicMineIncome[1], 3);
+        info.ResetScienceCoin();
+        Assert.Equal(0, info.ScienceCoinAttribute.DicMineIncome[1]);
+        Assert.Equal(0, new ScienceCoinAttribute().DicMineIncome[1]);
+        Assert.Equal(0, info.listScienceCoinData[0].Level);
+    }
+
     [Fact]
     public void ResearchEffectsAreSavedAndReadBack()
     {
