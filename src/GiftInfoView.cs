@@ -95,11 +95,19 @@ public class GiftInfoView : ViewBase
                 haveInfoArray[i].obj.SetActive(true);
                 switch (data.listReward[i].rewardType)
                 {
-                    // Admin, Box and ScienceCoin rows are set active but their icon and text are
-                    // left untouched.
+                    // Admin, Box and ScienceCoin rows show their table's icon and name, with the
+                    // count in lblNum.
                     case RewardType.Admin:
+                        var admin = Singletons<DataModuleManger>.Instance.GetDataModule<AdministratorsDataModule>().GetDataByID(data.listReward[i].itemId);
+                        haveInfoArray[i].picIcon.sprite = ResourceManager.LoadTexture(admin.Data.Icon);
+                        haveInfoArray[i].lblInfo.text = admin.Data.Name;
+                        haveInfoArray[i].lblNum.text = data.listReward[i].num.ToString();
                         break;
                     case RewardType.Box:
+                        var box = Singletons<DataModuleManger>.Instance.GetDataModule<BoxItemDataModule>().GetDataByID(data.listReward[i].itemId);
+                        haveInfoArray[i].picIcon.sprite = ResourceManager.LoadTexture(box.Data.Icon);
+                        haveInfoArray[i].lblInfo.text = box.Data.Name;
+                        haveInfoArray[i].lblNum.text = data.listReward[i].num.ToString();
                         break;
                     case RewardType.Diamond:
                         haveInfoArray[i].picIcon.sprite = ResourceManager.LoadTexture("UI_Icon_Cu01");
@@ -115,6 +123,10 @@ public class GiftInfoView : ViewBase
                         haveInfoArray[i].lblInfo.text = GameTools.GoldToString(gold) + " Cash";
                         break;
                     case RewardType.ScienceCoin:
+                        var item = Singletons<DataModuleManger>.Instance.GetDataModule<ItemDataModule>().GetDataByID(data.listReward[i].itemId);
+                        haveInfoArray[i].picIcon.sprite = ResourceManager.LoadTexture(item.Data.Icon);
+                        haveInfoArray[i].lblInfo.text = item.Data.Name;
+                        haveInfoArray[i].lblNum.text = data.listReward[i].num.ToString();
                         break;
                     case RewardType.StrengthenItem:
                         var data1 = Singletons<DataModuleManger>.Instance.GetDataModule<StrengthenItemDataModule>().GetDataByID(data.listReward[i].itemId);

@@ -774,8 +774,8 @@ public static class NumericalFormula
             }
 
             // With no card bonus, the multiplier starts at 1, so the science income bonus below is
-            // added on top of 1 rather than 0. For example, cards 0.5 and 0.3 with income 0.2 give
-            // 1.0. No cards with income 0.2 gives 1.2.
+            // added on top of 1 rather than 0. For example, cards 1.1 and 1.2 with income 0.2 give
+            // 2.5. No cards with income 0.2 gives 1.2.
             if (childValue == 0f)
             {
                 childValue = 1f;

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -91,15 +92,16 @@ public class StrengthenItemView : ViewBase
     }
 
     /// <summary>
-    /// Shows either the empty-state group or the running list, never both, driven by the count of
-    /// entries in DicUseStrengthenItem.
+    /// Shows either the empty-state group or the running list, never both, driven by whether a
+    /// boost in DicUseStrengthenItem has time left (an ended one stays at 0).
     /// </summary>
     private void RefreshUseItem()
     {
-        groupNoUseItem.gameObject.SetActive(Singletons<Playerinfo>.Instance.DicUseStrengthenItem.Count <= 0);
+        bool isUse = Singletons<Playerinfo>.Instance.DicUseStrengthenItem.Values.Any(time => time > 0);
+        groupNoUseItem.gameObject.SetActive(!isUse);
 
-        groupUseItem.gameObject.SetActive(Singletons<Playerinfo>.Instance.DicUseStrengthenItem.Count > 0);
-        if (Singletons<Playerinfo>.Instance.DicUseStrengthenItem.Count > 0)
+        groupUseItem.gameObject.SetActive(isUse);
+        if (isUse)
         {
             // Rows are pooled: all are hidden first, then reused in order, and a new one is
             // instantiated only when the pool runs out, so rows are never destroyed.

@@ -322,8 +322,8 @@ public class WarehouseItem : MonoBehaviour
             }
         }
         // When no card bonus applies, the card factor becomes 1 so it does not zero the gold. For
-        // example, no card bonus and a mine income of 0.2 give ×1.2, while a card total of 0.5 and
-        // 0.2 give ×0.7.
+        // example, no card bonus and a mine income of 0.2 give ×1.2, while a card total of 1.1 and
+        // 0.2 give ×1.3.
         if (additionalAdditionalValue == 0)
         {
             additionalAdditionalValue = 1;

@@ -27,6 +27,18 @@ public class CardTests
         return game;
     }
 
+    /// <summary>
+    /// A save as the tenth shaft leaves it: the three starters owned at level 1 and in use, the
+    /// farmer's as given.
+    /// </summary>
+    private static GameRun WithStarters(string farmer, params string[] more)
+    {
+        string cards = string.Concat(Enumerable.Range(1001, 30).Select(id => id == 1001 ? farmer : id % 10 == 1 ? id + ";1;2;1;1|" : id + ";0;0;0;0|"));
+        GameRun game = new GameRun();
+        game.Save(new[] { "i\tOpenTenMiner\t1", "s\tPlayerInfo_ListRoleCard_\t" + cards }.Concat(more).ToArray());
+        return game;
+    }
+
     [Fact]
     public void AnOpenedBoxIsSpentAndItsCardsAreOwned()
     {
@@ -36,7 +48,7 @@ public class CardTests
             var screens = game.Play("tap " + MiningTests.Main + "GroupButton/btnBox", "show", "tap " + Box, "wait 1", "show");
             Assert.Equal("2", screens[0][Box + "/picNum/lblNum"]);
             Assert.Equal("1", screens[1][Box + "/picNum/lblNum"]);
-            // Before the box guide is done a box gives its three starter cards, each now owned.
+            // Before the box guide is done a box gives the guide's three cards, each now owned.
             foreach (string tile in new[] { Tile, Tile + "#2", Tile + "#3" })
             {
                 Assert.Equal("Lv.1", screens[1][tile + "/picLevel/lblLevel"]);
@@ -47,12 +59,44 @@ public class CardTests
     }
 
     [Fact]
+    public void TheGuidesBoxGivesACardToPutToUseThenBoxesDealTheirGrades()
+    {
+        using (GameRun game = WithStarters("1001;1;2;1;1|", "s\tPlayerInfo_BoxItem_\t2002,2;", "s\tPlayerInfo_Gold_1_\t1000"))
+        {
+            string openBox = "tap " + MiningTests.Main + "GroupButton/btnBox";
+            var screens = game.Play(openBox, "tap " + Box, "wait 1", "tap OpenBoxView(Clone)/picMask", "tap " + MiningTests.Unlock, "wait 1",
+                "tap " + MiningTests.Shaft + "btnLevelUp", "tap LevelUpView(Clone)/GroupBackGround/GroupTop/GroupHead/picIconBg/picIcon",
+                "tap RoleCardView(Clone)/GroupLock/btnUnlock", "tap " + Cards + "RoleCardItem2/btnSelect", "show",
+                "tap RoleCardView(Clone)/GroupBottom/btnStart", "tap RoleCardView(Clone)/btnClose", openBox, "tap " + Box, "wait 1", "show");
+            // The guide's farmer card 1005 is owned and free to use.
+            Assert.Equal("Level 1", screens[0][Cards + "RoleCardItem2/picLevel/lblLevel"]);
+            Assert.Equal("[button]", screens[0]["RoleCardView(Clone)/GroupBottom/btnStart"]);
+            // The rare box: two rare cards and, this time, an epic one, all new.
+            foreach (string tile in new[] { Tile, Tile + "#2", Tile + "#3" })
+            {
+                Assert.Equal("1/2", screens[1][tile + "/sldNum/lblNum"]);
+            }
+        }
+    }
+
+    [Fact]
+    public void ALevelTwoCardRaisesTheIncome()
+    {
+        using (GameRun game = WithStarters("1001;0;4;2;1|"))
+        {
+            var screen = game.Play(MiningTests.FirstTrip.Append("show").ToArray())[0];
+            // The farmer's level 2 loads 20 × 1.2, and its row raises the income × 1.1.
+            Assert.Equal("26", screen[MiningTests.Gold]);
+        }
+    }
+
+    [Fact]
     public void DuplicatesLevelACardUp()
     {
-        using (GameRun game = WithCards("s\tPlayerInfo_BoxItem_\t2001,1;"))
+        using (GameRun game = WithCards("s\tPlayerInfo_BoxItem_\t2001,1;", "i\tGuideID_11_\t1"))
         {
             var screen = game.Play("tap " + MiningTests.Main + "GroupButton/btnBox", "tap " + Box, "wait 1", "show")[0];
-            // A second piece fills level 1's two; level 2 needs four.
+            // The common box deals the starters: a second piece fills level 1's two; level 2 needs four.
             Assert.Equal("Lv.2", screen[Tile + "/picLevel/lblLevel"]);
             Assert.Equal("0/4", screen[Tile + "/sldNum/lblNum"]);
         }
