@@ -610,15 +610,9 @@ public class MainView : ViewBase
             yield return null;
             string bjServerTimeStr = www.text.Split('=')[1];
             long bjServerTime = long.Parse(bjServerTimeStr);
-            DateTime dtStart = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
+            DateTime dtStart = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
             System.TimeSpan ts = new System.TimeSpan(bjServerTime * TimeSpan.TicksPerMillisecond);
-            DateTime serverBJTime = dtStart.Add(ts);//北京时间
-            DateTime serverWorldTime = serverBJTime.AddHours(-8);//格林威治时间
-            //获取本地时间和世界标准时间之间的差值
-            long local = GameTools.GetTime(true,true);
-            long world = GameTools.GetTime(true, false);
-            long timeSpan = local - world;//获取时间差
-            localServerTime = serverWorldTime.AddSeconds(timeSpan);//返回本地时间
+            localServerTime = dtStart.Add(ts).ToLocalTime();//返回本地时间
             string nowDay = localServerTime.ToString("d");
             bool isToDayLogin = PlayerPrefsTools.HasKey("LoginDay_" + nowDay);
             if (isToDayLogin == false)
@@ -673,14 +667,9 @@ public class MainView : ViewBase
             yield return null;
             string bjServerTimeStr = www.text.Split('=')[1];
             long bjServerTime = long.Parse(bjServerTimeStr);
-            DateTime dtStart = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
+            DateTime dtStart = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
             System.TimeSpan ts = new System.TimeSpan(bjServerTime * TimeSpan.TicksPerMillisecond);
-            DateTime serverBJTime = dtStart.Add(ts);
-            DateTime serverWorldTime = serverBJTime.AddHours(-8);
-            long local = GameTools.GetTime(true, true);
-            long world = GameTools.GetTime(true, false);
-            long timeSpan = local - world;
-            localServerTime = serverWorldTime.AddSeconds(timeSpan);
+            localServerTime = dtStart.Add(ts).ToLocalTime();//返回本地时间
             nowDay = localServerTime.ToString("d");
             bool isToDayLogin = PlayerPrefsTools.HasKey("ToDayDiamondGiftDay" + nowDay);
             if (isToDayLogin == false)

@@ -69,6 +69,8 @@ public class PaymentManager : MonoBehaviour
                 break;
             case 8:
                 Singletons<Playerinfo>.Instance.IsBuyDiamondGift = true;
+                // The card's button shows at once when today's diamonds are due.
+                Singletons<ViewManager>.Instance.GetView<MainView>().ServerTimeByDiamond();
                 break;
             case 9:
                 Singletons<Playerinfo>.Instance.IsBuyStrengthenItemGift = true;

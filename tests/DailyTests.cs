@@ -1,5 +1,10 @@
+using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -10,6 +15,7 @@ public class DailyTests
 {
     private const string Daily = "DailyRewardView(Clone)/GroupBackGround/GroupList/";
     private const string DailyButton = MiningTests.Main + "GroupButton/btnDailyReward";
+    private const string Diamonds = MiningTests.Main + "GroupTop/GroupDiamond/picBg/lblValue";
 
     [Fact]
     public void ADaysRewardIsCollectedOnceAndTheNextDayBringsTheNext()
@@ -32,7 +38,54 @@ public class DailyTests
             File.WriteAllLines(game.Prefs, File.ReadAllLines(game.Prefs).Where(l => !l.Contains("\tLoginDay_")));
             var next = game.Play("wait 1", "tap " + Daily + "btnCollect", "show")[0];
             // Day 2 gives 50 diamonds.
-            Assert.Equal("50", next[MiningTests.Main + "GroupTop/GroupDiamond/picBg/lblValue"]);
+            Assert.Equal("50", next[Diamonds]);
+        }
+    }
+
+    [Fact]
+    public void TheDayIsTheLocalDateOfTheServersTime()
+    {
+        // 20:00 UTC on 13 December is 10:00 that day at UTC-10.
+        long answer = new DateTimeOffset(2026, 12, 13, 20, 0, 0, TimeSpan.Zero).ToUnixTimeMilliseconds();
+        TcpListener server = new TcpListener(IPAddress.Loopback, 0);
+        server.Start();
+        Task.Run(() =>
+        {
+            while (true)
+            {
+                using (TcpClient client = server.AcceptTcpClient())
+                using (NetworkStream stream = client.GetStream())
+                {
+                    stream.Read(new byte[4096], 0, 4096);
+                    string body = "0=" + answer;
+                    byte[] reply = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n" + body);
+                    stream.Write(reply, 0, reply.Length);
+                }
+            }
+        });
+        using (GameRun game = new GameRun())
+        {
+            game.Save("i\tOpenFourthMiner\t1");
+            game.Environment["TZ"] = "Etc/GMT+10";
+            game.Environment["http_proxy"] = "http://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port;
+            game.Play("wait 1");
+            Assert.Contains(File.ReadAllLines(game.Prefs), line => line.Contains("\tLoginDay_" + new DateTime(2026, 12, 13).ToString("d") + "\t"));
+        }
+        server.Stop();
+    }
+
+    [Fact]
+    public void TheCardsDiamondsTakenTodayAreNotOfferedAgainAfterARestart()
+    {
+        using (GameRun game = new GameRun())
+        {
+            game.Save("i\tIsBuyDiamondGift\t1");
+            string button = MiningTests.Main + "GroupButton/btnDiamondGift";
+            var first = game.Play("wait 1", "tap " + button, "tap DailyDiamondView(Clone)/GroupBackGround/btnYes", "show");
+            var again = game.Play("wait 1", "show")[0];
+            Assert.Equal("100", first[0][Diamonds]);
+            Assert.False(again.ContainsKey(button));
+            Assert.Equal("100", again[Diamonds]);
         }
     }
 
@@ -72,8 +125,7 @@ public class DailyRulesTests
         {
             AppStore.SetPaid(false);
         }
-        // The main screen asks the time server for today once it opens.
-        main.OnOpen();
+        // The purchase asks the time server for today.
         Engine.Run(1);
         Assert.True(main.btnDiamondGift.gameObject.activeSelf);
 

@@ -14,6 +14,11 @@ public sealed class GameRun : IDisposable
     public readonly string Prefs = Path.Combine(Path.GetTempPath(), "game-" + Guid.NewGuid().ToString("N") + ".txt");
 
     /// <summary>
+    /// Variables the game starts with beside the start command's (e.g. TZ, or another http_proxy).
+    /// </summary>
+    public readonly Dictionary<string, string> Environment = new Dictionary<string, string>();
+
+    /// <summary>
     /// The time-server replacement, as the start command runs it, shared by every game of the run.
     /// </summary>
     public static readonly Lazy<string> TimeServer = new Lazy<string>(() =>
@@ -53,6 +58,10 @@ public sealed class GameRun : IDisposable
         start.ArgumentList.Add("--seed");
         start.ArgumentList.Add("7");
         start.Environment["http_proxy"] = TimeServer.Value;
+        foreach (KeyValuePair<string, string> pair in Environment)
+        {
+            start.Environment[pair.Key] = pair.Value;
+        }
         using (Process process = Process.Start(start))
         {
             var error = process.StandardError.ReadToEndAsync();
