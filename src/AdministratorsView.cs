@@ -145,7 +145,9 @@ public class AdministratorsView : ViewBase
     void OnGoldChange(object value)
     {
         // On only below the hire limit and with the gold.
-        btnCreateAdmin.interactable = GameTools.GetNowActor<Actor>(actorType).ListAdmin.Count < 100 && Singletons<Playerinfo>.Instance.Gold >= createAdminSpend;
+        bool canCreateAdmin = GameTools.GetNowActor<Actor>(actorType).ListAdmin.Count < 100;
+        lblCreateAdminText.text = canCreateAdmin ? "Hire manager" : "Upper limit";
+        btnCreateAdmin.interactable = canCreateAdmin && Singletons<Playerinfo>.Instance.Gold >= createAdminSpend;
     }
 
     /// <summary>
@@ -243,9 +245,6 @@ public class AdministratorsView : ViewBase
 
         // Cleared only after the list is built, because OnGoToCenter reads it during the refresh.
         createAdmin = null;
-
-        bool canCreateAdmin = GameTools.GetNowActor<Actor>(actorType).ListAdmin.Count < 100;
-        lblCreateAdminText.text = canCreateAdmin ? "Hire manager" : "Upper limit";
 
         OnGoldChange(null);
     }

@@ -14,26 +14,19 @@ public class CardTests
     private const string Cards = "RoleCardView(Clone)/GroupInfo/GroupCard/CardList/";
 
     /// <summary>
-    /// A save past the tenth shaft with every role card: the three starters owned at level 1 (one
-    /// piece of two) and in use, the rare farmer 1002 owned (the fifth slot, after the four common
-    /// farmers), the rest locked.
+    /// The rare farmer 1002 owned (the fifth slot, after the four common farmers), not in use.
     /// </summary>
-    private static GameRun WithCards(params string[] more)
-    {
-        string cards = string.Concat(Enumerable.Range(1001, 30).Select(id =>
-            id % 10 == 1 ? id + ";1;2;1;1|" : id == 1002 ? id + ";0;2;1;0|" : id + ";0;0;0;0|"));
-        GameRun game = new GameRun();
-        game.Save(new[] { "i\tOpenTenMiner\t1", "s\tPlayerInfo_ListRoleCard_\t" + cards }.Concat(more).ToArray());
-        return game;
-    }
+    private const string RareFarmer = "1002;0;2;1;0|";
 
     /// <summary>
-    /// A save as the tenth shaft leaves it: the three starters owned at level 1 and in use, the
-    /// farmer's as given.
+    /// A save past the tenth shaft with every role card: the three starters owned at level 1 (one
+    /// piece of two) and in use, the rest locked, but for the one card given in its save form.
     /// </summary>
-    private static GameRun WithStarters(string farmer, params string[] more)
+    private static GameRun WithCards(string card, params string[] more)
     {
-        string cards = string.Concat(Enumerable.Range(1001, 30).Select(id => id == 1001 ? farmer : id % 10 == 1 ? id + ";1;2;1;1|" : id + ";0;0;0;0|"));
+        string given = card.Split(';')[0];
+        string cards = string.Concat(Enumerable.Range(1001, 30).Select(id =>
+            id.ToString() == given ? card : id % 10 == 1 ? id + ";1;2;1;1|" : id + ";0;0;0;0|"));
         GameRun game = new GameRun();
         game.Save(new[] { "i\tOpenTenMiner\t1", "s\tPlayerInfo_ListRoleCard_\t" + cards }.Concat(more).ToArray());
         return game;
@@ -61,7 +54,7 @@ public class CardTests
     [Fact]
     public void TheGuidesBoxGivesACardToPutToUseThenBoxesDealTheirGrades()
     {
-        using (GameRun game = WithStarters("1001;1;2;1;1|", "s\tPlayerInfo_BoxItem_\t2002,2;", "s\tPlayerInfo_Gold_1_\t1000"))
+        using (GameRun game = WithCards("1001;1;2;1;1|", "s\tPlayerInfo_BoxItem_\t2002,2;", "s\tPlayerInfo_Gold_1_\t1000"))
         {
             string openBox = "tap " + MiningTests.Main + "GroupButton/btnBox";
             var screens = game.Play(openBox, "tap " + Box, "wait 1", "tap OpenBoxView(Clone)/picMask", "tap " + MiningTests.Unlock, "wait 1",
@@ -82,7 +75,7 @@ public class CardTests
     [Fact]
     public void ALevelTwoCardRaisesTheIncome()
     {
-        using (GameRun game = WithStarters("1001;0;4;2;1|"))
+        using (GameRun game = WithCards("1001;0;4;2;1|"))
         {
             var screen = game.Play(MiningTests.FirstTrip.Append("show").ToArray())[0];
             // The farmer's level 2 loads 20 × 1.2, and its row raises the income × 1.1.
@@ -93,7 +86,7 @@ public class CardTests
     [Fact]
     public void DuplicatesLevelACardUp()
     {
-        using (GameRun game = WithCards("s\tPlayerInfo_BoxItem_\t2001,1;", "i\tGuideID_11_\t1"))
+        using (GameRun game = WithCards(RareFarmer, "s\tPlayerInfo_BoxItem_\t2001,1;", "i\tGuideID_11_\t1"))
         {
             var screen = game.Play("tap " + MiningTests.Main + "GroupButton/btnBox", "tap " + Box, "wait 1", "show")[0];
             // The common box deals the starters: a second piece fills level 1's two; level 2 needs four.
@@ -105,7 +98,7 @@ public class CardTests
     [Fact]
     public void ACardChosenForFarmersGivesItsLevelsBonus()
     {
-        using (GameRun game = WithCards())
+        using (GameRun game = WithCards(RareFarmer))
         {
             var screens = game.Play(new[] { "tap " + MiningTests.Unlock, "wait 1",
                 "tap " + MiningTests.Shaft + "btnLevelUp", "tap LevelUpView(Clone)/GroupBackGround/GroupTop/GroupHead/picIconBg/picIcon",

@@ -25,6 +25,14 @@ public class ManagerTests
     }
 
     /// <summary>
+    /// The idle list's nth manager (from 2).
+    /// </summary>
+    private static string IdleItem(int n)
+    {
+        return Idle.Replace("Item(Clone)/", "Item(Clone)#" + n + "/");
+    }
+
+    /// <summary>
     /// Moves the save's quit times that many seconds back, as if the player had been away.
     /// </summary>
     public static void Away(GameRun game, int seconds)
@@ -117,11 +125,11 @@ public class ManagerTests
         {
             // Dan works; Cleo, Cleo, Ben and four Dans wait. Ben is sold, Ann is hired and assigned.
             string[] hires = Enumerable.Repeat("tap " + Hire, 8).ToArray();
-            game.Play(Managers(hires).Concat(new[] { "tap " + Idle.Replace("Item(Clone)/", "Item(Clone)#3/") + "btnSell",
-                "tap " + View + "GroupSell/picBg/GroupButton/btnHalfSell", "tap " + Hire, "tap " + Idle.Replace("Item(Clone)/", "Item(Clone)#7/") + "btnWorkState" }).ToArray());
+            game.Play(Managers(hires).Concat(new[] { "tap " + IdleItem(3) + "btnSell",
+                "tap " + View + "GroupSell/picBg/GroupButton/btnHalfSell", "tap " + Hire, "tap " + IdleItem(7) + "btnWorkState" }).ToArray());
             var screen = game.Play("tap " + Admin + "btnAdmin", "show")[0];
             Assert.Equal("Ann", screen[Working + "lblName"]);
-            Assert.Equal("Dan", screen[Idle.Replace("Item(Clone)/", "Item(Clone)#7/") + "lblName"]);
+            Assert.Equal("Dan", screen[IdleItem(7) + "lblName"]);
         }
     }
 
