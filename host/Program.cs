@@ -12,8 +12,6 @@ internal static class Program
 {
     private static int Main(string[] args)
     {
-        CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
-        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         for (int i = 0; i + 1 < args.Length; i += 2)
         {
             if (args[i] == "--prefs")

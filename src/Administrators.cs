@@ -1,3 +1,4 @@
+using System.Globalization;
 using System;
 using UnityEngine;
 
@@ -174,7 +175,7 @@ public class Administrators
         string adminid = AdminId + ",";
         string tempid = AdministratorsTemp.Data.ID + ",";
         string isworking = IsWork ? "1," : "0,";
-        string sprice = SellPrice + ",";
+        string sprice = SellPrice.ToString(CultureInfo.InvariantCulture) + ",";
         string skillcd = SkillCD + ",";
         string skilltime = SkillTime + ",";
         // Every field ends with a comma, so the split gives 7 parts and the last one is empty.
@@ -195,22 +196,20 @@ public class Administrators
             // This lookup takes no actor type, unlike the constructor, which passes one.
             administratorsTemp = Singletons<DataModuleManger>.Instance.GetDataModule<AdministratorsDataModule>().GetDataByID(int.Parse(arrStr_[1]));
             this.isWork = arrStr_[2] == "1";
-            this.SellPrice = double.Parse(arrStr_[3]);
-            // The skill time is restored before the cooldown on purpose. If the offline time
-            // drains it to 0, the setter starts a full cooldown, and the saved cooldown then
-            // overwrites it.
-            skillTime = int.Parse(arrStr_[5]);
-            if (SkillTime >0)
-            {
-                SkillTime -= GameTools.GetOffLineTime(mineID,mainlandID);
-            }
-
-            // The raw saved cooldown replaces whatever the skill-time setter set, and then the
-            // offline time is taken off it.
+            this.SellPrice = double.Parse(arrStr_[3], CultureInfo.InvariantCulture);
+            // The saved cooldown is restored before the skill time, and the offline time is taken
+            // off it.
             skillCD = int.Parse(arrStr_[4]);
             if (SkillCD >0)
             {
                 SkillCD -= GameTools.GetOffLineTime(mineID, mainlandID);
+            }
+
+            // If the offline time drains the skill time to 0, the setter starts a full cooldown.
+            skillTime = int.Parse(arrStr_[5]);
+            if (SkillTime >0)
+            {
+                SkillTime -= GameTools.GetOffLineTime(mineID,mainlandID);
             }
             
         }

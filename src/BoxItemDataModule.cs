@@ -1,3 +1,4 @@
+using System.Globalization;
 using System;
 using System.Collections.Generic;
 using LocalModels.Bean;
@@ -89,7 +90,7 @@ public class BoxItemDataItem : DataItemBase
             // still throws.
             if (temp2.Length == 3)
             {
-                float probability = float.Parse(temp2[0]);
+                float probability = float.Parse(temp2[0], CultureInfo.InvariantCulture);
                 GradeType cardType = (GradeType)int.Parse(temp2[1]);
                 int num = int.Parse(temp2[2]);
                 BoxData boxData = new BoxData(probability, cardType, num);
@@ -106,7 +107,7 @@ public class BoxItemDataItem : DataItemBase
             temp4 = temp3[i].Split(',');
             if (temp4.Length == 3)
             {
-                float probability = float.Parse(temp4[0]);
+                float probability = float.Parse(temp4[0], CultureInfo.InvariantCulture);
                 GradeType cardType = (GradeType)int.Parse(temp4[1]);
                 int num = int.Parse(temp4[2]);
                 BoxData boxData = new BoxData(probability, cardType, num);

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -144,13 +145,13 @@ public class ElevatorWorker : Actor
     /// </summary>
     public string GetSaveStr()
     {
-        string s = NowLoadVlaue + "|";
+        string s = NowLoadVlaue.ToString(CultureInfo.InvariantCulture) + "|";
         string nullstr = "NULL" + "|";       
         if (NowWorkAdmin != null)
         {
             nullstr = NowWorkAdmin.AdminId + "|";
         }
-        string st = CumulativeLoadValue.ToString();
+        string st = CumulativeLoadValue.ToString(CultureInfo.InvariantCulture);
         // The full layout is admins|level|count|load|adminID-or-NULL|cumulative, so the fields are
         // at indices 3 to 5.
         string str = base.GetSaveStr() + "|" + s + nullstr + st;
@@ -170,7 +171,7 @@ public class ElevatorWorker : Actor
             s = arr[3];
             n = arr[4];
             c = arr[5];
-            NowLoadVlaue = double.Parse(s);
+            NowLoadVlaue = double.Parse(s, CultureInfo.InvariantCulture);
             if (n == "NULL")
             {
                 NowWorkAdmin = null;
@@ -184,7 +185,7 @@ public class ElevatorWorker : Actor
             }
             if (c!=string.Empty)
             {
-                CumulativeLoadValue = double.Parse(c);
+                CumulativeLoadValue = double.Parse(c, CultureInfo.InvariantCulture);
             }
         }
     }

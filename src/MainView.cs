@@ -330,7 +330,8 @@ public class MainView : ViewBase
             offlineGold += timeValue * listValue[i][0] * scendGold;
         }
         //-------------员工卡牌-----------------
-        float fValue = 0;
+        // Each card's income factor adds its part above 1 to a base of 1.
+        float fValue = 1;
         ActorType[] worker = new ActorType[] { ActorType.MiningArea, ActorType.ElevatorWorker, ActorType.WarehouseWorker };
         if (Singletons<Playerinfo>.Instance.DicNowSelectCard.Count >= 3)
         {
@@ -341,18 +342,14 @@ public class MainView : ViewBase
                     int additionalRound = Singletons<Playerinfo>.Instance.DicNowSelectCard[worker[i]].LevelDataTemp.Data.AdditionalRound;
                     if (additionalRound == 0)
                     {
-                        fValue += Singletons<Playerinfo>.Instance.DicNowSelectCard[worker[i]].LevelDataTemp.Data.AdditionalAdditionalValue;
+                        fValue += Singletons<Playerinfo>.Instance.DicNowSelectCard[worker[i]].LevelDataTemp.Data.AdditionalAdditionalValue - 1f;
                     }
                     else if (additionalRound == GameTools.GetNowMainland.Data.ID)
                     {
-                        fValue += Singletons<Playerinfo>.Instance.DicNowSelectCard[worker[i]].LevelDataTemp.Data.AdditionalAdditionalValue;
+                        fValue += Singletons<Playerinfo>.Instance.DicNowSelectCard[worker[i]].LevelDataTemp.Data.AdditionalAdditionalValue - 1f;
                     }
                 }
             }
-        }
-        if (fValue == 0)
-        {
-            fValue = 1;
         }
         //-------------科技点-------------------
         fValue += Singletons<Playerinfo>.Instance.ScienceCoinAttribute.DicMineIncome[GameTools.GetNowMine.Data.ID];

@@ -1,3 +1,4 @@
+using System.Globalization;
 using LocalModels.Bean;
 using System.Collections.Generic;
 using UnityEngine;
@@ -132,7 +133,7 @@ public class MainlandDataItem:DataItemBase
             }
         }
 
-        unlockValue = double.Parse(Data.UnlockValue);
+        unlockValue = double.Parse(Data.UnlockValue, CultureInfo.InvariantCulture);
 
 
         // Island 1 starts unlocked and current, but a valid save string applied next overrides

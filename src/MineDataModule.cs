@@ -1,3 +1,4 @@
+using System.Globalization;
 using System;
 using System.Collections.Generic;
 using LocalModels.Bean;
@@ -134,12 +135,12 @@ public class MineDataItem:DataItemBase
                 mainlandId = mainland.ID;
             }
         }
-        unlockValue = double.Parse(data.UnlockValue);
+        unlockValue = double.Parse(data.UnlockValue, CultureInfo.InvariantCulture);
         unlockCurrency = (CurrencyType)data.UnlockCurrency;
         useCurrency = (CurrencyType)data.UseCurrency;
-        normalElevatorWorkerUpSpend = double.Parse(data.NormalElevatorWorkerUpSpend);
-        normalMineLevelUpSpend = double.Parse(data.NormalMineLevelUpSpend);
-        normalWarehouseWorkerLevelUpSpend = double.Parse(data.NormalWarehouseWorkerLevelUpSpend);
+        normalElevatorWorkerUpSpend = double.Parse(data.NormalElevatorWorkerUpSpend, CultureInfo.InvariantCulture);
+        normalMineLevelUpSpend = double.Parse(data.NormalMineLevelUpSpend, CultureInfo.InvariantCulture);
+        normalWarehouseWorkerLevelUpSpend = double.Parse(data.NormalWarehouseWorkerLevelUpSpend, CultureInfo.InvariantCulture);
         SetData(saveStr);
         // Mine 1 is always unlocked after loading, whatever the save says.
         if(data.ID==1)

@@ -1,3 +1,4 @@
+using System.Globalization;
 using LocalModels.Bean;
 using System.Collections.Generic;
 
@@ -45,9 +46,9 @@ public class MineLayerInfoDataItem : DataItemBase
     public MineLayerInfoDataItem(MineLayerInfo_Item data)
     {
         this.data = data;
-        unlockSpend = double.Parse(data.UnlockSpend);
+        unlockSpend = double.Parse(data.UnlockSpend, CultureInfo.InvariantCulture);
         isObstacle = data.IsObstacle== 1?true:false;
-        removeObstaclesSpend = double.Parse(data.RemoveObstaclesSpend);
+        removeObstaclesSpend = double.Parse(data.RemoveObstaclesSpend, CultureInfo.InvariantCulture);
     }
 
     public MineLayerInfo_Item Data

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using System;
 
@@ -244,7 +245,7 @@ public class Miner
         string str = Layer.ToString() + ","; //层数
         string str1 = ((int)MineLockType).ToString() + ","; //锁类型
         string str2 = UnLockTime.ToString() + ","; //辅助解锁剩余时间
-        string str3 = CumulativeMine.ToString() + ","; //累计产出煤矿
+        string str3 = CumulativeMine.ToString(CultureInfo.InvariantCulture) + ","; //累计产出煤矿
         string str4 = "NULL" + ","; //现在处理该Miner的Admin
         if (NowWorkAdmin != null)
         {
@@ -266,7 +267,7 @@ public class Miner
             int layer = int.Parse(strs[0]);
             MineLockType mineLockType = (MineLockType)int.Parse(strs[1]);
             int unLockTime = int.Parse(strs[2]);
-            double cumulativeMine = double.Parse(strs[3]);
+            double cumulativeMine = double.Parse(strs[3], CultureInfo.InvariantCulture);
             string nowWorkAdmin = strs[4];
             int level = int.Parse(strs[5]);
 

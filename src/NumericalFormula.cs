@@ -1,6 +1,7 @@
 //---------------------------------------------------------------------
 // 文件功能:游戏公式
 //---------------------------------------------------------------------
+using System.Globalization;
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -261,10 +262,9 @@ public static class NumericalFormula
                 ElevatorWorkerDataItem elevatorWorker = GameTools.GetActorByMine<ElevatorWorker>(ActorType.ElevatorWorker, mineID).GetDataTempByLevel(level);
 
                 // The elevator cycle is 8 plus travel time, where travel is 0.5 + 0.5 × the
-                // current mine's layer count, divided by move speed. The layer count always comes
-                // from the current mine, even when mineID names another one. For example, with 4
-                // layers and speed 1: 8 + 2.5 = 10.5.
-                result = ability / (8f + (0.5f + 0.5f * GameTools.GetNowMine.NowLayerCount) / elevatorWorker.GetMoveSpeed(GameTools.GetActorByMine<ElevatorWorker>(ActorType.ElevatorWorker, mineID).NowWorkAdmin));
+                // mine's layer count, divided by move speed. For example, with 4 layers and speed
+                // 1: 8 + 2.5 = 10.5.
+                result = ability / (8f + (0.5f + 0.5f * GameTools.GetMineByID(mineID).NowLayerCount) / elevatorWorker.GetMoveSpeed(GameTools.GetActorByMine<ElevatorWorker>(ActorType.ElevatorWorker, mineID).NowWorkAdmin));
 
                 break;
             case ActorType.MiningArea:
@@ -749,9 +749,10 @@ public static class NumericalFormula
         {
             result2 = result2 * Playerinfo.Instance.AllMultiple;
 
-            // Card bonuses are added together, not multiplied. A card counts when its round is 0,
-            // meaning any mainland, or when the round matches the current mainland.
-            float childValue = 0f;
+            // Card bonuses are added together, not multiplied: each card's income factor adds its
+            // part above 1 to a base of 1. A card counts when its round is 0, meaning any mainland,
+            // or when the round matches the current mainland.
+            float childValue = 1f;
             ActorType[] admins = new ActorType[] { ActorType.MiningArea, ActorType.ElevatorWorker, ActorType.WarehouseWorker };
             if (Playerinfo.Instance.DicNowSelectCard.Count >= 3)
             {
@@ -762,25 +763,19 @@ public static class NumericalFormula
                         int addround = Playerinfo.Instance.DicNowSelectCard[admins[i]].LevelDataTemp.Data.AdditionalRound;
                         if (addround == 0)
                         {
-                            childValue += Playerinfo.Instance.DicNowSelectCard[admins[i]].LevelDataTemp.Data.AdditionalAdditionalValue;
+                            childValue += Playerinfo.Instance.DicNowSelectCard[admins[i]].LevelDataTemp.Data.AdditionalAdditionalValue - 1f;
                         }
                         else if (addround == GameTools.GetNowMainland.Data.ID)
                         {
-                            childValue += Playerinfo.Instance.DicNowSelectCard[admins[i]].LevelDataTemp.Data.AdditionalAdditionalValue;
+                            childValue += Playerinfo.Instance.DicNowSelectCard[admins[i]].LevelDataTemp.Data.AdditionalAdditionalValue - 1f;
                         }
 
                     }
                 }
             }
 
-            // With no card bonus, the multiplier starts at 1, so the science income bonus below is
-            // added on top of 1 rather than 0. For example, cards 1.1 and 1.2 with income 0.2 give
-            // 2.5. No cards with income 0.2 gives 1.2.
-            if (childValue == 0f)
-            {
-                childValue = 1f;
-            }
-
+            // The science income bonus below is added on top. For example, cards 1.1 and 1.2 with
+            // income 0.2 give 1.5. No cards with income 0.2 gives 1.2.
             // This indexer requires an entry for mineID.
             childValue += Playerinfo.Instance.ScienceCoinAttribute.DicMineIncome[mineID];
 
@@ -869,7 +864,7 @@ public static class NumericalFormula
 
     /// <summary>
     /// Serialised format: mine$actor!layer_level,value;…|…^…#. Actor types are written as ints, and
-    /// values use the current culture's ToString.
+    /// values in the invariant culture.
     /// </summary>
     public static void SavePool()
     {
@@ -885,7 +880,7 @@ public static class NumericalFormula
                     string le = string.Empty;
                     foreach (var item4 in item3.Value)
                     {
-                        le += item4.Key + "," + item4.Value + ";";
+                        le += item4.Key + "," + item4.Value.ToString(CultureInfo.InvariantCulture) + ";";
                     }
                     lay += item3.Key + "_" + le + "|";
                 }
@@ -908,7 +903,7 @@ public static class NumericalFormula
                     string le = string.Empty;
                     foreach (var item4 in item3.Value)
                     {
-                        le += item4.Key + "," + item4.Value + ";";
+                        le += item4.Key + "," + item4.Value.ToString(CultureInfo.InvariantCulture) + ";";
                     }
                     lay += item3.Key + "_" + le + "|";
                 }
@@ -982,10 +977,8 @@ public static class NumericalFormula
                                     }
                                     string[] array5 = array4_2[i4].Split(',');
                                     int level = int.Parse(array5[0]);
-                                    // double.Parse is culture-dependent and must match the culture
-                                    // used to save. Malformed data throws, and nothing here
-                                    // catches it.
-                                    double value = double.Parse(array5[1]);
+                                    // Malformed data throws, and nothing here catches it.
+                                    double value = double.Parse(array5[1], CultureInfo.InvariantCulture);
                                     GameManager.Instance.dicPool.SetLevelUpSpendForPool(actorType, layer, level, value, mineID);
                                 }
                             }
@@ -1048,7 +1041,7 @@ public static class NumericalFormula
                                     }
                                     string[] array5 = array4_2[i4].Split(',');
                                     int level = int.Parse(array5[0]);
-                                    double value = double.Parse(array5[1]);
+                                    double value = double.Parse(array5[1], CultureInfo.InvariantCulture);
                                     GameManager.Instance.dicPool.SetWorkerAbilityForPool(actorType, layer, level, value, mineID);
                                 }
                             }

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -280,9 +281,9 @@ public static  class  PlayerPrefsTools
 
     public static void SetData(string key, double value)
     {
-        // Doubles are stored as strings because PlayerPrefs has no double type. GetDouble parses
-        // them back with double.Parse, using the same current culture.
-        PlayerPrefs.SetString(key, value.ToString());
+        // Doubles are stored as strings because PlayerPrefs has no double type, written and read
+        // back in the invariant culture, so a change of the device's culture keeps them.
+        PlayerPrefs.SetString(key, value.ToString(CultureInfo.InvariantCulture));
     }
 
     public static void SetData(string key, bool value)
@@ -314,14 +315,14 @@ public static  class  PlayerPrefsTools
     {
         // The default is turned into text and then parsed back. A stored empty string reads as 0,
         // and a string that is not a number throws.
-        string str = PlayerPrefs.GetString(key, defaultValue.ToString());
+        string str = PlayerPrefs.GetString(key, defaultValue.ToString(CultureInfo.InvariantCulture));
         if (string.IsNullOrEmpty(str))
         {
             return 0;
         }
         else
         {
-            return double.Parse(str);
+            return double.Parse(str, CultureInfo.InvariantCulture);
         }
     }
 

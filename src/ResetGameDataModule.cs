@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Collections.Generic;
 using LocalModels.Bean;
 
@@ -105,7 +106,7 @@ public class ResetGameDataItem : DataItemBase
     public ResetGameDataItem(ResetGame_Item data)
     {
         this.data = data;
-        resetSpend = double.Parse(data.ResetSpend);
+        resetSpend = double.Parse(data.ResetSpend, CultureInfo.InvariantCulture);
     }
 
     public ResetGame_Item Data

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Collections.Generic;
 using UnityEngine;
 using System;
@@ -125,23 +126,23 @@ public class ScienceCoinAttribute
             }
             string[] strs3 = strs2[i].Split(new string[] { "," }, StringSplitOptions.None);
 
-            DicMineIncome[int.Parse(strs3[0])] = float.Parse(strs3[1]);
+            DicMineIncome[int.Parse(strs3[0])] = float.Parse(strs3[1], CultureInfo.InvariantCulture);
         }
 
         //修改解锁障碍物时间数值
-        RemoveObsTime = float.Parse(strs[1]);
+        RemoveObsTime = float.Parse(strs[1], CultureInfo.InvariantCulture);
         //修改解锁障碍物花费
-        RemoveObsSpend = float.Parse(strs[2]);
+        RemoveObsSpend = float.Parse(strs[2], CultureInfo.InvariantCulture);
         //修改视频加倍收益时间数值
-        DoubleVideoTime = float.Parse(strs[3]);
+        DoubleVideoTime = float.Parse(strs[3], CultureInfo.InvariantCulture);
         //修改视频加倍收益倍数
-        DoubleVideoIncome = float.Parse(strs[4]);
+        DoubleVideoIncome = float.Parse(strs[4], CultureInfo.InvariantCulture);
         //修改视频加倍收益最大事件
-        DoubleVideoMaxTime = float.Parse(strs[5]);
+        DoubleVideoMaxTime = float.Parse(strs[5], CultureInfo.InvariantCulture);
         //使用视频重置游戏花费
-        ResetGameSpend = float.Parse(strs[6]);
+        ResetGameSpend = float.Parse(strs[6], CultureInfo.InvariantCulture);
         //修改离线收益
-        OffLineRewardGold = float.Parse(strs[7]);
+        OffLineRewardGold = float.Parse(strs[7], CultureInfo.InvariantCulture);
 
         //管理员移动速度
         string str9 = strs[8];
@@ -154,7 +155,7 @@ public class ScienceCoinAttribute
             }
             string[] strs3 = strs2[i].Split(new string[] { "," }, StringSplitOptions.None);
 
-            DicAdmiMoveSpeed[(ActorType)int.Parse(strs3[0])] = float.Parse(strs3[1]);
+            DicAdmiMoveSpeed[(ActorType)int.Parse(strs3[0])] = float.Parse(strs3[1], CultureInfo.InvariantCulture);
         }
         //管理员工作速度
         string str10 = strs[9];
@@ -167,7 +168,7 @@ public class ScienceCoinAttribute
             }
             string[] strs3 = strs2[i].Split(new string[] { "," }, StringSplitOptions.None);
 
-            DicAdmiWorkSpeed[(ActorType)int.Parse(strs3[0])] = float.Parse(strs3[1]);
+            DicAdmiWorkSpeed[(ActorType)int.Parse(strs3[0])] = float.Parse(strs3[1], CultureInfo.InvariantCulture);
         }
         //管理员工作能力
         string str11 = strs[10];
@@ -180,7 +181,7 @@ public class ScienceCoinAttribute
             }
             string[] strs3 = strs2[i].Split(new string[] { "," }, StringSplitOptions.None);
 
-            DicAdmiWorkAbility[(ActorType)int.Parse(strs3[0])] = float.Parse(strs3[1]);
+            DicAdmiWorkAbility[(ActorType)int.Parse(strs3[0])] = float.Parse(strs3[1], CultureInfo.InvariantCulture);
         }
         //管理员技能时间
         string str12 = strs[11];
@@ -193,7 +194,7 @@ public class ScienceCoinAttribute
             }
             string[] strs3 = strs2[i].Split(new string[] { "," }, StringSplitOptions.None);
 
-            DicAdmiSkillTime[(ActorType)int.Parse(strs3[0])] = float.Parse(strs3[1]);
+            DicAdmiSkillTime[(ActorType)int.Parse(strs3[0])] = float.Parse(strs3[1], CultureInfo.InvariantCulture);
         }
         //管理员CD时间
         string str13 = strs[12];
@@ -206,11 +207,11 @@ public class ScienceCoinAttribute
             }
             string[] strs3 = strs2[i].Split(new string[] { "," }, StringSplitOptions.None);
 
-            DicAdmiCDTime[(ActorType)int.Parse(strs3[0])] = float.Parse(strs3[1]);
+            DicAdmiCDTime[(ActorType)int.Parse(strs3[0])] = float.Parse(strs3[1], CultureInfo.InvariantCulture);
         }
 
         //雇佣管理员 花费金币倍数
-        HireAdminSpend = float.Parse(strs[13]);
+        HireAdminSpend = float.Parse(strs[13], CultureInfo.InvariantCulture);
 
         //管理员升级花费
         string str15 = strs[14];
@@ -223,7 +224,7 @@ public class ScienceCoinAttribute
             }
             string[] strs3 = strs2[i].Split(new string[] { "," }, StringSplitOptions.None);
 
-            DicAdmiLevelUpSpend[(ActorType)int.Parse(strs3[0])] = float.Parse(strs3[1]);
+            DicAdmiLevelUpSpend[(ActorType)int.Parse(strs3[0])] = float.Parse(strs3[1], CultureInfo.InvariantCulture);
         }
     }
 
@@ -236,7 +237,7 @@ public class ScienceCoinAttribute
         // writes no ';'.
         foreach (var item in DicMineIncome)
         {
-            str += item.Key + "," + item.Value + "|";
+            str += item.Key + "," + item.Value.ToString(CultureInfo.InvariantCulture) + "|";
 
             if (i == DicMineIncome.Count - 1)
             {
@@ -247,26 +248,26 @@ public class ScienceCoinAttribute
         }
 
         //修改解锁障碍物时间数值
-        string str1 = RemoveObsTime + ";";
+        string str1 = RemoveObsTime.ToString(CultureInfo.InvariantCulture) + ";";
         //修改解锁障碍物花费
-        string str2 = RemoveObsSpend + ";";
+        string str2 = RemoveObsSpend.ToString(CultureInfo.InvariantCulture) + ";";
         //修改视频加倍收益时间数值
-        string str3 = DoubleVideoTime + ";";
+        string str3 = DoubleVideoTime.ToString(CultureInfo.InvariantCulture) + ";";
         //修改视频加倍收益倍数
-        string str4 = DoubleVideoIncome + ";";
+        string str4 = DoubleVideoIncome.ToString(CultureInfo.InvariantCulture) + ";";
         //修改视频加倍收益最大事件
-        string str5 = DoubleVideoMaxTime + ";";
+        string str5 = DoubleVideoMaxTime.ToString(CultureInfo.InvariantCulture) + ";";
         //使用视频重置游戏花费
-        string str6 = ResetGameSpend + ";";
+        string str6 = ResetGameSpend.ToString(CultureInfo.InvariantCulture) + ";";
         //修改离线收益
-        string str7 = OffLineRewardGold + ";";
+        string str7 = OffLineRewardGold.ToString(CultureInfo.InvariantCulture) + ";";
 
         //管理员移动速度
         string str8 = string.Empty;
         i = 0;
         foreach (var item in DicAdmiMoveSpeed)
         {
-            str8 += (int)(item.Key) + "," + item.Value + "|";
+            str8 += (int)(item.Key) + "," + item.Value.ToString(CultureInfo.InvariantCulture) + "|";
 
             if (i == DicAdmiMoveSpeed.Count - 1)
             {
@@ -279,7 +280,7 @@ public class ScienceCoinAttribute
         i = 0;
         foreach (var item in DicAdmiWorkSpeed)
         {
-            str9 += (int)item.Key + "," + item.Value + "|";
+            str9 += (int)item.Key + "," + item.Value.ToString(CultureInfo.InvariantCulture) + "|";
 
             if (i == DicAdmiWorkSpeed.Count - 1)
             {
@@ -292,7 +293,7 @@ public class ScienceCoinAttribute
         i = 0;
         foreach (var item in DicAdmiWorkAbility)
         {
-            str10 += (int)item.Key + "," + item.Value + "|";
+            str10 += (int)item.Key + "," + item.Value.ToString(CultureInfo.InvariantCulture) + "|";
 
             if (i == DicAdmiWorkAbility.Count - 1)
             {
@@ -305,7 +306,7 @@ public class ScienceCoinAttribute
         i = 0;
         foreach (var item in DicAdmiSkillTime)
         {
-            str11 += (int)item.Key + "," + item.Value + "|";
+            str11 += (int)item.Key + "," + item.Value.ToString(CultureInfo.InvariantCulture) + "|";
 
             if (i == DicAdmiSkillTime.Count - 1)
             {
@@ -318,7 +319,7 @@ public class ScienceCoinAttribute
         i = 0;
         foreach (var item in DicAdmiCDTime)
         {
-            str12 += (int)item.Key + "," + item.Value + "|";
+            str12 += (int)item.Key + "," + item.Value.ToString(CultureInfo.InvariantCulture) + "|";
 
             if (i == DicAdmiCDTime.Count - 1)
             {
@@ -328,14 +329,14 @@ public class ScienceCoinAttribute
         }
 
         //雇佣管理员 花费金币倍数
-        string str13 = HireAdminSpend + ";";
+        string str13 = HireAdminSpend.ToString(CultureInfo.InvariantCulture) + ";";
 
         //管理员升级花费
         string str14 = string.Empty;
         i = 0;
         foreach (var item in DicAdmiLevelUpSpend)
         {
-            str14 += (int)item.Key + "," + item.Value + "|";
+            str14 += (int)item.Key + "," + item.Value.ToString(CultureInfo.InvariantCulture) + "|";
 
             if (i == DicAdmiLevelUpSpend.Count - 1)
             {

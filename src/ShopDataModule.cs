@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Collections.Generic;
 using LocalModels.Bean;
 
@@ -43,9 +44,8 @@ public class ShopItemData : DataItemBase
     public ShopItemData(Shop_Item data)
     {
         this.data = data;
-        // double.Parse follows the current culture, so a price like "1.5" can fail to parse or
-        // change value under cultures that use a comma as the decimal separator.
-        goldPrice = double.Parse(data.GoldPrice);
+        // The table writes prices with a decimal point, whatever the device's culture.
+        goldPrice = double.Parse(data.GoldPrice, CultureInfo.InvariantCulture);
         shopType = (ShopType)data.ShopType;
         isInit = false;
     }

@@ -29,6 +29,11 @@ public class WWWJsonData : MonoBehaviour
         DontDestroyOnLoad(gameObject);
     }
 
+    /// <summary>
+    /// The fetched configuration, kept with this object across scene loads.
+    /// </summary>
+    public JsonData jsonData;
+
     IEnumerator Start()
 
     {
@@ -44,8 +49,7 @@ public class WWWJsonData : MonoBehaviour
             {
                 try
                 {
-                    // The parsed result is a local that is never stored or used.
-                    JsonData jsonData = JsonUtility.FromJson<JsonData>(www.downloadHandler.text);
+                    jsonData = JsonUtility.FromJson<JsonData>(www.downloadHandler.text);
                 }
                 catch (System.Exception error)
                 {

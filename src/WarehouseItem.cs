@@ -300,7 +300,8 @@ public class WarehouseItem : MonoBehaviour
         // The global multiplier is applied first. The card bonus is then applied on top as a
         // second factor.
         nowLoadVlaue *= Singletons<Playerinfo>.Instance.AllMultiple;
-        float additionalAdditionalValue = 0;
+        // Each card's income factor adds its part above 1 to a base of 1.
+        float additionalAdditionalValue = 1;
         if (Singletons<Playerinfo>.Instance.DicNowSelectCard.Count >= 3)
         {
             for (int i = 0; i < actorTypeArray.Length; i++)
@@ -312,22 +313,17 @@ public class WarehouseItem : MonoBehaviour
                     // applies only when it matches the current mainland ID.
                     if (additionalRound == 0)
                     {
-                        additionalAdditionalValue += Singletons<Playerinfo>.Instance.DicNowSelectCard[actorTypeArray[i]].LevelDataTemp.Data.AdditionalAdditionalValue;
+                        additionalAdditionalValue += Singletons<Playerinfo>.Instance.DicNowSelectCard[actorTypeArray[i]].LevelDataTemp.Data.AdditionalAdditionalValue - 1f;
                     }
                     else if(additionalRound == GameTools.GetNowMainland.Data.ID)
                     {
-                        additionalAdditionalValue += Singletons<Playerinfo>.Instance.DicNowSelectCard[actorTypeArray[i]].LevelDataTemp.Data.AdditionalAdditionalValue;
+                        additionalAdditionalValue += Singletons<Playerinfo>.Instance.DicNowSelectCard[actorTypeArray[i]].LevelDataTemp.Data.AdditionalAdditionalValue - 1f;
                     }
                 }
             }
         }
-        // When no card bonus applies, the card factor becomes 1 so it does not zero the gold. For
-        // example, no card bonus and a mine income of 0.2 give ×1.2, while a card total of 1.1 and
+        // For example, no card bonus and a mine income of 0.2 give ×1.2, while a card of 1.1 and
         // 0.2 give ×1.3.
-        if (additionalAdditionalValue == 0)
-        {
-            additionalAdditionalValue = 1;
-        }
         // The current mine's ID must be a key in DicMineIncome, or the lookup throws.
         additionalAdditionalValue += Singletons<Playerinfo>.Instance.ScienceCoinAttribute.DicMineIncome[GameTools.GetNowMine.Data.ID];
         nowLoadVlaue *= additionalAdditionalValue;

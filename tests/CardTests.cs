@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -80,6 +81,18 @@ public class CardTests
             var screen = game.Play(MiningTests.FirstTrip.Append("show").ToArray())[0];
             // The farmer's level 2 loads 20 × 1.2, and its row raises the income × 1.1.
             Assert.Equal("26", screen[MiningTests.Gold]);
+        }
+    }
+
+    [Fact]
+    public void TwoCardsAddTheirIncomeBonusesToOne()
+    {
+        using (GameRun game = WithCards("1001;0;4;2;1|"))
+        {
+            File.WriteAllText(game.Prefs, File.ReadAllText(game.Prefs).Replace("1021;1;2;1;1|", "1021;0;4;2;1|"));
+            var screen = game.Play(MiningTests.FirstTrip.Append("show").ToArray())[0];
+            // The farmer's and the warehouse's level 2 rows each add 0.1 to the income: 24 × 1.2.
+            Assert.Equal("29", screen[MiningTests.Gold]);
         }
     }
 

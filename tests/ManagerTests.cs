@@ -107,14 +107,16 @@ public class ManagerTests
     }
 
     [Fact]
-    public void AStartAfterASkillRanOutWhileAwayShowsTheMainScreen()
+    public void ASkillThatRanOutWhileAwayCoolsDownAtTheNextStart()
     {
         using (GameRun game = MiningTests.WithGold(2000))
         {
             game.Play(Managers("tap " + Hire, "tap " + View + "picMask", "tap " + Admin + "btnUseSkill", "wait 1"));
             Away(game, 400);
             var screen = game.Play("show")[0];
-            Assert.Equal("[button]", screen[Admin + "btnUseSkill"]);
+            // Ben's 60 s ran out while away, which starts his full 300 s cooldown.
+            Assert.False(screen.ContainsKey(Admin + "btnUseSkill"));
+            Assert.StartsWith("CD:00:04:", screen[Admin + "lblSkillTime"]);
         }
     }
 

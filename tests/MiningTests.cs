@@ -1,4 +1,7 @@
+using System;
+using System.Globalization;
 using System.Linq;
+using LocalModels.Bean;
 using Xunit;
 
 /// <summary>
@@ -106,6 +109,59 @@ public class MiningRulesTests
         warehouse.AddAdministrators(100);
         string store = warehouse.GetSaveStr();
         Assert.Equal(store, new WarehouseWorker(1, 1, store).GetSaveStr());
+    }
+
+    [Fact]
+    public void SavesAndTablesKeepTheirDecimalsWhereTheDeviceWritesAComma()
+    {
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        PlayerPrefsTools.SetData("DecimalTest", 12.5);
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            // Saved before the device's culture changed.
+            Assert.Equal(12.5, PlayerPrefsTools.GetDouble("DecimalTest"));
+            Miner miner = Area.GetMinerByLayer(2);
+            miner.CumulativeMine = 1234.5;
+            Assert.Equal(1234.5, new Miner(miner.GetSaveStr(), Area).CumulativeMine);
+            ElevatorWorker elevator = GameTools.GetNowActor<ElevatorWorker>(ActorType.ElevatorWorker);
+            elevator.AddAdministrators(100).SellPrice = 12.5;
+            elevator.NowLoadVlaue = 42.5;
+            ElevatorWorker back = new ElevatorWorker(1, 1, elevator.GetSaveStr());
+            Assert.Equal(42.5, back.NowLoadVlaue);
+            Assert.Equal(12.5, back.ListAdmin.Last().SellPrice);
+            ScienceCoinAttribute attribute = new ScienceCoinAttribute();
+            attribute.DicMineIncome[2] = 0.2f;
+            attribute.SaveData();
+            Assert.Equal(0.2f, new ScienceCoinAttribute().DicMineIncome[2]);
+            // The tables write decimals with a point: the common box's second draw has odds 0.5.
+            BoxItemDataModule boxes = Singletons<DataModuleManger>.Instance.GetDataModule<BoxItemDataModule>();
+            Assert.Equal(0.5f, new BoxItemDataItem(boxes.GetDataByID(2001).Data).listData[1].probability);
+            Assert.Equal(1.5, new ShopItemData(new Shop_Item { GoldPrice = "1.5" }).GoldPrice);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
+    }
+
+    [Fact]
+    public void AnotherMinesElevatorTravelsItsOwnShafts()
+    {
+        MineDataItem other = GameTools.GetMineByID(2);
+        int layers = other.NowLayerCount;
+        other.NowLayerCount = GameTools.GetNowMine.NowLayerCount + 4;
+        try
+        {
+            // Its level 1 elevator (speed 1) takes 8 + 0.5 + 0.5 × that mine's shafts a cycle.
+            double cycle = 8 + 0.5 + 0.5 * other.NowLayerCount;
+            Assert.Equal(Math.Round(NumericalFormula.GetWorkerAbility(ActorType.ElevatorWorker, 1, 1, 2) / cycle),
+                NumericalFormula.GetAllWorkerAbility(ActorType.ElevatorWorker, 1, 1, 2));
+        }
+        finally
+        {
+            other.NowLayerCount = layers;
+        }
     }
 
     [Fact]

@@ -42,6 +42,21 @@ public class UpgradeTests
     }
 
     [Fact]
+    public void TenLevelsCostTheSameAfterARestartWhereTheDeviceWritesDecimalCommas()
+    {
+        using (GameRun game = MiningTests.WithGold(1000))
+        {
+            game.Environment["LC_ALL"] = "de_DE.UTF-8";
+            string[] price = { "tap " + Shaft + "btnLevelUp", "tap " + Level + "GorupLevel/lblLevel_10", "show" };
+            var before = game.Play(MiningTests.ToLevelEleven.Concat(price).ToArray())[0];
+            var after = game.Play(price)[0];
+            // Levels 11 to 20 from the saved prices, 61.9 to 319.5, shown as 1,61K.
+            Assert.Equal("1,61K", before[Level + "GroupLevelUp/LevelGold/lblGoldValue"]);
+            Assert.Equal("1,61K", after[Level + "GroupLevelUp/LevelGold/lblGoldValue"]);
+        }
+    }
+
+    [Fact]
     public void WithoutTheGoldTheLevelStaysAndATipShows()
     {
         using (GameRun game = new GameRun())
