@@ -113,10 +113,14 @@ public class AdministratorsView : ViewBase
                 GameTools.FindComponent<Image>(btnLevelUpSpend.transform, "Image").sprite = ResourceManager.LoadTexture(GameConfigs.DicAdminSkillIcon[SkillType.LevelUpCost]);
                 GameTools.FindComponent<Image>(btnWorkSpeed.transform, "Image").sprite = ResourceManager.LoadTexture(GameConfigs.DicAdminSkillIcon[SkillType.WorkSpeed]);
                 break;
-            // Mine shafts have no worker-ability skill, so that filter button is hidden and the
-            // work-speed button gets its own icon.
+            // Mine shafts have no worker-ability skill, so that filter button is hidden (a kept
+            // choice of it falls back to work speed) and the work-speed button gets its own icon.
             case ActorType.MiningArea:
                 btnWorkerAbility.gameObject.SetActive(false);
+                if (lastType == SkillType.WorkerAbility)
+                {
+                    lastType = SkillType.WorkSpeed;
+                }
                 GameTools.FindComponent<Image>(btnMoveSpeed.transform, "Image").sprite = ResourceManager.LoadTexture(GameConfigs.DicAdminSkillIcon[SkillType.MoveSpeed]);
                 GameTools.FindComponent<Image>(btnLevelUpSpend.transform, "Image").sprite = ResourceManager.LoadTexture(GameConfigs.DicAdminSkillIcon[SkillType.LevelUpCost]);
 
@@ -312,15 +316,15 @@ public class AdministratorsView : ViewBase
             {
                 if (index >= listItem.Count)
                 {
-                    // The row keeps j, the index in the sorted full list, not its position among
-                    // filtered rows, so OnGoToCenter scrolls by full-list position.
-                    AdministratorsItem item = CreateItem(listData[j], j);
+                    // The row keeps its position among filtered rows, by which OnGoToCenter
+                    // scrolls.
+                    AdministratorsItem item = CreateItem(listData[j], index);
                     listItem.Add(item);
                 }
                 else
                 {
                     listItem[index].gameObject.SetActive(true);
-                    listItem[index].RefreshItem(listData[j], j);
+                    listItem[index].RefreshItem(listData[j], index);
                 }
 
                 index++;

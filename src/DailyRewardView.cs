@@ -168,15 +168,17 @@ public class DailyRewardView : ViewBase
     }
 
     /// <summary>
-    /// Marks the reward taken and refreshes before paying; SelectItem is read after RefreshItem,
-    /// which may reselect the current day's row.
+    /// Marks the reward taken and refreshes before paying; RefreshItem reselects the current day's
+    /// row, so the chosen row is selected again before it is paid.
     /// </summary>
     void DoReward()
     {
+        DailyRewardItem chosen = SelectItem;
         SelectItem.Data.IsReward = true;
         Singletons<ViewManager>.Instance.GetView<MainView>().btnDailyReward.gameObject.SetActive(false);
 
         RefreshItem();
+        SelectItem = chosen;
 
         switch (SelectItem.Data.RewardType)
         {

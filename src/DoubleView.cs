@@ -106,8 +106,9 @@ public class DoubleView : ViewBase
 
     private void OnGameTimer(object value)
     {
-        // Once the timer reaches zero the bars and labels are left as last drawn.
-        if (Playerinfo.Instance.DoubleIncomeTime > 0)
+        // Once the timer reaches zero one last refresh hides the countdown; then the view is left
+        // as drawn.
+        if (Playerinfo.Instance.DoubleIncomeTime > 0 || lblTime.gameObject.activeSelf)
         {
             RefreshTime();
         }

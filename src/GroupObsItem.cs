@@ -189,7 +189,6 @@ public class GroupObsItem:MonoBehaviour
             minerData.MineLockType = MineLockType.Unlock;
 
 
-            // This chain has no OpenFiveMiner branch, so a diamond unlock never sets that flag.
             if (minerData.Layer >= 2 && PlayerPrefsTools.GetBool(GuideGameState.OpenSecondMiner, false) == false)
             {
                 PlayerPrefsTools.SetData(GuideGameState.OpenSecondMiner, true);
@@ -201,6 +200,10 @@ public class GroupObsItem:MonoBehaviour
             else if (minerData.Layer >= 4 && PlayerPrefsTools.GetBool(GuideGameState.OpenFourthMiner, false) == false)
             {
                 PlayerPrefsTools.SetData(GuideGameState.OpenFourthMiner, true);
+            }
+            else if (minerData.Layer >= 5 && PlayerPrefsTools.GetBool(GuideGameState.OpenFiveMiner, false) == false)
+            {
+                PlayerPrefsTools.SetData(GuideGameState.OpenFiveMiner, true);
             }
             else if (minerData.Layer >= 10 && PlayerPrefsTools.GetBool(GuideGameState.OpenTenMiner, false) == false)
             {

@@ -120,13 +120,14 @@ public abstract class GroupTopBase<T> : MonoBehaviour where T:Actor
         else if(str == GuideGameState.IsMinerLevelFive)
         {
             btnAdmin.gameObject.SetActive(true);
+            picAdminBg.gameObject.SetActive(true);
         }
     }
 
     /// <summary>
     /// Arrows show how far gold reaches: one for the next level, two for ten levels, three for
-    /// fifty; each check compares against the total cost from level 1, so costs grow with the
-    /// target level.
+    /// fifty; each check compares against the total cost from the current level (the 1 passed is
+    /// the layer, which only shafts use).
     /// </summary>
     private void OnGoldChange(object value)
     {

@@ -76,10 +76,11 @@ public class GuideManager : MonoBehaviour
 
         //获取目标transform
         Transform targetTransform = Singletons<ViewManager>.Instance.UIRoot.Find(item.FingerPath);
-        // If the target path is not found, the finger just created is left unparented, and
-        // GuideFinger is not set.
+        // If the target path is not found, the finger just created is destroyed, and GuideFinger
+        // is not set.
         if(targetTransform == null)
         {
+            Destroy(obj);
             return;
         }
         obj.transform.parent = targetTransform;

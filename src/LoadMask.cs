@@ -80,7 +80,7 @@ public class LoadMask : MonoBehaviour
                     alpha = 1;
                     isAdd = false;
                     // The callback fires only once, at full opacity, before the fade-out starts.
-                    // It is then cleared so later frames do not repeat it.
+                    // It is cleared before it runs, so it may start another fade.
                     OnTweenFinish();
                 }
             }
@@ -104,8 +104,9 @@ public class LoadMask : MonoBehaviour
     {
         if (callBack != null)
         {
-            callBack();
+            Action action = callBack;
             callBack = null;
+            action();
         }
     }
 }

@@ -436,9 +436,9 @@ public class MainView : ViewBase
                 break;
             }
         }
-        if (listMine.Count > 0)
+        if (arrIndex > 0)
         {
-            listMine[listMine.Count - 1].picElevatorEnd.SetActive(true);
+            listMine[arrIndex - 1].picElevatorEnd.SetActive(true);
         }
     }
 
@@ -496,8 +496,7 @@ public class MainView : ViewBase
     private void OnBtnAddGoldClick()
     {
         PlaySoundManager.PlayButtonSound();
-        double i = System.Math.Pow(1e7, 10);
-        Singletons<Playerinfo>.Instance.Gold += i;
+        Singletons<ViewManager>.Instance.OpenView<ShopView>();
     }
     //地图按钮被点击
     private void OnBtnMapClick()

@@ -655,8 +655,8 @@ public class MapView : ViewBase
                 }
                 else
                 {
-                    listGroupCollectItem[i].gameObject.SetActive(true);
-                    listGroupCollectItem[i].RefreshItem(listData[i]);
+                    listGroupCollectItem[index].gameObject.SetActive(true);
+                    listGroupCollectItem[index].RefreshItem(listData[i]);
                 }
                 index++;
             }

@@ -129,8 +129,6 @@ public class RoleCardView : ViewBase
 
         lblActorTile.text = GameConfigs.DicActorName[actorType];
 
-        btnOpenBox.gameObject.SetActive(Singletons<Playerinfo>.Instance.GetBoxItemCount > 0);
-
         RefreshCardList();
 
         // Until the unlock flag is saved, the lock overlay shows and guide flags decide which
@@ -150,6 +148,7 @@ public class RoleCardView : ViewBase
                 Singletons<Playerinfo>.Instance.AddBoxItem(2001, 1);
         }
 
+        btnOpenBox.gameObject.SetActive(Singletons<Playerinfo>.Instance.GetBoxItemCount > 0);
         lblBoxNum.text = Singletons<Playerinfo>.Instance.GetBoxItemCount.ToString();
 
         // Final enable state for paging: left only above index 0, right only below index 2.

@@ -167,7 +167,7 @@ public class ScienceCoinView : ViewBase
         string key = (string)value;
         // While the view is open, saving this guide flag reveals the unlock button without
         // reopening the view.
-        if (key == GuideGameState.OpenFourthMiner)
+        if (key == GuideGameState.OpenFiveMiner)
         {
             btnUnlockSystem.gameObject.SetActive(true);
         }

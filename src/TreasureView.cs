@@ -75,10 +75,10 @@ public class GroupBoxInfo : ItemBase
         {
             groupHaveArray[i].obj.SetActive(false);
         }
-        // Only the first three listDes entries can be shown: one row per entry fills
+        // Only the first three listDes entries are shown: one row per entry fills
         // groupHaveArray[i], which has exactly three slots, and the text of each row comes from
         // listData at the same index, so listData needs at least as many entries as listDes.
-        for (int i = 0; i < data.listDes.Count; i++)
+        for (int i = 0; i < data.listDes.Count && i < groupHaveArray.Length; i++)
         {
             string content = string.Empty;
             // A probability of exactly 1 is a guaranteed drop and gets no percentage; otherwise it

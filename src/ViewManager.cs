@@ -110,8 +110,7 @@ public class ViewManager:Singletons<ViewManager>
     {
         for (int i = 0; i < listView.Count; i++)
         {
-            // Destroys the view components; their GameObjects are not passed to Destroy here.
-            Object.Destroy(listView[i]);
+            Object.Destroy(listView[i].gameObject);
         }
         listView.Clear();
         dicView.Clear();

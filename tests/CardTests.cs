@@ -74,6 +74,18 @@ public class CardTests
     }
 
     [Fact]
+    public void TheBoxGivenOnTheLockedCardScreenCanBeOpenedThere()
+    {
+        using (GameRun game = new GameRun())
+        {
+            game.Save("i\tOpenTenMiner\t1", "i\tOpenFourthMiner\t1");
+            var screen = game.Play(MapTests.OpenMap, "wait 1", "tap " + MapTests.Map + "btnRoleCard", "show")[0];
+            Assert.Equal("[button]", screen["RoleCardView(Clone)/GroupBox/btnOpenBox"]);
+            Assert.Equal("1", screen["RoleCardView(Clone)/GroupBox/btnOpenBox/picNum/lblNum"]);
+        }
+    }
+
+    [Fact]
     public void ALevelTwoCardRaisesTheIncome()
     {
         using (GameRun game = WithCards("1001;0;4;2;1|"))

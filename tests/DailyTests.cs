@@ -43,6 +43,21 @@ public class DailyTests
     }
 
     [Fact]
+    public void AnEarlierDayChosenFromTheListPaysItsOwnReward()
+    {
+        using (GameRun game = new GameRun())
+        {
+            // Day 1 was left uncollected; today brings day 2.
+            game.Save("i\tOpenFourthMiner\t1", "s\tListDailyRewardDay_\t1;");
+            var screen = game.Play("wait 1", "tap " + Daily + "Scroll View/Viewport/Content/DailyRewardItem(Clone)/picBg",
+                "tap " + Daily + "btnCollect", "show")[0];
+            // Day 1's 1000 gold, not day 2's 50 diamonds.
+            Assert.Equal("1.01K", screen[MiningTests.Gold]);
+            Assert.Equal("0", screen[Diamonds]);
+        }
+    }
+
+    [Fact]
     public void TheDayIsTheLocalDateOfTheServersTime()
     {
         // 20:00 UTC on 13 December is 10:00 that day at UTC-10.

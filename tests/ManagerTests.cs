@@ -81,11 +81,10 @@ public class ManagerTests
     [Fact]
     public void TheListIsFilteredBySkillOnceTenManagersWait()
     {
-        using (GameRun game = new GameRun())
+        using (GameRun game = MiningTests.WithGold(1e30))
         {
             string[] hires = Enumerable.Repeat("tap " + Hire, 11).ToArray();
-            var screens = game.Play(new[] { "tap " + MiningTests.Main + "GroupTop/GroupGold/btnAdd" }
-                .Concat(Managers(hires)).Concat(new[] { "tap " + View + "GroupBackGround/GroupIdle/GroupList/GroupButton/btnMoveSpeed", "show" }).ToArray());
+            var screens = game.Play(Managers(hires).Concat(new[] { "tap " + View + "GroupBackGround/GroupIdle/GroupList/GroupButton/btnMoveSpeed", "show" }).ToArray());
             var skills = screens[0].Where(e => e.Key.Contains("/Content/AdministratorsItem(Clone)") && e.Key.EndsWith("/GroupInfo/lblSKillValue")).Select(e => e.Value).ToList();
             Assert.NotEmpty(skills);
             Assert.All(skills, s => Assert.StartsWith("Walking speed", s));

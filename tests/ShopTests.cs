@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
@@ -66,6 +67,18 @@ public class ShopTests
     }
 
     [Fact]
+    public void TheGoldPlusButtonOpensTheShopAndGivesNoGold()
+    {
+        using (GameRun game = new GameRun())
+        {
+            var screen = game.Play("tap " + MiningTests.Main + "GroupTop/GroupGold/btnAdd", "show")[0];
+            // The shop is open (its diamond figure shows) and the gold is as it was.
+            Assert.Equal("10", screen[MiningTests.Gold]);
+            Assert.Equal("0", screen[Diamonds]);
+        }
+    }
+
+    [Fact]
     public void ABoostRunsDownAndRaisesTheIncome()
     {
         using (GameRun game = WithDiamonds(0, "s\tPlayerInfo_StrengthenItem_\t3002,1;"))
@@ -108,6 +121,21 @@ public class ShopRulesTests
         // 100 diamonds for offer 1, 300 for the diamond card, which is then owned.
         Assert.Equal(diamonds + 400, player.Diamond);
         Assert.True(player.IsBuyDiamondGift);
+    }
+
+    [Fact]
+    public void AChestWithMoreRowsThanThePanelShowsItsFirstThree()
+    {
+        const string des = "1,2,2;1,3,1;0.5,3,1;0.1,4,1";
+        BoxItemDataItem chest = new BoxItemDataItem(new LocalModels.Bean.BoxItem_Item { ID = 2003, BoxType = 3, Name = "Epic Box", BoxDes = des, BoxInfo = des, Icon = "UI_ICON_bx3" });
+        ShopView shop = Singletons<ViewManager>.Instance.OpenView<ShopView>();
+        shop.ShowGroupBoxInfo(true, chest, 100);
+        // Three rows; the fourth entry has none, and the panel is filled to its price.
+        Transform rows = shop.transform.Find("GroupBoxInfo/GroupInfo/GroupInfo");
+        Assert.Equal("50%Change to get1Epiccard", rows.Find("GroupHave3/lblHave").GetComponent<Text>().text);
+        Assert.Equal("100", rows.Find("GroupHave4/btnBuy/lblPrice").GetComponent<Text>().text);
+        shop.ShowGroupBoxInfo(false, null, 0);
+        Singletons<ViewManager>.Instance.CloseView<ShopView>();
     }
 
     [Fact]
