@@ -368,19 +368,16 @@ public class ElevatorItem : MonoBehaviour
                     break;
                 case WorkerState.Reverse:
                     Spine.OnChangeSkin(RoleData.DataTemp.Data.SpineSkin + "b");
-                    Spine.OnPlay(RoleData.DataTemp.Data.SpineWalkForward, tem2);
+                    Spine.OnPlay(RoleData.DataTemp.Data.SpineWalkReverse, tem2);
                     break;
                 case WorkerState.UnWorking:
+                    // Unloading and loading stand idle, as Update plays them.
                     Spine.OnChangeSkin(RoleData.DataTemp.Data.SpineSkin + "b");
-                    Spine.OnPlay(RoleData.DataTemp.Data.SpineWalkForward, tem2);
-                    // The second OnPlay call here replaces the first, so the animation ends up at
-                    // speed 1.
-                    Spine.OnPlay(RoleData.DataTemp.Data.SpineWalkForward, 1);
+                    Spine.OnPlay(RoleData.DataTemp.Data.SpineIdle + "b", 1);
                     break;
                 case WorkerState.Working:
                     Spine.OnChangeSkin(RoleData.DataTemp.Data.SpineSkin + "a");
-                    Spine.OnPlay(RoleData.DataTemp.Data.SpineWalkForward, tem2);
-                    Spine.OnPlay(RoleData.DataTemp.Data.SpineWalkForward, 1);
+                    Spine.OnPlay(RoleData.DataTemp.Data.SpineIdle + "a", 1);
                     break;
             }
         }

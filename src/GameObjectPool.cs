@@ -289,8 +289,8 @@ public class  GameObjectPool<T> : MonoBehaviour where T : Object {
         ClearDic(dicPool);
     }
     /// <summary>
-    /// Destroys both open and idle objects; the prefab cache stays, so later spawns can instantiate
-    /// again.
+    /// Destroys both open and idle objects (a pooled component with its GameObject); the prefab
+    /// cache stays, so later spawns can instantiate again.
     /// </summary>
     protected void ClearDic(Dictionary<string, List<T>> mDic)
     {
@@ -300,7 +300,7 @@ public class  GameObjectPool<T> : MonoBehaviour where T : Object {
             {
                 if (item[i] != null)
                 {
-                    Destroy(item[i]);
+                    Destroy(item[i] is Component ? (item[i] as Component).gameObject : (Object)item[i]);
                 }
             }
             item.Clear();

@@ -117,6 +117,8 @@ public class Gesture : MonoBehaviour
         //多点 缩小 放大
         else
         {
+            // A finger left after the pinch starts a new drag from where it is.
+            isTrue = false;
             //获取多个触摸点中的 两个个触摸点
             Touch t1 = Input.GetTouch(0);
             Touch t2 = Input.GetTouch(1);
@@ -152,15 +154,15 @@ public class Gesture : MonoBehaviour
             }
                 
 
-            // Only the x axis is tested, and x and y are set to the same value. This assumes the
+            // Only the x axis is tested, and x, y and z are set to the same value. This assumes the
             // scale stays uniform.
             if (scaleNew.x >= maxScale)
             {
-                scaleNew = new Vector2(maxScale, maxScale);
+                scaleNew = new Vector3(maxScale, maxScale, maxScale);
             }
             else if (scaleNew.x < minScale)
             {
-                scaleNew = new Vector2(minScale, minScale);
+                scaleNew = new Vector3(minScale, minScale, minScale);
             }
 
             transform.localScale = scaleNew;

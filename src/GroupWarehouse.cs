@@ -18,6 +18,8 @@ public class GroupWarehouse : GroupTopBase<WarehouseWorker>
     List<WarehouseItem> listItem = new List<WarehouseItem>();
     /// <summary>当前位置</summary>
     int nowAddPos = 0;
+    /// <summary>Workers made so far, counted before each waits a frame to join listItem</summary>
+    int madeCount = 0;
     /// <summary>总倍数</summary>
     Text lblAllMultiple;
     /// <summary>增益卡组</summary>
@@ -122,15 +124,15 @@ public class GroupWarehouse : GroupTopBase<WarehouseWorker>
     }
 
     /// <summary>
-    /// Creates count minus existing workers; a count at or below the list size creates none but
-    /// still reapplies visibility.
+    /// Creates count minus the workers made so far, also those an earlier call is still adding; a
+    /// count at or below that creates none but still reapplies visibility.
     /// </summary>
     IEnumerator LoadWarehouseItem(int count)
     {
-        count -= listItem.Count;
-        for (int i = 0; i < count; i++)
+        while (madeCount < count)
         {
             WarehouseItem workItem = Instantiate(ResourceManager.LoadItem<WarehouseItem>("WarehouseItem"));
+            madeCount++;
             workItem.transform.SetParent(groupWarehouse);
             workItem.transform.localScale = Vector3.one;
             // Waits a frame after parenting so the layout settles before positions are read.

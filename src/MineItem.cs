@@ -268,12 +268,11 @@ public class MineItem : ItemBase
     /// <returns></returns>
     public IEnumerator AddWorker(int count)
     {
-        // Only the shortfall is created, so calling this again after a level-up adds workers
-        // without duplicating existing ones; if the target is at or below the current count, the
-        // loop does not run and nothing is removed.
-        count = count - listWorker.Count;
-
-        for (int i = 0; i < count; i++)
+        // Only the shortfall is created, counted at each step, so calling this again after a
+        // level-up, even while an earlier call is still adding, adds workers without duplicating
+        // existing ones; if the target is at or below the current count, the loop does not run and
+        // nothing is removed.
+        while (listWorker.Count < count)
         {
             WorkerItem workItem = Instantiate(ResourceManager.LoadItem<WorkerItem>("WorkerItem"));
             workItem.transform.SetParent(GroupPoint);

@@ -66,12 +66,14 @@ public class PlaySoundManager : MonoBehaviour
     //播放背景音乐
     public void PlayMusic(string audioName,int mainlandID = -1)
     {
-        // Replacing the clip restarts the music even if it is switched off. SetMusic(false) has to
-        // be called again afterwards.
+        // The new clip plays only while music is switched on; SetMusic(true) plays it later.
         Sound.clip = ResourceManager.LoadMusic(audioName, mainlandID);
         Sound.loop = true;
         Sound.volume = volume;
-        Sound.Play();
+        if (isMusic)
+        {
+            Sound.Play();
+        }
     }
 
 

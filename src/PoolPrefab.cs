@@ -7,6 +7,11 @@ using UnityEngine;
 /// </summary>
 [Serializable]
 public class PoolPrefab : GameObjectPool<Transform>{
+    /// <summary>
+    /// The auto-despawn timer of each object out of the pool, stopped when it comes back early.
+    /// </summary>
+    private Dictionary<Transform, Coroutine> despawnTimers = new Dictionary<Transform, Coroutine>();
+
     void Start () {
         
     }
@@ -36,7 +41,7 @@ public class PoolPrefab : GameObjectPool<Transform>{
         // A time of zero means the object stays out until DoDeSpawn is called.
         if (mAutoDestroyTime != 0)
         {
-            StartCoroutine(YieldDestory(s_Item, mAutoDestroyTime));
+            despawnTimers[s_Item] = StartCoroutine(YieldDestory(s_Item, mAutoDestroyTime));
         }
         // GetComponent on the spawned root; it returns null if T is not on that root object.
         return s_Item.GetComponent<T>();
@@ -55,7 +60,12 @@ public class PoolPrefab : GameObjectPool<Transform>{
     /// <param name="trans">子节点下的对象</param>
     public void DoDeSpawn(Transform trans)
     {
-
+        Coroutine timer;
+        if (despawnTimers.TryGetValue(trans, out timer))
+        {
+            StopCoroutine(timer);
+            despawnTimers.Remove(trans);
+        }
         // Returned objects are deactivated rather than parked far away.
         Despwan(trans, true);
     }

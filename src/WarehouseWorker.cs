@@ -125,9 +125,9 @@ public class WarehouseWorker : Actor
         double preLoadValue = 0f;
 
         double GetAllLoadValue = loadCount * loadPower; //预装的值
-        // When the reservations already exceed the total, nothing is reserved and loadCount is not
+        // When the reservations already reach the total, nothing is reserved and loadCount is not
         // raised.
-        if (GetAllLoadValue > allLoadValue)
+        if (GetAllLoadValue >= allLoadValue)
         {
             loadValue = 0f;
             return false;

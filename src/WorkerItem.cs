@@ -169,16 +169,15 @@ public class WorkerItem : MonoBehaviour
                         timeMoveScale = 1;
                     }
                     isForwardGetData = true;
-                    // The step size is worked out from deltaTime once per trip and reused on every
-                    // frame, including the return leg. The trip speed therefore depends on the
-                    // frame time of that first frame. A move speed of 4 gives 2, which covers
-                    // twice the step per frame.
+                    // The speed per second is worked out once per trip and reused on every frame,
+                    // including the return leg, times that frame's deltaTime. A move speed of 4
+                    // gives 2, which covers the distance twice a second.
                     speedValue = (miner.GetNowLevelDataTemp.GetMoveSpeed(miner.NowWorkAdmin) / 2);
-                    speed = moveDistance * Time.deltaTime;
+                    speed = moveDistance;
                     speed *= speedValue;
                 }
                 sldValue.gameObject.SetActive(false);
-                transform.localPosition = Vector2.MoveTowards(transform.localPosition, minePoint, speed);
+                transform.localPosition = Vector2.MoveTowards(transform.localPosition, minePoint, speed * Time.deltaTime);
                 var distance = Vector3.Distance(transform.localPosition, minePoint);
                 if (distance <= 3)
                 {
@@ -243,7 +242,7 @@ public class WorkerItem : MonoBehaviour
             else if (workerState == WorkerState.Reverse)
             {
                 sldValue.gameObject.SetActive(false);
-                transform.localPosition = Vector2.MoveTowards(transform.localPosition, startPoint, speed);
+                transform.localPosition = Vector2.MoveTowards(transform.localPosition, startPoint, speed * Time.deltaTime);
                 var distance = Vector3.Distance(transform.localPosition, startPoint);
                 if (distance <= 3)
                 {

@@ -165,6 +165,24 @@ public class DailyRulesTests
         Assert.True(item.gameObject.activeSelf);
         pool.DoDeSpawn(item.transform);
         Assert.False(item.gameObject.activeSelf);
+        Assert.Same(item, pool.DoSpawnItem<CollectItem>("CollectItem", parent, Vector3.zero, 1));
+
+        // Taken back early and handed out again, the item outlives its first timer.
+        pool.DoDeSpawn(item.transform);
         Assert.Same(item, pool.DoSpawnItem<CollectItem>("CollectItem", parent, Vector3.zero));
+        Engine.Run(1.5f);
+        Assert.True(item.gameObject.activeSelf);
+        pool.DoDeSpawn(item.transform);
+    }
+
+    [Fact]
+    public void ClearingAPoolTakesItsItemsOutOfTheScene()
+    {
+        PoolPrefab pool = new GameObject("Pool").AddComponent<PoolPrefab>();
+        CollectItem open = pool.DoSpawnItem<CollectItem>("CollectItem", Singletons<ViewManager>.Instance.UIRoot, Vector3.zero);
+        pool.Clear();
+        Engine.Frame();
+        Assert.True(open == null);
+        UnityEngine.Object.Destroy(pool.gameObject);
     }
 }

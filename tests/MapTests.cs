@@ -190,6 +190,27 @@ public class MapRulesTests
         Assert.Equal(1.2f, map.localScale.x, 3);
     }
 
+    [Fact]
+    public void TheMapKeepsStillWhenTheFirstOfTwoFingersLifts()
+    {
+        Transform map = Singletons<ViewManager>.Instance.OpenView<MapView>().transform.Find("GroupMap/Map");
+        Engine.Frame();
+        Vector3 start = map.localPosition;
+        Finger(TouchPhase.Began, 540);
+        Finger(TouchPhase.Moved, 560);
+        Finger(TouchPhase.Moved, 580);
+        Fingers(TouchPhase.Began, 200);
+        Fingers(TouchPhase.Moved, 200);
+        // The second finger, at 640, stays down and moves on alone: its first frame only marks
+        // where it is, so the map moves by the drag's 20 and this 20.
+        Finger(TouchPhase.Moved, 640);
+        Finger(TouchPhase.Moved, 660);
+        Finger(TouchPhase.Ended, 660);
+        float moved = map.localPosition.x - start.x;
+        map.localPosition = start;
+        Assert.Equal(40, moved, 3);
+    }
+
     private static void Finger(TouchPhase phase, float x)
     {
         Engine.SetTouches(new Touch { phase = phase, position = new Vector2(x, 960) });

@@ -28,3 +28,19 @@ public class StartTests
         }
     }
 }
+
+[Collection("in-process")]
+public class StartRulesTests
+{
+    [Fact]
+    public void ANewTrackStaysSilentWhileMusicIsOff()
+    {
+        PlaySoundManager sound = PlaySoundManager.Instance;
+        sound.SetMusic(false);
+        // A scene asks for its track, as each load of the start scene does.
+        sound.PlayMusic("BGM");
+        bool playing = sound.GetComponent<UnityEngine.AudioSource>().isPlaying;
+        sound.SetMusic(true);
+        Assert.False(playing);
+    }
+}

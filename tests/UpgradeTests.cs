@@ -104,6 +104,22 @@ public class UpgradeTests
     }
 
     [Fact]
+    public void TheWarehouseGetsItsLevelsWorkersOnceWhenLevelUpsFollowClosely()
+    {
+        using (GameRun game = new GameRun())
+        {
+            game.Save("s\tPlayerInfo_Gold_1_\t100000000", "i\tIsMinerLevelTen1\t1", "i\tIsElevatorFirstWork1\t1");
+            string top = MiningTests.Content + "GroupTop/";
+            var screen = game.Play("tap " + top + "GroupWarehouse/btnLevelUp", "tap " + Level + "GorupLevel/lblLevel_50",
+                "tap " + Level + "GroupLevelUp/btnLevel", "tap " + top + "GroupElevator/btnLevelUp", "tap " + Level + "GroupLevelUp/btnLevel",
+                "wait 1", "show")[0];
+            // Level 30 has three workers; the elevator's level-up came while the second was on its way.
+            Assert.Equal("30", screen[top + "GroupWarehouse/btnLevelUp/lbllevel"]);
+            Assert.Equal(3, screen.Keys.Count(k => k.StartsWith(top + "GroupWarehouseItem/WarehouseItem(Clone)") && k.EndsWith("/lblGoldValueTweeen")));
+        }
+    }
+
+    [Fact]
     public void TheOverviewListsTheWarehouseTheElevatorAndEachShaft()
     {
         using (GameRun game = MiningTests.WithGold(1000))

@@ -65,7 +65,7 @@ namespace UnityEngine
     /// </summary>
     public sealed class AudioSource : Behaviour
     {
-        internal bool isPlaying;
+        public bool isPlaying { get; private set; }
 
         public AudioClip clip { get; set; }
 
