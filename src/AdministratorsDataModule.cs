@@ -30,19 +30,19 @@ public class AdministratorsDataModule : DataModuleBase
         //转存类型
         for (int i = 0; i < list.Count; i++)
         {
-            AdministratorsDataItem temp = new AdministratorsDataItem(list[i]);
+            AdministratorsDataItem item = new AdministratorsDataItem(list[i]);
 
-            if (!DicData.ContainsKey(temp.ActorType))
+            if (!DicData.ContainsKey(item.ActorType))
             {
-                DicData[temp.ActorType] = new List<AdministratorsDataItem>();
+                DicData[item.ActorType] = new List<AdministratorsDataItem>();
             }
 
-            if (DicData[temp.ActorType] == null)
+            if (DicData[item.ActorType] == null)
             {
-                DicData[temp.ActorType] = new List<AdministratorsDataItem>();
+                DicData[item.ActorType] = new List<AdministratorsDataItem>();
             }
 
-            DicData[temp.ActorType].Add(temp);
+            DicData[item.ActorType].Add(item);
         }
     }
 
