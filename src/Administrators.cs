@@ -179,9 +179,8 @@ public class Administrators
         string skillcd = SkillCD + ",";
         string skilltime = SkillTime + ",";
         // Every field ends with a comma, so the split gives 7 parts and the last one is empty.
-        string str = adminid + tempid + isworking
+        return adminid + tempid + isworking
         + sprice + skillcd + skilltime;
-        return str;
     }
 
     /// <summary>
@@ -189,24 +188,24 @@ public class Administrators
     /// </summary>
     public void SetData(string str,int mineID,int mainlandID)
     {
-        string[] arrStr_ = str.Split(',');
-        if (arrStr_.Length > 4)
+        string[] fields = str.Split(',');
+        if (fields.Length > 4)
         {
-            AdminId = int.Parse(arrStr_[0]);
+            AdminId = int.Parse(fields[0]);
             // This lookup takes no actor type, unlike the constructor, which passes one.
-            administratorsTemp = Singletons<DataModuleManger>.Instance.GetDataModule<AdministratorsDataModule>().GetDataByID(int.Parse(arrStr_[1]));
-            this.isWork = arrStr_[2] == "1";
-            this.SellPrice = double.Parse(arrStr_[3], CultureInfo.InvariantCulture);
+            administratorsTemp = Singletons<DataModuleManger>.Instance.GetDataModule<AdministratorsDataModule>().GetDataByID(int.Parse(fields[1]));
+            this.isWork = fields[2] == "1";
+            this.SellPrice = double.Parse(fields[3], CultureInfo.InvariantCulture);
             // The saved cooldown is restored before the skill time, and the offline time is taken
             // off it.
-            skillCD = int.Parse(arrStr_[4]);
+            skillCD = int.Parse(fields[4]);
             if (SkillCD >0)
             {
                 SkillCD -= GameTools.GetOffLineTime(mineID, mainlandID);
             }
 
             // If the offline time drains the skill time to 0, the setter starts a full cooldown.
-            skillTime = int.Parse(arrStr_[5]);
+            skillTime = int.Parse(fields[5]);
             if (SkillTime >0)
             {
                 SkillTime -= GameTools.GetOffLineTime(mineID,mainlandID);
