@@ -80,19 +80,19 @@ public class BoxItemDataItem : DataItemBase
     /// </summary>
     void GetData()
     {
-        string[] temp = this.Data.BoxInfo.Split(';');
-        string[] temp2 = null;
-        for (int i = 0; i < temp.Length; i++)
+        string[] entries = this.Data.BoxInfo.Split(';');
+        string[] fields = null;
+        for (int i = 0; i < entries.Length; i++)
         {
-            temp2 = temp[i].Split(',');
+            fields = entries[i].Split(',');
             // Entries without exactly three fields, including the empty piece after a trailing
             // ";", are skipped rather than failing; a malformed number in a three-field entry
             // still throws.
-            if (temp2.Length == 3)
+            if (fields.Length == 3)
             {
-                float probability = float.Parse(temp2[0], CultureInfo.InvariantCulture);
-                GradeType cardType = (GradeType)int.Parse(temp2[1]);
-                int num = int.Parse(temp2[2]);
+                float probability = float.Parse(fields[0], CultureInfo.InvariantCulture);
+                GradeType cardType = (GradeType)int.Parse(fields[1]);
+                int num = int.Parse(fields[2]);
                 BoxData boxData = new BoxData(probability, cardType, num);
                 listData.Add(boxData);
             }
@@ -100,16 +100,16 @@ public class BoxItemDataItem : DataItemBase
 
         // BoxDes uses the same format as BoxInfo but fills listDes, kept apart from the entries in
         // listData.
-        string[] temp3 = this.Data.BoxDes.Split(';');
-        string[] temp4 = null;
-        for (int i = 0; i < temp3.Length; i++)
+        string[] desEntries = this.Data.BoxDes.Split(';');
+        string[] desFields = null;
+        for (int i = 0; i < desEntries.Length; i++)
         {
-            temp4 = temp3[i].Split(',');
-            if (temp4.Length == 3)
+            desFields = desEntries[i].Split(',');
+            if (desFields.Length == 3)
             {
-                float probability = float.Parse(temp4[0], CultureInfo.InvariantCulture);
-                GradeType cardType = (GradeType)int.Parse(temp4[1]);
-                int num = int.Parse(temp4[2]);
+                float probability = float.Parse(desFields[0], CultureInfo.InvariantCulture);
+                GradeType cardType = (GradeType)int.Parse(desFields[1]);
+                int num = int.Parse(desFields[2]);
                 BoxData boxData = new BoxData(probability, cardType, num);
                 listDes.Add(boxData);
             }

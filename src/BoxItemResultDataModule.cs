@@ -53,8 +53,7 @@ public class BoxItemResultDataModule : DataModuleBase
         {
             if(list[i].ID==1000)
             {
-                BoxItemResultDataItem data = new BoxItemResultDataItem(list[i]);
-                return data;
+                return new BoxItemResultDataItem(list[i]);
             }
         }
         return null;
@@ -71,17 +70,17 @@ public class BoxItemResultDataItem : DataItemBase
         this.data = data;
         // BoxInfo is ";"-separated pairs "a,b", e.g. "3,10;5,2" gives [3,10] and [5,2]; empty
         // pieces are skipped but a piece with one field throws.
-        string[] temp = data.BoxInfo.Split(';');
+        string[] pairs = data.BoxInfo.Split(';');
         boxType = (GradeType)data.BoxType;
-        for (int i = 0; i < temp.Length; i++)
+        for (int i = 0; i < pairs.Length; i++)
         {
-            if(!string.IsNullOrEmpty(temp[i]))
+            if(!string.IsNullOrEmpty(pairs[i]))
             {
-                string[] temp2 = temp[i].Split(',');
-                int[] array = new int[2];
-                array[0] = int.Parse(temp2[0]);
-                array[1] = int.Parse(temp2[1]);
-                ListResult.Add(array);
+                string[] fields = pairs[i].Split(',');
+                int[] result = new int[2];
+                result[0] = int.Parse(fields[0]);
+                result[1] = int.Parse(fields[1]);
+                ListResult.Add(result);
             }
         }
     }
