@@ -15,9 +15,9 @@ public class ElevatorWorkerDataModule : DataModuleBase
     public ElevatorWorkerDataModule()
     {
         list = Singletons<DataModuleManger>.Instance.localModelManager.GetElevatorWorker_ItemModelInstance().GetAllElements();
-        // temp holds the level of the previous milestone; tempIndex numbers milestones from 1.
-        int temp = 0;
-        int tempIndex = 1;
+        // startLevel holds the level of the previous milestone; index numbers milestones from 1.
+        int startLevel = 0;
+        int index = 1;
         for (int i = 0; i < list.Count; i++)
         {
             ElevatorWorkerDataItem data = new ElevatorWorkerDataItem(list[i]);
@@ -33,19 +33,19 @@ public class ElevatorWorkerDataModule : DataModuleBase
             // The first row only seeds the range start; its own Diamond value is never recorded.
             if(i==0)
             {
-                temp = data.Data.Level;
+                startLevel = data.Data.Level;
             }
             else if(data.Data.Diamond>0)
             {
                 // Each later row with Diamond > 0 closes a range from the previous milestone, e.g.
                 // levels 1, 10 (5 gems), 20 (8 gems) give 1:[1,10]=5 and 2:[10,20]=8.
                 int[] level = new int[2];
-                level[0] = temp;
+                level[0] = startLevel;
                 level[1] = data.Data.Level;
-                DicRewardDiamondValue[tempIndex] = data.Data.Diamond;
-                DicRewardDiamondLevel[tempIndex] = level;
-                temp = data.Data.Level;
-                tempIndex++;
+                DicRewardDiamondValue[index] = data.Data.Diamond;
+                DicRewardDiamondLevel[index] = level;
+                startLevel = data.Data.Level;
+                index++;
             }
         }
     }

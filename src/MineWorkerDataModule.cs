@@ -20,8 +20,8 @@ public class MineWorkerDataModule:DataModuleBase
     public MineWorkerDataModule()
     {
         list = Singletons<DataModuleManger>.Instance.localModelManager.GetMineWorker_ItemModelInstance().GetAllElements();
-        int tempIndex = 0;
-        int tempNum = 1;
+        int startLevel = 0;
+        int index = 1;
         for (int i = 0; i < list.Count; i++)
         {
             MineWorkerDataItem data = new MineWorkerDataItem(list[i]);
@@ -34,18 +34,18 @@ public class MineWorkerDataModule:DataModuleBase
 
             if (i == 0)
             {
-                tempIndex = data.Data.Level;
+                startLevel = data.Data.Level;
             }
             else if (data.Data.Diamond > 0)
             {
 
                 int[] level = new int[2];
-                level[0] = tempIndex;
+                level[0] = startLevel;
                 level[1] = data.Data.Level;
-                DicRewardDiamondValue[tempNum] = data.Data.Diamond;
-                DicRewardDiamondLevel[tempNum] = level;
-                tempIndex = data.Data.Level;
-                tempNum++;
+                DicRewardDiamondValue[index] = data.Data.Diamond;
+                DicRewardDiamondLevel[index] = level;
+                startLevel = data.Data.Level;
+                index++;
             }
         }
     }

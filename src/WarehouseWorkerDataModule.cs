@@ -40,9 +40,9 @@ public class WarehouseWorkerDataModule : DataModuleBase
                 // The first row never opens a band of its own, even if it carries diamonds.
                 if (dataTemp.Data.Diamond > 0)
                 {
-                    int[] titlevale = { startLevel, dataTemp.Data.Level };
+                    int[] levels = { startLevel, dataTemp.Data.Level };
                     DicRewardDiamondValue[index] = dataTemp.Data.Diamond;
-                    DicRewardDiamondLevel[index] = titlevale;
+                    DicRewardDiamondLevel[index] = levels;
                     startLevel = dataTemp.Data.Level;
                     index++;
                 }
