@@ -88,7 +88,10 @@ public class MineWorkerDataItem : DataItemBase
             {
                 if (admin.AdministratorsTemp.SkillType == SkillType.MoveSpeed)
                 {
-                    return data.MoveSpeed * admin.AdministratorsTemp.GetSkillValue();}}}
+                    return data.MoveSpeed * admin.AdministratorsTemp.GetSkillValue();
+                }
+            }
+        }
         return this.Data.MoveSpeed;
     }
 }
