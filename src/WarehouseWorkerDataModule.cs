@@ -82,12 +82,12 @@ public class WarehouseWorkerDataItem : DataItemBase
     }
     /// <summary>
     /// The skill multiplier applies only while the administrator is working, using its skill, and
-    /// that skill is type 0. In every other case, including a null admin, the table speed is
+    /// that skill is MoveSpeed. In every other case, including a null admin, the table speed is
     /// returned.
     /// </summary>
     public float GetMoveSpeed(Administrators admin)
     {
-        if (admin != null&&admin.IsWork&&admin.IsUseSkill&&admin.AdministratorsTemp.SkillType == 0)
+        if (admin != null&&admin.IsWork&&admin.IsUseSkill&&admin.AdministratorsTemp.SkillType == SkillType.MoveSpeed)
         {
             return data.MoveSpeed*admin.AdministratorsTemp.GetSkillValue();
         }
