@@ -17,15 +17,15 @@ public class MainlandDataModule : DataModuleBase
         bool isHaveNow = false;
         // Saves with fewer entries than rows leave the extra islands with an empty string and
         // default state.
-        string[] temp = saveStr.Split('|');
+        string[] islandStrs = saveStr.Split('|');
         for (int i = 0; i < list.Count; i++)
         {
-            string str = string.Empty;
-            if (i < temp.Length)
+            string islandStr = string.Empty;
+            if (i < islandStrs.Length)
             {
-                str = temp[i];
+                islandStr = islandStrs[i];
             }
-            MainlandDataItem data = new MainlandDataItem(list[i], str);
+            MainlandDataItem data = new MainlandDataItem(list[i], islandStr);
             if(data.IsNow)
             {
                 isHaveNow = true;
@@ -96,12 +96,12 @@ public class MainlandDataModule : DataModuleBase
     /// </summary>
     public string GetSaveStr()
     {
-        string temp = string.Empty;
+        string saveStr = string.Empty;
         for (int i = 0; i < listData.Count; i++)
         {
-            temp += listData[i].GetSaveStr()+"|";
+            saveStr += listData[i].GetSaveStr()+"|";
         }
-        return temp;
+        return saveStr;
     }
 
 }
@@ -121,13 +121,13 @@ public class MainlandDataItem:DataItemBase
     public MainlandDataItem(Mainland_Item data,string saveStr)
     {
         Data = data;
-        string[] temp = data.MineID.Split(',');
+        string[] mineIDs = data.MineID.Split(',');
         MineDataItem item = null;
-        for (int i = 0; i < temp.Length; i++)
+        for (int i = 0; i < mineIDs.Length; i++)
         {
-            if(!string.IsNullOrEmpty(temp[i]))
+            if(!string.IsNullOrEmpty(mineIDs[i]))
             {
-                item = Singletons<DataModuleManger>.Instance.GetDataModule<MineDataModule>().GetDataByID(int.Parse(temp[i]));
+                item = Singletons<DataModuleManger>.Instance.GetDataModule<MineDataModule>().GetDataByID(int.Parse(mineIDs[i]));
                 item.MainlandId = data.ID;
                 listMine.Add(item);
             }
@@ -197,10 +197,9 @@ public class MainlandDataItem:DataItemBase
     #region 数据存储
     public string GetSaveStr()
     {
-        string temp1 = IsUnlock ? "1," : "0,";
-        string temp2 = IsNow ? "1" : "0";
-        string temp = temp1 + temp2;
-        return temp;
+        string unlockStr = IsUnlock ? "1," : "0,";
+        string nowStr = IsNow ? "1" : "0";
+        return unlockStr + nowStr;
     }
     /// <summary>
     /// Only a save piece with exactly two comma fields is applied; anything else keeps the
@@ -210,13 +209,13 @@ public class MainlandDataItem:DataItemBase
     {
         if (saveStr != string.Empty)
         {
-            string[] temp3 = saveStr.Split(',');
-            if (temp3.Length == 2)
+            string[] fields = saveStr.Split(',');
+            if (fields.Length == 2)
             {
-                string temp4 = temp3[0];
-                string temp5 = temp3[1];
-                this.IsUnlock = temp4 == "1";
-                this.IsNow = temp5 == "1";
+                string unlockStr = fields[0];
+                string nowStr = fields[1];
+                this.IsUnlock = unlockStr == "1";
+                this.IsNow = nowStr == "1";
             }
         }
     }
