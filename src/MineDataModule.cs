@@ -16,15 +16,15 @@ public class MineDataModule:DataModuleBase
         list = Singletons<DataModuleManger>.Instance.localModelManager.GetMine_ItemModelInstance().GetAllElements();
         bool isHaveNow = false;
 
-        string[] temp = saveStr.Split('#');
+        string[] mineStrs = saveStr.Split('#');
         for (int i = 0; i < list.Count; i++)
         {
-            string str = string.Empty;
-            if(i< temp.Length)
+            string mineStr = string.Empty;
+            if(i< mineStrs.Length)
             {
-                str = temp[i];
+                mineStr = mineStrs[i];
             }
-            MineDataItem data = new MineDataItem(list[i], str);
+            MineDataItem data = new MineDataItem(list[i], mineStr);
             if (data.IsNow)
             {
                 isHaveNow = true;
@@ -85,19 +85,19 @@ public class MineDataModule:DataModuleBase
     /// </summary>
     public string GetSaveStr(int resetMineID=-1)
     {
-        string temp = string.Empty;
+        string saveStr = string.Empty;
         for (int i = 0; i < listData.Count; i++)
         {
             if(resetMineID==listData[i].Data.ID)
             {
-                temp += listData[i].GetSaveStr(resetMineID) + "#";
+                saveStr += listData[i].GetSaveStr(resetMineID) + "#";
             }
             else
             {
-                temp += listData[i].GetSaveStr(-1) + "#";
+                saveStr += listData[i].GetSaveStr(-1) + "#";
             }
         }
-        return temp;
+        return saveStr;
     }
 
 }
@@ -254,13 +254,12 @@ public class MineDataItem:DataItemBase
 
 
 
-        string temp = warehouseWorkerStr + elevatorWorkerStr + miningAreaStr +
+        return warehouseWorkerStr + elevatorWorkerStr + miningAreaStr +
             isUnlockStr + nowLayerCountStr + isNowStr;
-        return temp;
     }
     public void SetData(string saveStr)
     {
-        string[] temp1 = saveStr.Split('&');
+        string[] fields = saveStr.Split('&');
         string warehouseWorkerStr = string.Empty;
         string elevatorWorkerStr = string.Empty;
         string miningAreaStr = string.Empty;
@@ -269,14 +268,14 @@ public class MineDataItem:DataItemBase
         string isNow = string.Empty;
         // More than four pieces is required, but index 5 is read, so a save with exactly five
         // pieces throws; with four or fewer every field stays empty.
-        if (temp1.Length>4)
+        if (fields.Length>4)
         {
-            warehouseWorkerStr = temp1[0];
-            elevatorWorkerStr = temp1[1];
-            miningAreaStr = temp1[2];
-            isUnlock = temp1[3];
-            nowLayerCount= temp1[4];
-            isNow = temp1[5];
+            warehouseWorkerStr = fields[0];
+            elevatorWorkerStr = fields[1];
+            miningAreaStr = fields[2];
+            isUnlock = fields[3];
+            nowLayerCount= fields[4];
+            isNow = fields[5];
         }
         if (string.IsNullOrEmpty(warehouseWorkerStr))
         {
