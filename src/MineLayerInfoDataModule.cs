@@ -62,8 +62,8 @@ public class MineLayerInfoDataItem : DataItemBase
     /// </summary>
     public double UnlockSpend(int mainlandID)
     {
-        double temp = unlockSpend * GameConfigs.DicMainlandUnlockSpend[mainlandID];
-        return System.Math.Ceiling(temp);
+        double spend = unlockSpend * GameConfigs.DicMainlandUnlockSpend[mainlandID];
+        return System.Math.Ceiling(spend);
     }
 
     public bool IsObstacle
@@ -77,8 +77,8 @@ public class MineLayerInfoDataItem : DataItemBase
     /// </summary>
     public double RemoveObstaclesSpend(int mainlandID)
     {
-        double temp = removeObstaclesSpend * GameConfigs.DicMainlandUnlockSpend[mainlandID];
-        temp *= Singletons<Playerinfo>.Instance.ScienceCoinAttribute.RemoveObsSpend;
-        return System.Math.Ceiling(temp);
+        double spend = removeObstaclesSpend * GameConfigs.DicMainlandUnlockSpend[mainlandID];
+        spend *= Singletons<Playerinfo>.Instance.ScienceCoinAttribute.RemoveObsSpend;
+        return System.Math.Ceiling(spend);
     }
 }
