@@ -122,8 +122,7 @@ public class ResetGameDataItem : DataItemBase
     {
         get
         {
-            double temp = resetSpend * Singletons<Playerinfo>.Instance.ScienceCoinAttribute.ResetGameSpend;
-            return temp;
+            return resetSpend * Singletons<Playerinfo>.Instance.ScienceCoinAttribute.ResetGameSpend;
         }
     }
 }
