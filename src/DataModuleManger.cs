@@ -13,7 +13,7 @@ public class DataModuleManger : Singletons<DataModuleManger>
     public void RegisterDataModule()
     {
         this.localModelManager = new LocalModels.LocalModelManager();
-        string dataStr = PlayerPrefsTools.GetString("MainlandData_", string.Empty);
+        string mainlandStr = PlayerPrefsTools.GetString("MainlandData_", string.Empty);
         string mineStr = PlayerPrefsTools.GetString("MineData_", string.Empty);
         this.Register(new MineLayerInfoDataModule());
         this.Register(new ElevatorWorkerDataModule());
@@ -21,7 +21,7 @@ public class DataModuleManger : Singletons<DataModuleManger>
         this.Register(new WarehouseWorkerDataModule());
         this.Register(new AdministratorsDataModule());
         this.Register(new MineDataModule(mineStr));
-        this.Register(new MainlandDataModule(dataStr));
+        this.Register(new MainlandDataModule(mainlandStr));
         this.Register(new AdministratorsDataModule());
         this.Register(new ResetGameDataModule());
         this.Register(new ShopDataModule());
