@@ -148,11 +148,11 @@ public static class NumericalFormula
         {
             // The base is 20 × the layer's WorkerAbility × the reset multiple, rounded up. For
             // example, 20 × 1.5 × 2 = 60.
-            result = 20 * DataModuleManger.Instance.GetDataModule<MineLayerInfoDataModule>().GetDataByLayer(layer).Data.WorkerAbility * DataModuleManger.Instance.GetDataModule<ResetGameDataModule>().GetNowMineNowResetGameData().Data.ResetMultiple;
+            result = GameConfigs.NormalMineWorkerAbility * DataModuleManger.Instance.GetDataModule<MineLayerInfoDataModule>().GetDataByLayer(layer).Data.WorkerAbility * DataModuleManger.Instance.GetDataModule<ResetGameDataModule>().GetNowMineNowResetGameData().Data.ResetMultiple;
         }
         else
         {
-            result = 20 * DataModuleManger.Instance.GetDataModule<MineLayerInfoDataModule>().GetDataByLayer(layer).Data.WorkerAbility * DataModuleManger.Instance.GetDataModule<ResetGameDataModule>().GetDataByCount(mineID, Playerinfo.Instance.GetResetGameCount(mineID)).Data.ResetMultiple;
+            result = GameConfigs.NormalMineWorkerAbility * DataModuleManger.Instance.GetDataModule<MineLayerInfoDataModule>().GetDataByLayer(layer).Data.WorkerAbility * DataModuleManger.Instance.GetDataModule<ResetGameDataModule>().GetDataByCount(mineID, Playerinfo.Instance.GetResetGameCount(mineID)).Data.ResetMultiple;
         }
         // The ceiling keeps the level-1 base a whole number. Later levels multiply it without
         // rounding.
@@ -192,11 +192,11 @@ public static class NumericalFormula
         {
             // The elevator base is 600 × the reset multiple, rounded up. For example, a multiple
             // of 1.25 gives 750.
-            result = 600 * DataModuleManger.Instance.GetDataModule<ResetGameDataModule>().GetNowMineNowResetGameData().Data.ResetMultiple;
+            result = GameConfigs.NormalElevtorWorkerAbility * DataModuleManger.Instance.GetDataModule<ResetGameDataModule>().GetNowMineNowResetGameData().Data.ResetMultiple;
         }
         else
         {
-            result = 600 * DataModuleManger.Instance.GetDataModule<ResetGameDataModule>().GetDataByCount(mineID, Playerinfo.Instance.GetResetGameCount(mineID)).Data.ResetMultiple;
+            result = GameConfigs.NormalElevtorWorkerAbility * DataModuleManger.Instance.GetDataModule<ResetGameDataModule>().GetDataByCount(mineID, Playerinfo.Instance.GetResetGameCount(mineID)).Data.ResetMultiple;
         }
         return Math.Ceiling(result);
     }
@@ -233,11 +233,11 @@ public static class NumericalFormula
         if (mineID == -1)
         {
             // The warehouse base is 1000 × the reset multiple, rounded up.
-            result = 1000 * DataModuleManger.Instance.GetDataModule<ResetGameDataModule>().GetNowMineNowResetGameData().Data.ResetMultiple;
+            result = GameConfigs.NormalWarehouseWorkerAbility * DataModuleManger.Instance.GetDataModule<ResetGameDataModule>().GetNowMineNowResetGameData().Data.ResetMultiple;
         }
         else
         {
-            result = 1000 * DataModuleManger.Instance.GetDataModule<ResetGameDataModule>().GetDataByCount(mineID, Playerinfo.Instance.GetResetGameCount(mineID)).Data.ResetMultiple;
+            result = GameConfigs.NormalWarehouseWorkerAbility * DataModuleManger.Instance.GetDataModule<ResetGameDataModule>().GetDataByCount(mineID, Playerinfo.Instance.GetResetGameCount(mineID)).Data.ResetMultiple;
         }
         return Math.Ceiling(result);
     }
@@ -849,7 +849,7 @@ public static class NumericalFormula
 
         // The price compounds by 1.7 for each coin already bought on this mainland, then scales
         // linearly by num. It does not grow within one batch.
-        double result = 8.47e15;
+        double result = GameConfigs.ScienceCoinNormalGoldPrice;
 
         for (int i = 0; i < count; i++)
         {

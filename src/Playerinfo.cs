@@ -57,8 +57,8 @@ public class Playerinfo : Singletons<Playerinfo> {
         incomeMultiple = PlayerPrefsTools.GetFloat(PlayerPrefsTools.PlayerInfo_IncomeMultiple, 2);
         // Default 14400 seconds is four hours added per boost; the default cap 72000 seconds is
         // twenty hours.
-        addDoubleIncomeTimeValue = PlayerPrefsTools.GetInt(PlayerPrefsTools.PlayerInfo_AddDoubleIncomeTimeValue, 14400);
-        maxDoubleIncomeTime = PlayerPrefsTools.GetInt(PlayerPrefsTools.PlayerInfo_MaxDoubleIncomeTime, 72000);
+        addDoubleIncomeTimeValue = PlayerPrefsTools.GetInt(PlayerPrefsTools.PlayerInfo_AddDoubleIncomeTimeValue, GameConfigs.NormalAddDoubleIncomeTimeValue);
+        maxDoubleIncomeTime = PlayerPrefsTools.GetInt(PlayerPrefsTools.PlayerInfo_MaxDoubleIncomeTime, GameConfigs.NormalMaxDoubleIncomeTime);
         // Through the setter, after the cap is read, so it clamps at zero and saves.
         DoubleIncomeTime = doubleIncomeTime - GameTools.GetOffLineTime();
         // Goes through the setter, which saves the value again and raises OnScienceCoinChange with

@@ -147,7 +147,7 @@ public class ScienceCoinData
                     {
                         Singletons<Playerinfo>.Instance.ScienceCoinAttribute.DoubleVideoMaxTime += temp.Data.ActionValue;
                         // The whole scaled duration is added each time, e.g. 72000 * 1.1 = 79200.
-                        float time = 72000f * Singletons<Playerinfo>.Instance.ScienceCoinAttribute.DoubleVideoMaxTime;
+                        float time = GameConfigs.NormalMaxDoubleIncomeTime * Singletons<Playerinfo>.Instance.ScienceCoinAttribute.DoubleVideoMaxTime;
 
                         Singletons<Playerinfo>.Instance.MaxDoubleIncomeTime += Mathf.FloorToInt(time);
 
@@ -157,7 +157,7 @@ public class ScienceCoinData
                     {
                         Singletons<Playerinfo>.Instance.ScienceCoinAttribute.DoubleVideoTime += temp.Data.ActionValue;
                         // As above, with a base of 14400, e.g. 14400 * 1.2 = 17280.
-                        float time = 14400f * Singletons<Playerinfo>.Instance.ScienceCoinAttribute.DoubleVideoTime;
+                        float time = GameConfigs.NormalAddDoubleIncomeTimeValue * Singletons<Playerinfo>.Instance.ScienceCoinAttribute.DoubleVideoTime;
 
                         Singletons<Playerinfo>.Instance.AddDoubleIncomeTimeValue += Mathf.FloorToInt(time);
 
