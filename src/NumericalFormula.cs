@@ -273,7 +273,7 @@ public static class NumericalFormula
                 // The mine cycle is 4 plus 4 divided by speed, and ability is multiplied by the
                 // number of workers on that layer. For example, ability 60, 3 workers and speed 2
                 // gives 180 / 6 = 30.
-                result = ability * (double)mineWorker.Data.WorkerCount / (4f + 4f / mineWorker.GetMoveSpeed(GameTools.GetActorByMine<MiningArea>(ActorType.MiningArea, mineID).GetMinerByLayer(layer).NowWorkAdmin));
+                result = ability * mineWorker.Data.WorkerCount / (4f + 4f / mineWorker.GetMoveSpeed(GameTools.GetActorByMine<MiningArea>(ActorType.MiningArea, mineID).GetMinerByLayer(layer).NowWorkAdmin));
 
                 break;
             case ActorType.WarehouseWorker:
