@@ -298,7 +298,7 @@ public static class NumericalFormula
         double result = 0;
         // The ability passed in already includes any WorkerAbility skill, and the branch below
         // divides by the skill value again.
-        double worlAbility = GetWorkerAbility(type, layer, level);
+        double workerAbility = GetWorkerAbility(type, layer, level);
         Administrators admin = null;
         switch (type)
         {
@@ -323,26 +323,26 @@ public static class NumericalFormula
                     {
                         // A WorkSpeed skill shortens the work time. For example, WorkTime 4 and
                         // skill 2 gives ability / 2.
-                        result = worlAbility / (GameConfigs.WorkTime / admin.AdministratorsTemp.GetSkillValue());
+                        result = workerAbility / (GameConfigs.WorkTime / admin.AdministratorsTemp.GetSkillValue());
                     }
                     else
                     {
-                        result = worlAbility / (GameConfigs.WorkTime * admin.AdministratorsTemp.GetSkillValue());
+                        result = workerAbility / (GameConfigs.WorkTime * admin.AdministratorsTemp.GetSkillValue());
                     }
                 }
                 else
                 {
-                    result = worlAbility / GameConfigs.WorkTime;
+                    result = workerAbility / GameConfigs.WorkTime;
                 }
             }
             else
             {
-                result = worlAbility / GameConfigs.WorkTime;
+                result = workerAbility / GameConfigs.WorkTime;
             }
         }
         else
         {
-            result = worlAbility / GameConfigs.WorkTime;
+            result = workerAbility / GameConfigs.WorkTime;
         }
         if (isRound)
         {
@@ -437,15 +437,15 @@ public static class NumericalFormula
     /// <param name="normalSpend">普通金币花费</param>
     private static double GetLevelUpSpendByLevel(int level, ActorType actorType, int layer, double normalSpend)
     {
-        double temp = 0;
+        double factor = 0;
         double ans = normalSpend;
         // When level is 0 or below, it returns normalSpend without caching anything.
         for (int i = 1; i <= level; i++)
         {
             if (i != 1)
             {
-                temp = GetLevelUpSpend(actorType, layer, i);
-                ans *= temp;
+                factor = GetLevelUpSpend(actorType, layer, i);
+                ans *= factor;
             }
             GameManager.Instance.dicPool.SetLevelUpSpendForPool(actorType, layer, i, ans, -1);
         }
@@ -499,7 +499,7 @@ public static class NumericalFormula
                 normalSpend = GameTools.GetNowMine.NormalWarehouseWorkerLevelUpSpend * GameTools.GetNowActor<WarehouseWorker>(ActorType.WarehouseWorker).GetNowLevelDataTemp.Data.LevelUpSpend;
                 break;
         }
-        double result2 = 0;
+        double totalSpend = 0;
         double tempSpend = 0;
         for (int i = level; i < maxLevel; i++)
         {
@@ -522,17 +522,17 @@ public static class NumericalFormula
                     tempSpend *= (1 - (admin.AdministratorsTemp.GetSkillValue()));
                 }
             }
-            result2 += tempSpend;
+            totalSpend += tempSpend;
             // It stops at the first level that cannot be afforded, and result holds the last level
             // that could be. For example, at level 5 with gold covering levels 5 to 7, result is 8
             // - 5 = 3.
-            if (Playerinfo.Instance.Gold >= result2)
+            if (Playerinfo.Instance.Gold >= totalSpend)
             {
                 result = i + 1;
             }
             else
             {
-                result2 -= tempSpend;
+                totalSpend -= tempSpend;
                 break;
             }
         }
@@ -710,14 +710,14 @@ public static class NumericalFormula
     public static double GetScendGoldByMine(int mineID, bool isAddMultiple)
     {
 
-        double[] array = new double[3];
+        double[] abilities = new double[3];
 
         int level = 1;
         //电梯工动力
         level = GameTools.GetActorByMine<ElevatorWorker>(ActorType.ElevatorWorker, mineID).Level;
         // The layer argument is ignored for the elevator and warehouse, so 1 is only a placeholder
         // key.
-        array[0] = GetWorkerAbility(ActorType.ElevatorWorker, 1, level, mineID);
+        abilities[0] = GetWorkerAbility(ActorType.ElevatorWorker, 1, level, mineID);
 
         MiningArea ma = GameTools.GetActorByMine<MiningArea>(ActorType.MiningArea, mineID);
 
@@ -726,48 +726,48 @@ public static class NumericalFormula
         {
             if (ma.ListMiner[i].MineLockType == MineLockType.Unlock)
             {
-                array[1] += GetWorkerAbility(ActorType.MiningArea, ma.ListMiner[i].Layer, ma.ListMiner[i].Level, mineID);
+                abilities[1] += GetWorkerAbility(ActorType.MiningArea, ma.ListMiner[i].Layer, ma.ListMiner[i].Level, mineID);
             }
 
         }
 
         //仓库工动力
         level = GameTools.GetActorByMine<WarehouseWorker>(ActorType.WarehouseWorker, mineID).Level;
-        array[2] = GetWorkerAbility(ActorType.WarehouseWorker, 1, level, mineID);
+        abilities[2] = GetWorkerAbility(ActorType.WarehouseWorker, 1, level, mineID);
 
-        double min = array[0];
-        for (int i = 0; i < array.Length; i++)
+        double min = abilities[0];
+        for (int i = 0; i < abilities.Length; i++)
         {
-            if (array[i] < min)
+            if (abilities[i] < min)
             {
-                min = array[i];
+                min = abilities[i];
             }
         }
-        double result2 = min / 10d;
+        double result = min / 10d;
 
         if (isAddMultiple)
         {
-            result2 = result2 * Playerinfo.Instance.AllMultiple;
+            result = result * Playerinfo.Instance.AllMultiple;
 
             // Card bonuses are added together, not multiplied: each card's income factor adds its
             // part above 1 to a base of 1. A card counts when its round is 0, meaning any mainland,
             // or when the round matches the current mainland.
-            float childValue = 1f;
-            ActorType[] admins = new ActorType[] { ActorType.MiningArea, ActorType.ElevatorWorker, ActorType.WarehouseWorker };
+            float multiple = 1f;
+            ActorType[] actorTypes = new ActorType[] { ActorType.MiningArea, ActorType.ElevatorWorker, ActorType.WarehouseWorker };
             if (Playerinfo.Instance.DicNowSelectCard.Count >= 3)
             {
-                for (int i = 0; i < admins.Length; i++)
+                for (int i = 0; i < actorTypes.Length; i++)
                 {
-                    if (Playerinfo.Instance.DicNowSelectCard[admins[i]].LevelDataTemp.IsAdditional)
+                    if (Playerinfo.Instance.DicNowSelectCard[actorTypes[i]].LevelDataTemp.IsAdditional)
                     {
-                        int addround = Playerinfo.Instance.DicNowSelectCard[admins[i]].LevelDataTemp.Data.AdditionalRound;
+                        int addround = Playerinfo.Instance.DicNowSelectCard[actorTypes[i]].LevelDataTemp.Data.AdditionalRound;
                         if (addround == 0)
                         {
-                            childValue += Playerinfo.Instance.DicNowSelectCard[admins[i]].LevelDataTemp.Data.AdditionalAdditionalValue - 1f;
+                            multiple += Playerinfo.Instance.DicNowSelectCard[actorTypes[i]].LevelDataTemp.Data.AdditionalAdditionalValue - 1f;
                         }
                         else if (addround == GameTools.GetNowMainland.Data.ID)
                         {
-                            childValue += Playerinfo.Instance.DicNowSelectCard[admins[i]].LevelDataTemp.Data.AdditionalAdditionalValue - 1f;
+                            multiple += Playerinfo.Instance.DicNowSelectCard[actorTypes[i]].LevelDataTemp.Data.AdditionalAdditionalValue - 1f;
                         }
 
                     }
@@ -777,12 +777,12 @@ public static class NumericalFormula
             // The science income bonus below is added on top. For example, cards 1.1 and 1.2 with
             // income 0.2 give 1.5. No cards with income 0.2 gives 1.2.
             // This indexer requires an entry for mineID.
-            childValue += Playerinfo.Instance.ScienceCoinAttribute.DicMineIncome[mineID];
+            multiple += Playerinfo.Instance.ScienceCoinAttribute.DicMineIncome[mineID];
 
-            result2 = result2 * childValue;
+            result = result * multiple;
         }
 
-        return result2;
+        return result;
     }
 
     #endregion
@@ -868,50 +868,50 @@ public static class NumericalFormula
     /// </summary>
     public static void SavePool()
     {
-        string ans = string.Empty;
-        foreach (var item in GameManager.Instance.dicPool.DicLevelUpSpendPool)
+        string spendPoolStr = string.Empty;
+        foreach (var mine in GameManager.Instance.dicPool.DicLevelUpSpendPool)
         {
-            string level = string.Empty;
-            foreach (var item2 in item.Value)
+            string actorStr = string.Empty;
+            foreach (var actor in mine.Value)
             {
-                string lay = string.Empty;
-                foreach (var item3 in item2.Value)
+                string layerStr = string.Empty;
+                foreach (var layer in actor.Value)
                 {
-                    string le = string.Empty;
-                    foreach (var item4 in item3.Value)
+                    string levelStr = string.Empty;
+                    foreach (var level in layer.Value)
                     {
-                        le += item4.Key + "," + item4.Value.ToString(CultureInfo.InvariantCulture) + ";";
+                        levelStr += level.Key + "," + level.Value.ToString(CultureInfo.InvariantCulture) + ";";
                     }
-                    lay += item3.Key + "_" + le + "|";
+                    layerStr += layer.Key + "_" + levelStr + "|";
                 }
-                level += (int)item2.Key + "!" + lay + "^";
+                actorStr += (int)actor.Key + "!" + layerStr + "^";
             }
-            ans += item.Key + "$" + level + "#";
+            spendPoolStr += mine.Key + "$" + actorStr + "#";
         }
-        PlayerPrefsTools.SetData("DicLevelUpSpendPool_", ans);
+        PlayerPrefsTools.SetData("DicLevelUpSpendPool_", spendPoolStr);
 
 
-        string ans2 = string.Empty;
-        foreach (var item in GameManager.Instance.dicPool.DicWorkerAbilityPool)
+        string abilityPoolStr = string.Empty;
+        foreach (var mine in GameManager.Instance.dicPool.DicWorkerAbilityPool)
         {
-            string level = string.Empty;
-            foreach (var item2 in item.Value)
+            string actorStr = string.Empty;
+            foreach (var actor in mine.Value)
             {
-                string lay = string.Empty;
-                foreach (var item3 in item2.Value)
+                string layerStr = string.Empty;
+                foreach (var layer in actor.Value)
                 {
-                    string le = string.Empty;
-                    foreach (var item4 in item3.Value)
+                    string levelStr = string.Empty;
+                    foreach (var level in layer.Value)
                     {
-                        le += item4.Key + "," + item4.Value.ToString(CultureInfo.InvariantCulture) + ";";
+                        levelStr += level.Key + "," + level.Value.ToString(CultureInfo.InvariantCulture) + ";";
                     }
-                    lay += item3.Key + "_" + le + "|";
+                    layerStr += layer.Key + "_" + levelStr + "|";
                 }
-                level += (int)item2.Key + "!" + lay + "^";
+                actorStr += (int)actor.Key + "!" + layerStr + "^";
             }
-            ans2 += item.Key + "$" + level + "#";
+            abilityPoolStr += mine.Key + "$" + actorStr + "#";
         }
-        PlayerPrefsTools.SetData("DicWorkerAbilityPool_", ans2);
+        PlayerPrefsTools.SetData("DicWorkerAbilityPool_", abilityPoolStr);
     }
 
     /// <summary>
@@ -925,60 +925,60 @@ public static class NumericalFormula
             GameManager.Instance.dicPool = new DicPool();
         }
 
-        string str = PlayerPrefsTools.GetString("DicLevelUpSpendPool_", string.Empty);
-        if (string.IsNullOrEmpty(str))
+        string spendPoolStr = PlayerPrefsTools.GetString("DicLevelUpSpendPool_", string.Empty);
+        if (string.IsNullOrEmpty(spendPoolStr))
         {
             return;
         }
 
         // Trailing separators produce empty segments, which are skipped.
-        string[] arrayMine = str.Split('#');
-        for (int i = 0; i < arrayMine.Length; i++)
+        string[] spendMineStrs = spendPoolStr.Split('#');
+        for (int i = 0; i < spendMineStrs.Length; i++)
         {
-            if (string.IsNullOrEmpty(arrayMine[i]))
+            if (string.IsNullOrEmpty(spendMineStrs[i]))
             {
                 continue;
             }
 
-            string[] array2 = arrayMine[i].Split('$');
-            int mineID = int.Parse(array2[0]);
-            if (!string.IsNullOrEmpty(array2[1]))
+            string[] mineFields = spendMineStrs[i].Split('$');
+            int mineID = int.Parse(mineFields[0]);
+            if (!string.IsNullOrEmpty(mineFields[1]))
             {
-                string[] array2_2 = array2[1].Split('^');
-                for (int i2 = 0; i2 < array2_2.Length; i2++)
+                string[] actorStrs = mineFields[1].Split('^');
+                for (int actorIndex = 0; actorIndex < actorStrs.Length; actorIndex++)
                 {
-                    if (string.IsNullOrEmpty(array2_2[i2]))
+                    if (string.IsNullOrEmpty(actorStrs[actorIndex]))
                     {
                         continue;
                     }
 
-                    string[] array3 = array2_2[i2].Split('!');
-                    ActorType actorType = (ActorType)int.Parse(array3[0]);
-                    if (!string.IsNullOrEmpty(array3[1]))
+                    string[] actorFields = actorStrs[actorIndex].Split('!');
+                    ActorType actorType = (ActorType)int.Parse(actorFields[0]);
+                    if (!string.IsNullOrEmpty(actorFields[1]))
                     {
-                        string[] array3_2 = array3[1].Split('|');
-                        for (int i3 = 0; i3 < array3_2.Length; i3++)
+                        string[] layerStrs = actorFields[1].Split('|');
+                        for (int layerIndex = 0; layerIndex < layerStrs.Length; layerIndex++)
                         {
-                            if (string.IsNullOrEmpty(array3_2[i3]))
+                            if (string.IsNullOrEmpty(layerStrs[layerIndex]))
                             {
                                 continue;
                             }
 
-                            string[] array4 = array3_2[i3].Split('_');
-                            int layer = int.Parse(array4[0]);
-                            if (!string.IsNullOrEmpty(array4[1]))
+                            string[] layerFields = layerStrs[layerIndex].Split('_');
+                            int layer = int.Parse(layerFields[0]);
+                            if (!string.IsNullOrEmpty(layerFields[1]))
                             {
-                                string[] array4_2 = array4[1].Split(';');
-                                for (int i4 = 0; i4 < array4_2.Length; i4++)
+                                string[] levelStrs = layerFields[1].Split(';');
+                                for (int levelIndex = 0; levelIndex < levelStrs.Length; levelIndex++)
                                 {
-                                    if (string.IsNullOrEmpty(array4_2[i4]))
+                                    if (string.IsNullOrEmpty(levelStrs[levelIndex]))
                                     {
                                         continue;
                                     }
-                                    string[] array5 = array4_2[i4].Split(',');
-                                    int level = int.Parse(array5[0]);
+                                    string[] levelFields = levelStrs[levelIndex].Split(',');
+                                    int level = int.Parse(levelFields[0]);
                                     // Malformed data throws, and nothing here catches it.
-                                    double value = double.Parse(array5[1], CultureInfo.InvariantCulture);
+                                    double value = double.Parse(levelFields[1], CultureInfo.InvariantCulture);
                                     GameManager.Instance.dicPool.SetLevelUpSpendForPool(actorType, layer, level, value, mineID);
                                 }
                             }
@@ -990,58 +990,58 @@ public static class NumericalFormula
         }
 
 
-        string str2 = PlayerPrefsTools.GetString("DicWorkerAbilityPool_", string.Empty);
-        if (string.IsNullOrEmpty(str2))
+        string abilityPoolStr = PlayerPrefsTools.GetString("DicWorkerAbilityPool_", string.Empty);
+        if (string.IsNullOrEmpty(abilityPoolStr))
         {
             return;
         }
 
-        string[] arrayMine2 = str2.Split('#');
-        for (int i = 0; i < arrayMine2.Length; i++)
+        string[] abilityMineStrs = abilityPoolStr.Split('#');
+        for (int i = 0; i < abilityMineStrs.Length; i++)
         {
-            if (string.IsNullOrEmpty(arrayMine2[i]))
+            if (string.IsNullOrEmpty(abilityMineStrs[i]))
             {
                 continue;
             }
 
-            string[] array2 = arrayMine2[i].Split('$');
-            int mineID = int.Parse(array2[0]);
-            if (!string.IsNullOrEmpty(array2[1]))
+            string[] mineFields = abilityMineStrs[i].Split('$');
+            int mineID = int.Parse(mineFields[0]);
+            if (!string.IsNullOrEmpty(mineFields[1]))
             {
-                string[] array2_2 = array2[1].Split('^');
-                for (int i2 = 0; i2 < array2_2.Length; i2++)
+                string[] actorStrs = mineFields[1].Split('^');
+                for (int actorIndex = 0; actorIndex < actorStrs.Length; actorIndex++)
                 {
-                    if (string.IsNullOrEmpty(array2_2[i2]))
+                    if (string.IsNullOrEmpty(actorStrs[actorIndex]))
                     {
                         continue;
                     }
 
-                    string[] array3 = array2_2[i2].Split('!');
-                    ActorType actorType = (ActorType)int.Parse(array3[0]);
-                    if (!string.IsNullOrEmpty(array3[1]))
+                    string[] actorFields = actorStrs[actorIndex].Split('!');
+                    ActorType actorType = (ActorType)int.Parse(actorFields[0]);
+                    if (!string.IsNullOrEmpty(actorFields[1]))
                     {
-                        string[] array3_2 = array3[1].Split('|');
-                        for (int i3 = 0; i3 < array3_2.Length; i3++)
+                        string[] layerStrs = actorFields[1].Split('|');
+                        for (int layerIndex = 0; layerIndex < layerStrs.Length; layerIndex++)
                         {
-                            if (string.IsNullOrEmpty(array3_2[i3]))
+                            if (string.IsNullOrEmpty(layerStrs[layerIndex]))
                             {
                                 continue;
                             }
 
-                            string[] array4 = array3_2[i3].Split('_');
-                            int layer = int.Parse(array4[0]);
-                            if (!string.IsNullOrEmpty(array4[1]))
+                            string[] layerFields = layerStrs[layerIndex].Split('_');
+                            int layer = int.Parse(layerFields[0]);
+                            if (!string.IsNullOrEmpty(layerFields[1]))
                             {
-                                string[] array4_2 = array4[1].Split(';');
-                                for (int i4 = 0; i4 < array4_2.Length; i4++)
+                                string[] levelStrs = layerFields[1].Split(';');
+                                for (int levelIndex = 0; levelIndex < levelStrs.Length; levelIndex++)
                                 {
-                                    if (string.IsNullOrEmpty(array4_2[i4]))
+                                    if (string.IsNullOrEmpty(levelStrs[levelIndex]))
                                     {
                                         continue;
                                     }
-                                    string[] array5 = array4_2[i4].Split(',');
-                                    int level = int.Parse(array5[0]);
-                                    double value = double.Parse(array5[1], CultureInfo.InvariantCulture);
+                                    string[] levelFields = levelStrs[levelIndex].Split(',');
+                                    int level = int.Parse(levelFields[0]);
+                                    double value = double.Parse(levelFields[1], CultureInfo.InvariantCulture);
                                     GameManager.Instance.dicPool.SetWorkerAbilityForPool(actorType, layer, level, value, mineID);
                                 }
                             }
