@@ -290,8 +290,7 @@ public class Playerinfo : Singletons<Playerinfo> {
 
     public int GetScienceCoin(int mainlandID)
     {
-        int coin = PlayerPrefsTools.GetInt(PlayerPrefsTools.GetPlayerInfo_ScienceCoin(mainlandID), 0);
-        return coin;
+        return PlayerPrefsTools.GetInt(PlayerPrefsTools.GetPlayerInfo_ScienceCoin(mainlandID), 0);
     }
 
 
@@ -327,8 +326,7 @@ public class Playerinfo : Singletons<Playerinfo> {
 
     public int GetBuyScienceCoinCont(int mainlandID)
     {
-        int coin = PlayerPrefsTools.GetInt(PlayerPrefsTools.GetPlayerInfo_BuyScienceCoinCont(mainlandID), 0);
-        return coin;
+        return PlayerPrefsTools.GetInt(PlayerPrefsTools.GetPlayerInfo_BuyScienceCoinCont(mainlandID), 0);
     }
 
 
@@ -363,8 +361,7 @@ public class Playerinfo : Singletons<Playerinfo> {
 
     public int GetConsumeScienceCoin(int mainlandID)
     {
-        int coin = PlayerPrefsTools.GetInt(PlayerPrefsTools.GetPlayerInfo_ConsumeScienceCoin(mainlandID), 0);
-        return coin;
+        return PlayerPrefsTools.GetInt(PlayerPrefsTools.GetPlayerInfo_ConsumeScienceCoin(mainlandID), 0);
     }
 
 
@@ -434,8 +431,7 @@ public class Playerinfo : Singletons<Playerinfo> {
 
         // Re-sorts by descending key after each add so the saved order and any enumeration show
         // higher box IDs first.
-        Dictionary<int, int> dicTempBoxItem = DicBoxItem.OrderByDescending(o => o.Key).ToDictionary(p => p.Key, p => p.Value);
-        DicBoxItem = dicTempBoxItem;
+        DicBoxItem = DicBoxItem.OrderByDescending(o => o.Key).ToDictionary(p => p.Key, p => p.Value);
 
         EventDispatcher.Instance.InvokeTrigger("OnBoxCountChange", null);
         SaveData();
