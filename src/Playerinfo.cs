@@ -336,14 +336,14 @@ public class Playerinfo : Singletons<Playerinfo> {
     /// </summary>
     public void SetBuyScienceCoinCont(int mainlandID, int addCount)
     {
-        int scienceCoin = PlayerPrefsTools.GetInt(PlayerPrefsTools.GetPlayerInfo_BuyScienceCoinCont(mainlandID), 0);
+        int count = PlayerPrefsTools.GetInt(PlayerPrefsTools.GetPlayerInfo_BuyScienceCoinCont(mainlandID), 0);
 
-        scienceCoin += addCount;
-        if (scienceCoin < 0)
+        count += addCount;
+        if (count < 0)
         {
-            scienceCoin = 0;
+            count = 0;
         }
-        PlayerPrefsTools.SetData(PlayerPrefsTools.GetPlayerInfo_BuyScienceCoinCont(mainlandID), scienceCoin);
+        PlayerPrefsTools.SetData(PlayerPrefsTools.GetPlayerInfo_BuyScienceCoinCont(mainlandID), count);
     }
 
     public int ConsumeScienceCoin
@@ -477,11 +477,11 @@ public class Playerinfo : Singletons<Playerinfo> {
         if (DicStrengthenItem[id] <= 0)
             return;
 
-        StrengthenItemDataItem temp = Singletons<DataModuleManger>.Instance.GetDataModule<StrengthenItemDataModule>().GetDataByID(id);
-        if (!DicUseStrengthenItem.ContainsKey(temp.Data.Multiple)) {
-            DicUseStrengthenItem[temp.Data.Multiple] = temp.Data.Time;
+        StrengthenItemDataItem item = Singletons<DataModuleManger>.Instance.GetDataModule<StrengthenItemDataModule>().GetDataByID(id);
+        if (!DicUseStrengthenItem.ContainsKey(item.Data.Multiple)) {
+            DicUseStrengthenItem[item.Data.Multiple] = item.Data.Time;
         } else {
-            DicUseStrengthenItem[temp.Data.Multiple] += temp.Data.Time;
+            DicUseStrengthenItem[item.Data.Multiple] += item.Data.Time;
         }
 
         DicStrengthenItem[id]--;
@@ -495,19 +495,19 @@ public class Playerinfo : Singletons<Playerinfo> {
     /// </summary>
     public float AllMultiple {
         get {
-            float experience = 0;
+            float multiple = 0;
             foreach (var e in DicUseStrengthenItem) {
                 if (e.Value > 0) {
-                    experience += e.Key;
+                    multiple += e.Key;
                 }
             }
             if (DoubleIncomeTime > 0) {
-                experience += IncomeMultiple;
+                multiple += IncomeMultiple;
             }
-            if (experience == 0) {
+            if (multiple == 0) {
                 return 1;
             }
-            return experience;
+            return multiple;
         }
     }
 
@@ -516,10 +516,10 @@ public class Playerinfo : Singletons<Playerinfo> {
     /// nothing, and this method does not save.
     /// </summary>
     public void AddRoleCard(int cardID, int count = 1) {
-        RoleCardDataItem temp = Singletons<DataModuleManger>.Instance.GetDataModule<RoleCardDataModule>().GetDataByID(cardID);
-        for (int i = 0; i < DicRoleCard[temp.ActorType][temp.GradeType].Count; i++) {
-            if (DicRoleCard[temp.ActorType][temp.GradeType][i].DataTemp.Data.ID == cardID) {
-                DicRoleCard[temp.ActorType][temp.GradeType][i].NowNum += count;
+        RoleCardDataItem card = Singletons<DataModuleManger>.Instance.GetDataModule<RoleCardDataModule>().GetDataByID(cardID);
+        for (int i = 0; i < DicRoleCard[card.ActorType][card.GradeType].Count; i++) {
+            if (DicRoleCard[card.ActorType][card.GradeType][i].DataTemp.Data.ID == cardID) {
+                DicRoleCard[card.ActorType][card.GradeType][i].NowNum += count;
                 break;
             }
         }
