@@ -12,9 +12,9 @@ public class RoleCard
     private int level;
     private bool isUse; //是否装备
 
-    public RoleCard(RoleCardDataItem temp)
+    public RoleCard(RoleCardDataItem data)
     {
-        dataTemp = temp;
+        dataTemp = data;
         level = 0;
         isUse = false;
     }
@@ -32,9 +32,7 @@ public class RoleCard
     {
         get
         {
-            RoleCardLevelDataItem temp = Singletons<DataModuleManger>.Instance.GetDataModule<RoleCardLevelDataModule>().GetDataByLevel(dataTemp.Data.ID, level);
-
-            return temp;
+            return Singletons<DataModuleManger>.Instance.GetDataModule<RoleCardLevelDataModule>().GetDataByLevel(dataTemp.Data.ID, level);
         }
     }
 
@@ -45,9 +43,7 @@ public class RoleCard
     {
         get
         {
-            RoleCardLevelDataItem temp = Singletons<DataModuleManger>.Instance.GetDataModule<RoleCardLevelDataModule>().GetDataByLevel(dataTemp.Data.ID, level + 1);
-
-            return temp;
+            return Singletons<DataModuleManger>.Instance.GetDataModule<RoleCardLevelDataModule>().GetDataByLevel(dataTemp.Data.ID, level + 1);
         }
     }
 
@@ -59,9 +55,7 @@ public class RoleCard
     /// <returns></returns>
     public RoleCardLevelDataItem GetLevelDataTemp(int level)
     {
-        RoleCardLevelDataItem temp = Singletons<DataModuleManger>.Instance.GetDataModule<RoleCardLevelDataModule>().GetDataByLevel(dataTemp.Data.ID, level);
-
-        return temp;
+        return Singletons<DataModuleManger>.Instance.GetDataModule<RoleCardLevelDataModule>().GetDataByLevel(dataTemp.Data.ID, level);
     }
 
     /// <summary>
@@ -158,39 +152,36 @@ public class RoleCard
 
     public string GetSaveStr()
     {
-        string saveStr = string.Empty;
-
-        string str = dataTemp.Data.ID.ToString() + ";"; //卡牌
-        string str1 = NowNum.ToString() + ";"; //现在碎片数量
-        string str2 = MaxNum.ToString() + ";"; //所需数量
-        string str3 = Level.ToString() + ";"; //等级
+        string idStr = dataTemp.Data.ID.ToString() + ";"; //卡牌
+        string nowNumStr = NowNum.ToString() + ";"; //现在碎片数量
+        string maxNumStr = MaxNum.ToString() + ";"; //所需数量
+        string levelStr = Level.ToString() + ";"; //等级
         // Fields are joined with ';' and the record ends in '|', so the cards can be chained and
         // later split on '|'.
-        string str4 = IsUse == true ? ("1") : ("0"); //是否装备
+        string isUseStr = IsUse == true ? ("1") : ("0"); //是否装备
 
 
-        saveStr = str + str1 + str2 + str3 + str4 + "|";
-        return saveStr;
+        return idStr + nowNumStr + maxNumStr + levelStr + isUseStr + "|";
     }
 
     public void ReadData(string saveStr)
     {
-        string[] strs = saveStr.Split(new string[] { ";" }, StringSplitOptions.None);
+        string[] fields = saveStr.Split(new string[] { ";" }, StringSplitOptions.None);
 
         // Fields are assigned directly, so loading never triggers a level-up cascade.
-        if (strs.Length >= 5)
+        if (fields.Length >= 5)
         {
-            string str = strs[0];
-            string str1 = strs[1];
-            string str2 = strs[2];
-            string str3 = strs[3];
-            string str4 = strs[4];
+            string idStr = fields[0];
+            string nowNumStr = fields[1];
+            string maxNumStr = fields[2];
+            string levelStr = fields[3];
+            string isUseStr = fields[4];
 
-            dataTemp = Singletons<DataModuleManger>.Instance.GetDataModule<RoleCardDataModule>().GetDataByID(int.Parse(str)); //卡牌
-            nowNum = int.Parse(str1); //现在碎片数量
-            maxNum = int.Parse(str2); //所需数量
-            level = int.Parse(str3); //等级
-            isUse = (str4 == "1" ? true : false); //是否装备
+            dataTemp = Singletons<DataModuleManger>.Instance.GetDataModule<RoleCardDataModule>().GetDataByID(int.Parse(idStr)); //卡牌
+            nowNum = int.Parse(nowNumStr); //现在碎片数量
+            maxNum = int.Parse(maxNumStr); //所需数量
+            level = int.Parse(levelStr); //等级
+            isUse = (isUseStr == "1" ? true : false); //是否装备
         }
     }
 }
