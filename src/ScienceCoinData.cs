@@ -83,69 +83,69 @@ public class ScienceCoinData
     /// </summary>
     private void AddAttribute()
     {
-        ScienceCoinDataItem temp = GetNextDataTempLevel;
-        if (temp != null)
+        ScienceCoinDataItem next = GetNextDataTempLevel;
+        if (next != null)
         {
-            switch (temp.ActionType)
+            switch (next.ActionType)
             {
                 case ScienceCoinActionType.AdmiCDTime:
                     {
-                        for (int i = 0; i < temp.listActionActor.Count; i++)
+                        for (int i = 0; i < next.listActionActor.Count; i++)
                         {
-                            ActorType type = temp.listActionActor[i];
-                            Singletons<Playerinfo>.Instance.ScienceCoinAttribute.DicAdmiCDTime[type] -= temp.Data.ActionValue;
+                            ActorType type = next.listActionActor[i];
+                            Singletons<Playerinfo>.Instance.ScienceCoinAttribute.DicAdmiCDTime[type] -= next.Data.ActionValue;
                         }
 
                         break;
                     }
                 case ScienceCoinActionType.AdmiMoveSpeed:
                     {
-                        for (int i = 0; i < temp.listActionActor.Count; i++)
+                        for (int i = 0; i < next.listActionActor.Count; i++)
                         {
-                            ActorType type = temp.listActionActor[i];
-                            Singletons<Playerinfo>.Instance.ScienceCoinAttribute.DicAdmiMoveSpeed[type] += temp.Data.ActionValue;
+                            ActorType type = next.listActionActor[i];
+                            Singletons<Playerinfo>.Instance.ScienceCoinAttribute.DicAdmiMoveSpeed[type] += next.Data.ActionValue;
                         }
 
                         break;
                     }
                 case ScienceCoinActionType.AdmiSkillTime:
                     {
-                        for (int i = 0; i < temp.listActionActor.Count; i++)
+                        for (int i = 0; i < next.listActionActor.Count; i++)
                         {
-                            ActorType type = temp.listActionActor[i];
-                            Singletons<Playerinfo>.Instance.ScienceCoinAttribute.DicAdmiSkillTime[type] += temp.Data.ActionValue;
+                            ActorType type = next.listActionActor[i];
+                            Singletons<Playerinfo>.Instance.ScienceCoinAttribute.DicAdmiSkillTime[type] += next.Data.ActionValue;
                         }
 
                         break;
                     }
                 case ScienceCoinActionType.AdmiWorkAbility:
                     {
-                        for (int i = 0; i < temp.listActionActor.Count; i++)
+                        for (int i = 0; i < next.listActionActor.Count; i++)
                         {
-                            ActorType type = temp.listActionActor[i];
-                            Singletons<Playerinfo>.Instance.ScienceCoinAttribute.DicAdmiWorkAbility[type] += temp.Data.ActionValue;
+                            ActorType type = next.listActionActor[i];
+                            Singletons<Playerinfo>.Instance.ScienceCoinAttribute.DicAdmiWorkAbility[type] += next.Data.ActionValue;
                         }
 
                         break;
                     }
                 case ScienceCoinActionType.AdmiWorkSpeed:
                     {
-                        for (int i = 0; i < temp.listActionActor.Count; i++)
+                        for (int i = 0; i < next.listActionActor.Count; i++)
                         {
-                            ActorType type = temp.listActionActor[i];
-                            Singletons<Playerinfo>.Instance.ScienceCoinAttribute.DicAdmiWorkSpeed[type] += temp.Data.ActionValue;
+                            ActorType type = next.listActionActor[i];
+                            Singletons<Playerinfo>.Instance.ScienceCoinAttribute.DicAdmiWorkSpeed[type] += next.Data.ActionValue;
                         }
 
                         break;
                     }
                 case ScienceCoinActionType.DoubleVideoIncome:
                     {
-                        Singletons<Playerinfo>.Instance.IncomeMultiple += temp.Data.ActionValue;
+                        Singletons<Playerinfo>.Instance.IncomeMultiple += next.Data.ActionValue;
                         break;
                     }
                 case ScienceCoinActionType.DoubleVideoMaxTime: //最大时间增加
                     {
-                        Singletons<Playerinfo>.Instance.ScienceCoinAttribute.DoubleVideoMaxTime += temp.Data.ActionValue;
+                        Singletons<Playerinfo>.Instance.ScienceCoinAttribute.DoubleVideoMaxTime += next.Data.ActionValue;
                         // The whole scaled duration is added each time, e.g. 72000 * 1.1 = 79200.
                         float time = GameConfigs.NormalMaxDoubleIncomeTime * Singletons<Playerinfo>.Instance.ScienceCoinAttribute.DoubleVideoMaxTime;
 
@@ -155,7 +155,7 @@ public class ScienceCoinData
                     }
                 case ScienceCoinActionType.DoubleVideoTime: //叠加加时
                     {
-                        Singletons<Playerinfo>.Instance.ScienceCoinAttribute.DoubleVideoTime += temp.Data.ActionValue;
+                        Singletons<Playerinfo>.Instance.ScienceCoinAttribute.DoubleVideoTime += next.Data.ActionValue;
                         // As above, with a base of 14400, e.g. 14400 * 1.2 = 17280.
                         float time = GameConfigs.NormalAddDoubleIncomeTimeValue * Singletons<Playerinfo>.Instance.ScienceCoinAttribute.DoubleVideoTime;
 
@@ -165,44 +165,44 @@ public class ScienceCoinData
                     }
                 case ScienceCoinActionType.HireAdminSpend:
                     {
-                        Singletons<Playerinfo>.Instance.ScienceCoinAttribute.HireAdminSpend -= temp.Data.ActionValue;
+                        Singletons<Playerinfo>.Instance.ScienceCoinAttribute.HireAdminSpend -= next.Data.ActionValue;
                         break;
                     }
                 case ScienceCoinActionType.MineIncome:
                     {
                         // MineIncome is keyed by round number, not by actor type.
-                        for (int i = 0; i < temp.listActionRound.Count; i++)
+                        for (int i = 0; i < next.listActionRound.Count; i++)
                         {
-                            Singletons<Playerinfo>.Instance.ScienceCoinAttribute.DicMineIncome[temp.listActionRound[i]] += temp.Data.ActionValue;
+                            Singletons<Playerinfo>.Instance.ScienceCoinAttribute.DicMineIncome[next.listActionRound[i]] += next.Data.ActionValue;
                         }
                         break;
                     }
                 case ScienceCoinActionType.OffLineRewardGold:
                     {
-                        Singletons<Playerinfo>.Instance.ScienceCoinAttribute.OffLineRewardGold += temp.Data.ActionValue;
+                        Singletons<Playerinfo>.Instance.ScienceCoinAttribute.OffLineRewardGold += next.Data.ActionValue;
                         break;
                     }
                 case ScienceCoinActionType.RemoveObsSpend:
                     {
-                        Singletons<Playerinfo>.Instance.ScienceCoinAttribute.RemoveObsSpend -= temp.Data.ActionValue;
+                        Singletons<Playerinfo>.Instance.ScienceCoinAttribute.RemoveObsSpend -= next.Data.ActionValue;
                         break;
                     }
                 case ScienceCoinActionType.RemoveObsTime:
                     {
-                        Singletons<Playerinfo>.Instance.ScienceCoinAttribute.RemoveObsTime -= temp.Data.ActionValue;
+                        Singletons<Playerinfo>.Instance.ScienceCoinAttribute.RemoveObsTime -= next.Data.ActionValue;
                         break;
                     }
                 case ScienceCoinActionType.ResetGameSpend:
                     {
-                        Singletons<Playerinfo>.Instance.ScienceCoinAttribute.ResetGameSpend -= temp.Data.ActionValue;
+                        Singletons<Playerinfo>.Instance.ScienceCoinAttribute.ResetGameSpend -= next.Data.ActionValue;
                         break;
                     }
                 case ScienceCoinActionType.AdmiLevelUpSpend:
                     {
-                        for (int i = 0; i < temp.listActionActor.Count; i++)
+                        for (int i = 0; i < next.listActionActor.Count; i++)
                         {
-                            ActorType type = temp.listActionActor[i];
-                            Singletons<Playerinfo>.Instance.ScienceCoinAttribute.DicAdmiLevelUpSpend[type] -= temp.Data.ActionValue;
+                            ActorType type = next.listActionActor[i];
+                            Singletons<Playerinfo>.Instance.ScienceCoinAttribute.DicAdmiLevelUpSpend[type] -= next.Data.ActionValue;
                         }
                         break;
                     }
@@ -281,29 +281,28 @@ public class ScienceCoinData
     /// </summary>
     public string GetSaveStr()
     {
-        string str = id.ToString() + ",";
-        string str1 = isUnlock == true ? "1," : "0,";
-        string str2 = level.ToString();
+        string idStr = id.ToString() + ",";
+        string unlockStr = isUnlock == true ? "1," : "0,";
+        string levelStr = level.ToString();
 
-        string str3 = str + str1 + str2 + ";";
-        return str3;
+        return idStr + unlockStr + levelStr + ";";
     }
 
     private void SetData(string saveStr)
     {
-        string[] strs = saveStr.Split(new string[] { "," }, StringSplitOptions.None);
+        string[] fields = saveStr.Split(new string[] { "," }, StringSplitOptions.None);
 
         // Exactly three fields are required, so the caller must strip the ';' first.
-        if (strs.Length == 3)
+        if (fields.Length == 3)
         {
-            string str = strs[0];
-            string str1 = strs[1];
-            string str2 = strs[2];
+            string idStr = fields[0];
+            string unlockStr = fields[1];
+            string levelStr = fields[2];
 
             // The backing fields are set directly, so no attribute bonus is applied again on load.
-            level = int.Parse(str2);
-            isUnlock = str1 == "1" ? true : false;
-            id = int.Parse(str);
+            level = int.Parse(levelStr);
+            isUnlock = unlockStr == "1" ? true : false;
+            id = int.Parse(idStr);
 
             dicDataTemp = Singletons<DataModuleManger>.Instance.GetDataModule<ScienceCoinDataModule>().GetDataListByID(id); //数据表
         }
