@@ -113,118 +113,118 @@ public class ScienceCoinAttribute
     {
         // The sections are split on ';', in the order SaveData writes them. Each dictionary section
         // holds "key,value" pairs, each followed by '|'.
-        string[] strs = saveStr.Split(new string[] { ";" }, StringSplitOptions.None);
+        string[] sections = saveStr.Split(new string[] { ";" }, StringSplitOptions.None);
 
         //矿井机收益
-        string str = strs[0];
-        string[] strs2 = str.Split(new string[] { "|" }, StringSplitOptions.None);
-        for (int i = 0; i < strs2.Length; i++)
+        string mineIncomeStr = sections[0];
+        string[] entries = mineIncomeStr.Split(new string[] { "|" }, StringSplitOptions.None);
+        for (int i = 0; i < entries.Length; i++)
         {
-            if (string.IsNullOrEmpty(strs2[i]))
+            if (string.IsNullOrEmpty(entries[i]))
             {
                 continue;
             }
-            string[] strs3 = strs2[i].Split(new string[] { "," }, StringSplitOptions.None);
+            string[] pair = entries[i].Split(new string[] { "," }, StringSplitOptions.None);
 
-            DicMineIncome[int.Parse(strs3[0])] = float.Parse(strs3[1], CultureInfo.InvariantCulture);
+            DicMineIncome[int.Parse(pair[0])] = float.Parse(pair[1], CultureInfo.InvariantCulture);
         }
 
         //修改解锁障碍物时间数值
-        RemoveObsTime = float.Parse(strs[1], CultureInfo.InvariantCulture);
+        RemoveObsTime = float.Parse(sections[1], CultureInfo.InvariantCulture);
         //修改解锁障碍物花费
-        RemoveObsSpend = float.Parse(strs[2], CultureInfo.InvariantCulture);
+        RemoveObsSpend = float.Parse(sections[2], CultureInfo.InvariantCulture);
         //修改视频加倍收益时间数值
-        DoubleVideoTime = float.Parse(strs[3], CultureInfo.InvariantCulture);
+        DoubleVideoTime = float.Parse(sections[3], CultureInfo.InvariantCulture);
         //修改视频加倍收益倍数
-        DoubleVideoIncome = float.Parse(strs[4], CultureInfo.InvariantCulture);
+        DoubleVideoIncome = float.Parse(sections[4], CultureInfo.InvariantCulture);
         //修改视频加倍收益最大事件
-        DoubleVideoMaxTime = float.Parse(strs[5], CultureInfo.InvariantCulture);
+        DoubleVideoMaxTime = float.Parse(sections[5], CultureInfo.InvariantCulture);
         //使用视频重置游戏花费
-        ResetGameSpend = float.Parse(strs[6], CultureInfo.InvariantCulture);
+        ResetGameSpend = float.Parse(sections[6], CultureInfo.InvariantCulture);
         //修改离线收益
-        OffLineRewardGold = float.Parse(strs[7], CultureInfo.InvariantCulture);
+        OffLineRewardGold = float.Parse(sections[7], CultureInfo.InvariantCulture);
 
         //管理员移动速度
-        string str9 = strs[8];
-        strs2 = str9.Split(new string[] { "|" }, StringSplitOptions.None);
-        for (int i = 0; i < strs2.Length; i++)
+        string moveSpeedStr = sections[8];
+        entries = moveSpeedStr.Split(new string[] { "|" }, StringSplitOptions.None);
+        for (int i = 0; i < entries.Length; i++)
         {
-            if (string.IsNullOrEmpty(strs2[i]))
+            if (string.IsNullOrEmpty(entries[i]))
             {
                 continue;
             }
-            string[] strs3 = strs2[i].Split(new string[] { "," }, StringSplitOptions.None);
+            string[] pair = entries[i].Split(new string[] { "," }, StringSplitOptions.None);
 
-            DicAdmiMoveSpeed[(ActorType)int.Parse(strs3[0])] = float.Parse(strs3[1], CultureInfo.InvariantCulture);
+            DicAdmiMoveSpeed[(ActorType)int.Parse(pair[0])] = float.Parse(pair[1], CultureInfo.InvariantCulture);
         }
         //管理员工作速度
-        string str10 = strs[9];
-        strs2 = str10.Split(new string[] { "|" }, StringSplitOptions.None);
-        for (int i = 0; i < strs2.Length; i++)
+        string workSpeedStr = sections[9];
+        entries = workSpeedStr.Split(new string[] { "|" }, StringSplitOptions.None);
+        for (int i = 0; i < entries.Length; i++)
         {
-            if (string.IsNullOrEmpty(strs2[i]))
+            if (string.IsNullOrEmpty(entries[i]))
             {
                 continue;
             }
-            string[] strs3 = strs2[i].Split(new string[] { "," }, StringSplitOptions.None);
+            string[] pair = entries[i].Split(new string[] { "," }, StringSplitOptions.None);
 
-            DicAdmiWorkSpeed[(ActorType)int.Parse(strs3[0])] = float.Parse(strs3[1], CultureInfo.InvariantCulture);
+            DicAdmiWorkSpeed[(ActorType)int.Parse(pair[0])] = float.Parse(pair[1], CultureInfo.InvariantCulture);
         }
         //管理员工作能力
-        string str11 = strs[10];
-        strs2 = str11.Split(new string[] { "|" }, StringSplitOptions.None);
-        for (int i = 0; i < strs2.Length; i++)
+        string workAbilityStr = sections[10];
+        entries = workAbilityStr.Split(new string[] { "|" }, StringSplitOptions.None);
+        for (int i = 0; i < entries.Length; i++)
         {
-            if (string.IsNullOrEmpty(strs2[i]))
+            if (string.IsNullOrEmpty(entries[i]))
             {
                 continue;
             }
-            string[] strs3 = strs2[i].Split(new string[] { "," }, StringSplitOptions.None);
+            string[] pair = entries[i].Split(new string[] { "," }, StringSplitOptions.None);
 
-            DicAdmiWorkAbility[(ActorType)int.Parse(strs3[0])] = float.Parse(strs3[1], CultureInfo.InvariantCulture);
+            DicAdmiWorkAbility[(ActorType)int.Parse(pair[0])] = float.Parse(pair[1], CultureInfo.InvariantCulture);
         }
         //管理员技能时间
-        string str12 = strs[11];
-        strs2 = str12.Split(new string[] { "|" }, StringSplitOptions.None);
-        for (int i = 0; i < strs2.Length; i++)
+        string skillTimeStr = sections[11];
+        entries = skillTimeStr.Split(new string[] { "|" }, StringSplitOptions.None);
+        for (int i = 0; i < entries.Length; i++)
         {
-            if (string.IsNullOrEmpty(strs2[i]))
+            if (string.IsNullOrEmpty(entries[i]))
             {
                 continue;
             }
-            string[] strs3 = strs2[i].Split(new string[] { "," }, StringSplitOptions.None);
+            string[] pair = entries[i].Split(new string[] { "," }, StringSplitOptions.None);
 
-            DicAdmiSkillTime[(ActorType)int.Parse(strs3[0])] = float.Parse(strs3[1], CultureInfo.InvariantCulture);
+            DicAdmiSkillTime[(ActorType)int.Parse(pair[0])] = float.Parse(pair[1], CultureInfo.InvariantCulture);
         }
         //管理员CD时间
-        string str13 = strs[12];
-        strs2 = str13.Split(new string[] { "|" }, StringSplitOptions.None);
-        for (int i = 0; i < strs2.Length; i++)
+        string cdTimeStr = sections[12];
+        entries = cdTimeStr.Split(new string[] { "|" }, StringSplitOptions.None);
+        for (int i = 0; i < entries.Length; i++)
         {
-            if (string.IsNullOrEmpty(strs2[i]))
+            if (string.IsNullOrEmpty(entries[i]))
             {
                 continue;
             }
-            string[] strs3 = strs2[i].Split(new string[] { "," }, StringSplitOptions.None);
+            string[] pair = entries[i].Split(new string[] { "," }, StringSplitOptions.None);
 
-            DicAdmiCDTime[(ActorType)int.Parse(strs3[0])] = float.Parse(strs3[1], CultureInfo.InvariantCulture);
+            DicAdmiCDTime[(ActorType)int.Parse(pair[0])] = float.Parse(pair[1], CultureInfo.InvariantCulture);
         }
 
         //雇佣管理员 花费金币倍数
-        HireAdminSpend = float.Parse(strs[13], CultureInfo.InvariantCulture);
+        HireAdminSpend = float.Parse(sections[13], CultureInfo.InvariantCulture);
 
         //管理员升级花费
-        string str15 = strs[14];
-        strs2 = str15.Split(new string[] { "|" }, StringSplitOptions.None);
-        for (int i = 0; i < strs2.Length; i++)
+        string levelUpSpendStr = sections[14];
+        entries = levelUpSpendStr.Split(new string[] { "|" }, StringSplitOptions.None);
+        for (int i = 0; i < entries.Length; i++)
         {
-            if (string.IsNullOrEmpty(strs2[i]))
+            if (string.IsNullOrEmpty(entries[i]))
             {
                 continue;
             }
-            string[] strs3 = strs2[i].Split(new string[] { "," }, StringSplitOptions.None);
+            string[] pair = entries[i].Split(new string[] { "," }, StringSplitOptions.None);
 
-            DicAdmiLevelUpSpend[(ActorType)int.Parse(strs3[0])] = float.Parse(strs3[1], CultureInfo.InvariantCulture);
+            DicAdmiLevelUpSpend[(ActorType)int.Parse(pair[0])] = float.Parse(pair[1], CultureInfo.InvariantCulture);
         }
     }
 
@@ -232,123 +232,123 @@ public class ScienceCoinAttribute
     {
         int i = 0;
         //矿井机收益
-        string str = string.Empty;
+        string mineIncomeStr = string.Empty;
         // Writes "key,value|" for each entry and closes the section with ';'. An empty dictionary
         // writes no ';'.
         foreach (var item in DicMineIncome)
         {
-            str += item.Key + "," + item.Value.ToString(CultureInfo.InvariantCulture) + "|";
+            mineIncomeStr += item.Key + "," + item.Value.ToString(CultureInfo.InvariantCulture) + "|";
 
             if (i == DicMineIncome.Count - 1)
             {
-                str += ";";
+                mineIncomeStr += ";";
             }
 
             i++;
         }
 
         //修改解锁障碍物时间数值
-        string str1 = RemoveObsTime.ToString(CultureInfo.InvariantCulture) + ";";
+        string removeObsTimeStr = RemoveObsTime.ToString(CultureInfo.InvariantCulture) + ";";
         //修改解锁障碍物花费
-        string str2 = RemoveObsSpend.ToString(CultureInfo.InvariantCulture) + ";";
+        string removeObsSpendStr = RemoveObsSpend.ToString(CultureInfo.InvariantCulture) + ";";
         //修改视频加倍收益时间数值
-        string str3 = DoubleVideoTime.ToString(CultureInfo.InvariantCulture) + ";";
+        string doubleVideoTimeStr = DoubleVideoTime.ToString(CultureInfo.InvariantCulture) + ";";
         //修改视频加倍收益倍数
-        string str4 = DoubleVideoIncome.ToString(CultureInfo.InvariantCulture) + ";";
+        string doubleVideoIncomeStr = DoubleVideoIncome.ToString(CultureInfo.InvariantCulture) + ";";
         //修改视频加倍收益最大事件
-        string str5 = DoubleVideoMaxTime.ToString(CultureInfo.InvariantCulture) + ";";
+        string doubleVideoMaxTimeStr = DoubleVideoMaxTime.ToString(CultureInfo.InvariantCulture) + ";";
         //使用视频重置游戏花费
-        string str6 = ResetGameSpend.ToString(CultureInfo.InvariantCulture) + ";";
+        string resetGameSpendStr = ResetGameSpend.ToString(CultureInfo.InvariantCulture) + ";";
         //修改离线收益
-        string str7 = OffLineRewardGold.ToString(CultureInfo.InvariantCulture) + ";";
+        string offLineRewardGoldStr = OffLineRewardGold.ToString(CultureInfo.InvariantCulture) + ";";
 
         //管理员移动速度
-        string str8 = string.Empty;
+        string moveSpeedStr = string.Empty;
         i = 0;
         foreach (var item in DicAdmiMoveSpeed)
         {
-            str8 += (int)(item.Key) + "," + item.Value.ToString(CultureInfo.InvariantCulture) + "|";
+            moveSpeedStr += (int)(item.Key) + "," + item.Value.ToString(CultureInfo.InvariantCulture) + "|";
 
             if (i == DicAdmiMoveSpeed.Count - 1)
             {
-                str8 += ";";
+                moveSpeedStr += ";";
             }
             i++;
         }
         //管理员工作速度
-        string str9 = string.Empty;
+        string workSpeedStr = string.Empty;
         i = 0;
         foreach (var item in DicAdmiWorkSpeed)
         {
-            str9 += (int)item.Key + "," + item.Value.ToString(CultureInfo.InvariantCulture) + "|";
+            workSpeedStr += (int)item.Key + "," + item.Value.ToString(CultureInfo.InvariantCulture) + "|";
 
             if (i == DicAdmiWorkSpeed.Count - 1)
             {
-                str9 += ";";
+                workSpeedStr += ";";
             }
             i++;
         }
         //管理员工作能力
-        string str10 = string.Empty;
+        string workAbilityStr = string.Empty;
         i = 0;
         foreach (var item in DicAdmiWorkAbility)
         {
-            str10 += (int)item.Key + "," + item.Value.ToString(CultureInfo.InvariantCulture) + "|";
+            workAbilityStr += (int)item.Key + "," + item.Value.ToString(CultureInfo.InvariantCulture) + "|";
 
             if (i == DicAdmiWorkAbility.Count - 1)
             {
-                str10 += ";";
+                workAbilityStr += ";";
             }
             i++;
         }
         //管理员技能时间
-        string str11 = string.Empty;
+        string skillTimeStr = string.Empty;
         i = 0;
         foreach (var item in DicAdmiSkillTime)
         {
-            str11 += (int)item.Key + "," + item.Value.ToString(CultureInfo.InvariantCulture) + "|";
+            skillTimeStr += (int)item.Key + "," + item.Value.ToString(CultureInfo.InvariantCulture) + "|";
 
             if (i == DicAdmiSkillTime.Count - 1)
             {
-                str11 += ";";
+                skillTimeStr += ";";
             }
             i++;
         }
         //管理员CD时间
-        string str12 = string.Empty;
+        string cdTimeStr = string.Empty;
         i = 0;
         foreach (var item in DicAdmiCDTime)
         {
-            str12 += (int)item.Key + "," + item.Value.ToString(CultureInfo.InvariantCulture) + "|";
+            cdTimeStr += (int)item.Key + "," + item.Value.ToString(CultureInfo.InvariantCulture) + "|";
 
             if (i == DicAdmiCDTime.Count - 1)
             {
-                str12 += ";";
+                cdTimeStr += ";";
             }
             i++;
         }
 
         //雇佣管理员 花费金币倍数
-        string str13 = HireAdminSpend.ToString(CultureInfo.InvariantCulture) + ";";
+        string hireAdminSpendStr = HireAdminSpend.ToString(CultureInfo.InvariantCulture) + ";";
 
         //管理员升级花费
-        string str14 = string.Empty;
+        string levelUpSpendStr = string.Empty;
         i = 0;
         foreach (var item in DicAdmiLevelUpSpend)
         {
-            str14 += (int)item.Key + "," + item.Value.ToString(CultureInfo.InvariantCulture) + "|";
+            levelUpSpendStr += (int)item.Key + "," + item.Value.ToString(CultureInfo.InvariantCulture) + "|";
 
             if (i == DicAdmiLevelUpSpend.Count - 1)
             {
-                str14 += ";";
+                levelUpSpendStr += ";";
             }
             i++;
         }
 
-        string str15 = str + str1 + str2 + str3 + str4 + str5 + str6 + str7 + str8 + str9 + str10 + str11 + str12 + str13 + str14;
+        string saveStr = mineIncomeStr + removeObsTimeStr + removeObsSpendStr + doubleVideoTimeStr + doubleVideoIncomeStr + doubleVideoMaxTimeStr + resetGameSpendStr + offLineRewardGoldStr + moveSpeedStr + workSpeedStr + workAbilityStr + skillTimeStr + cdTimeStr + hireAdminSpendStr + levelUpSpendStr;
 
         // Everything is stored under one PlayerPrefs key, the same one the constructor reads.
-        PlayerPrefsTools.SetData("ScienceCoinAttribute", str15);
+        PlayerPrefsTools.SetData("ScienceCoinAttribute", saveStr);
 
 
     }
