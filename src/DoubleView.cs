@@ -92,7 +92,7 @@ public class DoubleView : ViewBase
     {
         PlaySoundManager.PlayButtonSound();
         SDKManager.Instance.ShowRewardAd(ZALBEDORPoints.ADTrigger.DoubleUp, btnVideo);
-        GuideManager.instance.CloseGuide(8);
+        GuideManager.instance.CloseGuide((int)GuideEnum.OpenDouble);
     }
 
     /// <summary>

@@ -175,7 +175,7 @@ public class GroupObsItem:MonoBehaviour
 
 
             //如果打开第二个矿井，进行隐藏
-            GuideManager.instance.CloseGuide(1);
+            GuideManager.instance.CloseGuide((int)GuideEnum.Miner);
         }
     }
 

@@ -152,7 +152,7 @@ public class GuideManager : MonoBehaviour
             }
         }
 
-        if(id == 11)
+        if(id == (int)GuideEnum.OpenBox)
         {
             PlayerPrefsTools.SetData(GuideGameState.CompleteRoleCardGuide, true);
         }

@@ -449,7 +449,7 @@ public class MapView : ViewBase
     {
         PlaySoundManager.PlayButtonSound();
         Singletons<ViewManager>.Instance.OpenView<RoleCardView>(ActorType.ElevatorWorker);
-        GuideManager.instance.StartGuide(9, false);
+        GuideManager.instance.StartGuide((int)GuideEnum.Alliance, false);
     }
 
     /// <summary>

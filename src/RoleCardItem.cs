@@ -149,7 +149,7 @@ public class RoleCardItem : ItemBase
         Singletons<ViewManager>.Instance.GetView<RoleCardView>().OnSelectCard(data);
         // Focus is set only after the view has been told about the new selection.
         IsFocus = true;
-        GuideManager.instance.StartGuide(11,false);
+        GuideManager.instance.StartGuide((int)GuideEnum.OpenBox,false);
     }
 
     /// <summary>

@@ -144,7 +144,7 @@ public class RoleCardView : ViewBase
 
             // Grants one box (item 2001) when guide 11 is not playing and the player has none, so
             // the box guide always has something to open.
-            if (!GuideManager.instance.CheckGuidePlay(11) && Singletons<Playerinfo>.Instance.GetBoxItemCount == 0)
+            if (!GuideManager.instance.CheckGuidePlay((int)GuideEnum.OpenBox) && Singletons<Playerinfo>.Instance.GetBoxItemCount == 0)
                 Singletons<Playerinfo>.Instance.AddBoxItem(2001, 1);
         }
 
@@ -257,11 +257,11 @@ public class RoleCardView : ViewBase
     {
         PlaySoundManager.PlayButtonSound();
         Singletons<ViewManager>.Instance.OpenView<OpenBoxView>();
-        GuideManager.instance.CloseGuide(9);
-        GuideManager.instance.StartGuide(11, true);
+        GuideManager.instance.CloseGuide((int)GuideEnum.Alliance);
+        GuideManager.instance.StartGuide((int)GuideEnum.OpenBox, true);
         // Guide 11 is started once with true and twice with false; the call order is kept as is.
-        GuideManager.instance.StartGuide(11, false);
-        GuideManager.instance.StartGuide(11, false);
+        GuideManager.instance.StartGuide((int)GuideEnum.OpenBox, false);
+        GuideManager.instance.StartGuide((int)GuideEnum.OpenBox, false);
 
     }
 
@@ -276,7 +276,7 @@ public class RoleCardView : ViewBase
             Singletons<Playerinfo>.Instance.OnSelectRoleCard(SelectData.DataTemp.ActorType, SelectData.DataTemp.GradeType, SelectData.DataTemp.Data.ID);
             btnStart.interactable = false;
 
-            GuideManager.instance.CloseGuide(11);
+            GuideManager.instance.CloseGuide((int)GuideEnum.OpenBox);
             // Refreshes the list so slot visuals reflect the newly equipped card.
             RefreshCardList();
         }

@@ -79,7 +79,7 @@ public class ShopStrengthenItem : ShopItemBase
         lblTime.text = DataTemp.Data.Name;
         // While guide 7 has not been played, item 3001 shows a price of 0; this changes only the
         // label, not the stored price.
-        if(data.Data.ItemID == 3001 && !GuideManager.instance.CheckGuidePlay(7))
+        if(data.Data.ItemID == 3001 && !GuideManager.instance.CheckGuidePlay((int)GuideEnum.Shop))
         {
             lblPrice.text = "0";
         }
@@ -97,7 +97,7 @@ public class ShopStrengthenItem : ShopItemBase
         PlaySoundManager.PlayButtonSound();
         Singletons<ViewManager>.Instance.GetView<ShopView>().ShowGroupInfo(true,this);
         // Starts guide 7 after the panel opens; the false argument is passed as given.
-        GuideManager.instance.StartGuide(7,false);
+        GuideManager.instance.StartGuide((int)GuideEnum.Shop,false);
     }
 
 

@@ -155,7 +155,7 @@ public class ShopView : ViewBase
         }
 
         //新手引导
-        if (!(GuideManager.instance.CheckGuidePlay(7)))
+        if (!(GuideManager.instance.CheckGuidePlay((int)GuideEnum.Shop)))
         {
             StartCoroutine(YieldSetPos());
         }
@@ -520,7 +520,7 @@ public class ShopView : ViewBase
                 int price = item.ShopData.Data.DiamondPrice;
                 // Strengthen item 3001 costs nothing while guide 7 has not been played; every
                 // other item, and 3001 once that guide has run, charges its DiamondPrice.
-                if (item.DataTemp.Data.ID == 3001 && !GuideManager.instance.CheckGuidePlay(7))
+                if (item.DataTemp.Data.ID == 3001 && !GuideManager.instance.CheckGuidePlay((int)GuideEnum.Shop))
                 {
                     price = 0;
                 }
@@ -539,7 +539,7 @@ public class ShopView : ViewBase
                     TipsView.ShowTips("Buy success!");
                     // Mirror of the free-price condition above: the use prompt opens for every
                     // paid purchase and is skipped only for the free one.
-                    if (item.DataTemp.Data.ID != 3001 || GuideManager.instance.CheckGuidePlay(7))
+                    if (item.DataTemp.Data.ID != 3001 || GuideManager.instance.CheckGuidePlay((int)GuideEnum.Shop))
                     {
                         groupUsePrompt.Open(item.DataTemp);
                     }
@@ -548,8 +548,8 @@ public class ShopView : ViewBase
                     SDKManager.LogQuest(item.ShopData.Data.ItemID, QuestStatus.START, QuestType.MAIN, "Itemnum", string.Empty);
                     // Runs after every successful strengthen purchase, paid or free, so guide 7 is
                     // closed and guide 10 started each time.
-                    GuideManager.instance.CloseGuide(7);
-                    GuideManager.instance.StartGuide(10, true);
+                    GuideManager.instance.CloseGuide((int)GuideEnum.Shop);
+                    GuideManager.instance.StartGuide((int)GuideEnum.OpenOther, true);
                 }
                 else
                 {

@@ -76,7 +76,7 @@ public class StrengthenItem : ItemBase
       
         // Only the ID is passed; the use panel looks up the rest.
         Singletons<ViewManager>.Instance.GetView<StrengthenItemView>().OnGroupUseShow(true,itemID);
-        GuideManager.instance.StartGuide(10,false);
+        GuideManager.instance.StartGuide((int)GuideEnum.OpenOther,false);
     }
 
 

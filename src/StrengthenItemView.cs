@@ -260,7 +260,7 @@ public class StrengthenItemView : ViewBase
             RefreshNoUseItem();
             OnGroupUseShow(false);
             SDKManager.LogEvent("Use_boostitem", string.Empty);
-            GuideManager.instance.CloseGuide(10);
+            GuideManager.instance.CloseGuide((int)GuideEnum.OpenOther);
         }
     }
 
