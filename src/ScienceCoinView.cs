@@ -338,7 +338,7 @@ public class ScienceCoinView : ViewBase
                 picBuyIcon.sprite = ResourceManager.LoadTextureByMainland("ScienceCoinIcon", SelectItem.mainlandID);
                 // The price here must match the 200-gems-per-coin rate charged in OnBtnBuyClick,
                 // or the player sees one price and pays another.
-                lblPrice.text = (buyCount * 200).ToString();
+                lblPrice.text = (buyCount * GameConfigs.ScienceCoinNormalDiamondPrice).ToString();
             } 
         }
     }
@@ -394,9 +394,9 @@ public class ScienceCoinView : ViewBase
     {
         
         PlaySoundManager.PlayButtonSound();
-        if (Singletons<Playerinfo>.Instance.Diamond >= buyCount * 200)
+        if (Singletons<Playerinfo>.Instance.Diamond >= buyCount * GameConfigs.ScienceCoinNormalDiamondPrice)
         {
-             Singletons<Playerinfo>.Instance.Diamond -= buyCount * 200;
+             Singletons<Playerinfo>.Instance.Diamond -= buyCount * GameConfigs.ScienceCoinNormalDiamondPrice;
             // Adding exactly the shortfall brings the balance up to Spend, so the OnUnlock call
             // that follows passes its balance check and performs the upgrade right away.
             Singletons<Playerinfo>.Instance.AddScienceCoin(SelectItem.mainlandID, buyCount);

@@ -145,7 +145,7 @@ public class ShopScienceCoinItem : ShopItemBase
         lblGoldPrice.text =  GameTools.GoldToString(scienceCoinGoldPrice);
         // The diamond cost is a fixed 200 per coin, for example num 5 costs 1000; it does not use
         // the mainland.
-        lblDiamondPrice.text = (200 * num).ToString();
+        lblDiamondPrice.text = (GameConfigs.ScienceCoinNormalDiamondPrice * num).ToString();
 
     }
     /// <summary>

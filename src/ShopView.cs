@@ -467,7 +467,7 @@ public class ShopView : ViewBase
                 ShopScienceCoinItem coinItem = shop as ShopScienceCoinItem;
                 lblInfoNum.text = "x" + coinItem.num;
                 picInfoIcon.sprite = ResourceManager.LoadTextureByMainland("ScienceCoinIcon", coinItem.mainlandID);
-                lblInfoBuy.text = "Buy for          " + 200 * coinItem.num + "?";
+                lblInfoBuy.text = "Buy for          " + GameConfigs.ScienceCoinNormalDiamondPrice * coinItem.num + "?";
             }
             else if (shop is ShopStrengthenItem)
             {
@@ -496,9 +496,9 @@ public class ShopView : ViewBase
                 ShopScienceCoinItem coinItem = preBuyShopItem as ShopScienceCoinItem;
                 // Science coins cost 200 gems each, so x10 costs 2000. This formula also builds
                 // the dialog text in ShowGroupInfo; change both together.
-                if (Playerinfo.Instance.Diamond >= 200 * coinItem.num)
+                if (Playerinfo.Instance.Diamond >= GameConfigs.ScienceCoinNormalDiamondPrice * coinItem.num)
                 {
-                    Playerinfo.Instance.Diamond -= 200 * coinItem.num;
+                    Playerinfo.Instance.Diamond -= GameConfigs.ScienceCoinNormalDiamondPrice * coinItem.num;
                     // Gems are deducted before the coins are granted. Both happen only when the
                     // balance covers the full price.
                     Playerinfo.Instance.AddScienceCoin(coinItem.mainlandID, coinItem.num);
