@@ -72,13 +72,13 @@ public class DoubleView : ViewBase
         // Countdown label and prompt are shown only while the multiplier is running.
         this.lblTime.gameObject.SetActive(Playerinfo.Instance.DoubleIncomeTime>0);
         this.lblPrompt.gameObject.SetActive(Playerinfo.Instance.DoubleIncomeTime > 0);
-        lblTime.text = GameTools.TimeToString(out string day, out string hour, out string minute, Playerinfo.Instance.DoubleIncomeTime);
+        lblTime.text = GameTools.TimeToString(out string hour, out string minute, out string second, Playerinfo.Instance.DoubleIncomeTime);
 
         // Names the current mainland when every one is unlocked, otherwise the current mine.
         if(GameTools.IsAllUnlockByMainland())
-            this.lblText.text = "<color=#64CA0F>x" + Playerinfo.Instance.IncomeMultiple + " income</color> in the " + GameTools.GetNowMainland.Data.Name+ "for " + GameTools.TimeToString(out day, out hour, out minute, Playerinfo.Instance.AddDoubleIncomeTimeValue);
+            this.lblText.text = "<color=#64CA0F>x" + Playerinfo.Instance.IncomeMultiple + " income</color> in the " + GameTools.GetNowMainland.Data.Name+ "for " + GameTools.TimeToString(out hour, out minute, out second, Playerinfo.Instance.AddDoubleIncomeTimeValue);
         else
-            this.lblText.text = "<color=#64CA0F>x" + Playerinfo.Instance.IncomeMultiple + " income</color> in the " + GameTools.GetNowMine.Data.Name + "for " + GameTools.TimeToString(out day, out hour, out minute, Playerinfo.Instance.AddDoubleIncomeTimeValue);
+            this.lblText.text = "<color=#64CA0F>x" + Playerinfo.Instance.IncomeMultiple + " income</color> in the " + GameTools.GetNowMine.Data.Name + "for " + GameTools.TimeToString(out hour, out minute, out second, Playerinfo.Instance.AddDoubleIncomeTimeValue);
     }
 
     public override void OnClose()

@@ -131,7 +131,7 @@ public class GiftInfoView : ViewBase
                     case RewardType.StrengthenItem:
                         var data1 = Singletons<DataModuleManger>.Instance.GetDataModule<StrengthenItemDataModule>().GetDataByID(data.listReward[i].itemId);
                         haveInfoArray[i].picIcon.sprite = ResourceManager.LoadTexture(data1.Data.Icon);
-                        haveInfoArray[i].lblInfo.text = data1.Data.Multiple + "x income for " + GameTools.TimeToString(out string day, out string hour, out string minute, data1.Data.Time)+" in all farm";
+                        haveInfoArray[i].lblInfo.text = data1.Data.Multiple + "x income for " + GameTools.TimeToString(out string hour, out string minute, out string second, data1.Data.Time)+" in all farm";
                         // Here the count goes in lblNum, while currency rewards put the amount in
                         // lblInfo and a fixed "X 1" in lblNum.
                         haveInfoArray[i].lblNum.text = data.listReward[i].num.ToString();

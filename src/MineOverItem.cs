@@ -175,7 +175,7 @@ public class MineOverItem : ItemBase
             sldCD.gameObject.SetActive(data.data.IsCD);
             sldTime.gameObject.SetActive(data.data.IsUseSkill);
 
-            string timePart1, timePart2, timePart3;
+            string hour, minute, second;
             // Runs while the skill is active, or when both timers are zero, in which case the full
             // skill duration from the template is shown instead.
             if (data.data.SkillTime == 0 && data.data.SkillCD == 0 || data.data.IsUseSkill)
@@ -186,11 +186,11 @@ public class MineOverItem : ItemBase
                     // The bar shows remaining effect time as a fraction of the full duration, e.g.
                     // 15 of 60 seconds gives 0.25.
                     sldTime.value = (float)data.data.SkillTime / data.data.AdministratorsTemp.SkillTime;
-                    lblSkillTime.text = "Effect：" + GameTools.TimeToString(out timePart1, out timePart2, out timePart3, data.data.SkillTime);
+                    lblSkillTime.text = "Effect：" + GameTools.TimeToString(out hour, out minute, out second, data.data.SkillTime);
                 }
                 else
                 {
-                    lblSkillTime.text = "Effect：" + GameTools.TimeToString(out timePart1, out timePart2, out timePart3, data.data.AdministratorsTemp.SkillTime);
+                    lblSkillTime.text = "Effect：" + GameTools.TimeToString(out hour, out minute, out second, data.data.AdministratorsTemp.SkillTime);
                 }
             }
             else if (data.data.IsCD)
@@ -198,13 +198,13 @@ public class MineOverItem : ItemBase
                 // The bar shows remaining cooldown as a fraction of the full cooldown from the
                 // template.
                 sldCD.value = (float)data.data.SkillCD / data.data.AdministratorsTemp.SkillCD;
-                lblSkillTime.text = "Ready in：" + GameTools.TimeToString(out timePart1, out timePart2, out timePart3, data.data.SkillCD);
+                lblSkillTime.text = "Ready in：" + GameTools.TimeToString(out hour, out minute, out second, data.data.SkillCD);
             }
             else
             {
                 // Neither active nor cooling down, so the full cooldown length is shown as
                 // information.
-                lblSkillTime.text = "Ready in：" + GameTools.TimeToString(out timePart1, out timePart2, out timePart3, data.data.AdministratorsTemp.SkillCD);
+                lblSkillTime.text = "Ready in：" + GameTools.TimeToString(out hour, out minute, out second, data.data.AdministratorsTemp.SkillCD);
             }
 
             btnSkill.interactable = data.data.IsCanUseSkill;

@@ -45,10 +45,10 @@ public class ShopLimitedTimeGift : ShopGiftItemBase
     /// <param name="value"></param>
     void OnGameTimer(object value)
     {
-        string day, hour, min;
+        string hour, minute, second;
         // The time shown is a single shared value from the player, so every limited gift item
         // shows the same countdown.
-        lblTime.text = GameTools.TimeToString(out day, out hour, out min, Singletons<Playerinfo>.Instance.LimitedTimeGiftTime);
+        lblTime.text = GameTools.TimeToString(out hour, out minute, out second, Singletons<Playerinfo>.Instance.LimitedTimeGiftTime);
     }
 
     #endregion

@@ -38,10 +38,10 @@ public class StrengthenUseItem : ItemBase
     {
         // type must be a key of DicStrengthenItemIcon, otherwise the indexer throws.
         picIcon.sprite = ResourceManager.LoadTexture(GameConfigs.DicStrengthenItemIcon[type]);
-        string day, hour, min;
-        // The day, hour and minute out values are discarded, and only the formatted string
+        string hour, minute, second;
+        // The hour, minute and second out values are discarded, and only the formatted string
         // returned is shown.
-        lblTime.text = GameTools.TimeToString(out day, out hour, out min, time);
+        lblTime.text = GameTools.TimeToString(out hour, out minute, out second, time);
     }
 
 

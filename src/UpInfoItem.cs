@@ -41,9 +41,9 @@ public class UpInfoItem : ItemBase
     {
         // multiple is shown as it is, for example 2 gives "2x Income Booset".
         lblMultiple.text = multiple + "x Income Booset";
-        string day, hour, min;
+        string hour, minute, second;
         // The split parts are not used, and only the combined time string is displayed.
-        lblTime.text = GameTools.TimeToString(out day, out hour, out min, time);
+        lblTime.text = GameTools.TimeToString(out hour, out minute, out second, time);
     }
 
 
