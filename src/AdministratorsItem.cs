@@ -101,25 +101,25 @@ public class AdministratorsItem : ItemBase
         // is written as 20 in place of "###".
         if (data.AdministratorsTemp.SkillType == SkillType.LevelUpCost)
         {
-            float TemSkillValue = data.AdministratorsTemp.GetSkillValue() * 100;
-            skillDes = data.AdministratorsTemp.Data.SkillDes.Replace("###", TemSkillValue.ToString());
+            float skillValue = data.AdministratorsTemp.GetSkillValue() * 100;
+            skillDes = data.AdministratorsTemp.Data.SkillDes.Replace("###", skillValue.ToString());
         }
         else
         {
-            float TemSkillValue = 0;
+            float skillValue = 0;
             switch (data.AdministratorsTemp.SkillType)
             {
                 case SkillType.MoveSpeed:
-                    TemSkillValue = data.AdministratorsTemp.GetSkillValue();
+                    skillValue = data.AdministratorsTemp.GetSkillValue();
                     break;
                 case SkillType.WorkerAbility:
-                    TemSkillValue = data.AdministratorsTemp.GetSkillValue();
+                    skillValue = data.AdministratorsTemp.GetSkillValue();
                     break;
                 case SkillType.WorkSpeed:
-                    TemSkillValue = data.AdministratorsTemp.GetSkillValue();
+                    skillValue = data.AdministratorsTemp.GetSkillValue();
                     break;
             }
-            skillDes = data.AdministratorsTemp.Data.SkillDes.Replace("###", TemSkillValue.ToString());
+            skillDes = data.AdministratorsTemp.Data.SkillDes.Replace("###", skillValue.ToString());
         }
         lblSkillValue.text = skillDes;
         lblWorkState.text = data.IsWork ? "Unassign" : "Assign";
@@ -176,16 +176,16 @@ public class AdministratorsItem : ItemBase
     {
         PlaySoundManager.Instance.PlayAudio("AppointmentAdmin");
         data.IsWork = !data.IsWork;
-        Administrators tem = null;
+        Administrators previousAdmin = null;
         switch (data.AdministratorsTemp.ActorType)
         {
             case ActorType.ElevatorWorker:
                 if (data.IsWork)
                 {
-                    tem = GameTools.GetNowActor<ElevatorWorker>(data.AdministratorsTemp.ActorType).NowWorkAdmin;
-                    if (tem != null)
+                    previousAdmin = GameTools.GetNowActor<ElevatorWorker>(data.AdministratorsTemp.ActorType).NowWorkAdmin;
+                    if (previousAdmin != null)
                     {
-                        tem.IsWork = false;
+                        previousAdmin.IsWork = false;
                     }
                     GameTools.GetNowActor<ElevatorWorker>(data.AdministratorsTemp.ActorType).NowWorkAdmin = data;
                 }
@@ -200,10 +200,10 @@ public class AdministratorsItem : ItemBase
                 int layer = Singletons<ViewManager>.Instance.GetView<AdministratorsView>().layer;
                 if (data.IsWork)
                 {
-                    tem = GameTools.GetNowActor<MiningArea>(data.AdministratorsTemp.ActorType).GetMinerByLayer(layer).NowWorkAdmin;
-                    if (tem != null)
+                    previousAdmin = GameTools.GetNowActor<MiningArea>(data.AdministratorsTemp.ActorType).GetMinerByLayer(layer).NowWorkAdmin;
+                    if (previousAdmin != null)
                     {
-                        tem.IsWork = false;
+                        previousAdmin.IsWork = false;
                     }
                     GameTools.GetNowActor<MiningArea>(data.AdministratorsTemp.ActorType).GetMinerByLayer(layer).NowWorkAdmin = data;
                 }
@@ -215,10 +215,10 @@ public class AdministratorsItem : ItemBase
             case ActorType.WarehouseWorker:
                 if (data.IsWork)
                 {
-                    tem = GameTools.GetNowActor<WarehouseWorker>(data.AdministratorsTemp.ActorType).NowWorkAdmin;
-                    if (tem != null)
+                    previousAdmin = GameTools.GetNowActor<WarehouseWorker>(data.AdministratorsTemp.ActorType).NowWorkAdmin;
+                    if (previousAdmin != null)
                     {
-                        tem.IsWork = false;
+                        previousAdmin.IsWork = false;
                     }
                     GameTools.GetNowActor<WarehouseWorker>(data.AdministratorsTemp.ActorType).NowWorkAdmin = data;
                 }
