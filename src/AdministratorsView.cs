@@ -184,11 +184,11 @@ public class AdministratorsView : ViewBase
 
         // Only managers not currently working go in the list; the working one is shown separately
         // in workItem.
-        var tempAll = GameTools.GetNowActor<Actor>(actorType).ListAdmin;
-        for (int i = 0; i < tempAll.Count; i++)
+        var allAdmins = GameTools.GetNowActor<Actor>(actorType).ListAdmin;
+        for (int i = 0; i < allAdmins.Count; i++)
         {
-            if (!tempAll[i].IsWork)
-                listData.Add(tempAll[i]);
+            if (!allAdmins[i].IsWork)
+                listData.Add(allAdmins[i]);
         }
 
         // Index -1 marks the working slot, which is not part of the scrolled list.
@@ -207,13 +207,13 @@ public class AdministratorsView : ViewBase
         // 降序排
         listData.Sort((x, y) =>
         {
-            var xx = (int)x.AdministratorsTemp.AdminLevel;
-            var yy = (int)y.AdministratorsTemp.AdminLevel;
-            if (xx > yy)
+            var xLevel = (int)x.AdministratorsTemp.AdminLevel;
+            var yLevel = (int)y.AdministratorsTemp.AdminLevel;
+            if (xLevel > yLevel)
             {
                 return -1;
             }
-            else if (xx < yy)
+            else if (xLevel < yLevel)
             {
                 return 1;
             }
@@ -357,8 +357,8 @@ public class AdministratorsView : ViewBase
         }
 
         // Rows are 260 units apart; e.g. index 3 gives (3 - 1) * 260 - 330 = 190.
-        float _y = (goIndex - 1) * 260 - 330;
-        content.localPosition = new Vector2(content.localPosition.x, _y);
+        float contentY = (goIndex - 1) * 260 - 330;
+        content.localPosition = new Vector2(content.localPosition.x, contentY);
     }
 
     AdministratorsItem CreateItem(Administrators data, int index)
