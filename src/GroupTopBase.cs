@@ -133,28 +133,28 @@ public abstract class GroupTopBase<T> : MonoBehaviour where T:Actor
     {
         //在此判断
         int nowLevel = GameTools.GetNowActor<Actor>(actotType).Level;
-        int level = nowLevel + 1;
-        int level1 = nowLevel + 10;
-        int level2 = nowLevel + 50;
-        double goldSpend = NumericalFormula.GetLevelUpSpend(1, level, actotType);
-        double goldSpend1 = NumericalFormula.GetLevelUpSpend(1, level1, actotType);
-        double goldSpend2 = NumericalFormula.GetLevelUpSpend(1, level2, actotType);
+        int levelPlusOne = nowLevel + 1;
+        int levelPlusTen = nowLevel + 10;
+        int levelPlusFifty = nowLevel + 50;
+        double spendPlusOne = NumericalFormula.GetLevelUpSpend(1, levelPlusOne, actotType);
+        double spendPlusTen = NumericalFormula.GetLevelUpSpend(1, levelPlusTen, actotType);
+        double spendPlusFifty = NumericalFormula.GetLevelUpSpend(1, levelPlusFifty, actotType);
 
-        if (Singletons<Playerinfo>.Instance.Gold >= goldSpend2)
+        if (Singletons<Playerinfo>.Instance.Gold >= spendPlusFifty)
         {
             objArrow.SetActive(true);
             picArrowArray[0].gameObject.SetActive(true);
             picArrowArray[1].gameObject.SetActive(true);
             picArrowArray[2].gameObject.SetActive(true);
         }
-        else if (Singletons<Playerinfo>.Instance.Gold >= goldSpend1)
+        else if (Singletons<Playerinfo>.Instance.Gold >= spendPlusTen)
         {
             objArrow.SetActive(true);
             picArrowArray[0].gameObject.SetActive(true);
             picArrowArray[1].gameObject.SetActive(true);
             picArrowArray[2].gameObject.SetActive(false);
         }
-        else if (Singletons<Playerinfo>.Instance.Gold >= goldSpend)
+        else if (Singletons<Playerinfo>.Instance.Gold >= spendPlusOne)
         {
             objArrow.SetActive(true);
             picArrowArray[0].gameObject.SetActive(true);
