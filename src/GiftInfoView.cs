@@ -76,8 +76,8 @@ public class GiftInfoView : ViewBase
         }
         this.picTop.sprite = ResourceManager.LoadTexture(data.Data.TopImage);
         this.lblTitle.text = data.Data.Name;
-        var data2 = Singletons<DataModuleManger>.Instance.GetDataModule<ShopConfigModule>().GetPointDataByID(data.Data.pointID);
-        this.lblPrice.text = data2.Data.PriceName;
+        var pointData = Singletons<DataModuleManger>.Instance.GetDataModule<ShopConfigModule>().GetPointDataByID(data.Data.pointID);
+        this.lblPrice.text = pointData.Data.PriceName;
         // Pack 8 uses one fixed description row instead of its reward list.
         if (id == 8)
         {
@@ -129,9 +129,9 @@ public class GiftInfoView : ViewBase
                         haveInfoArray[i].lblNum.text = data.listReward[i].num.ToString();
                         break;
                     case RewardType.StrengthenItem:
-                        var data1 = Singletons<DataModuleManger>.Instance.GetDataModule<StrengthenItemDataModule>().GetDataByID(data.listReward[i].itemId);
-                        haveInfoArray[i].picIcon.sprite = ResourceManager.LoadTexture(data1.Data.Icon);
-                        haveInfoArray[i].lblInfo.text = data1.Data.Multiple + "x income for " + GameTools.TimeToString(out string hour, out string minute, out string second, data1.Data.Time)+" in all farm";
+                        var strengthenItem = Singletons<DataModuleManger>.Instance.GetDataModule<StrengthenItemDataModule>().GetDataByID(data.listReward[i].itemId);
+                        haveInfoArray[i].picIcon.sprite = ResourceManager.LoadTexture(strengthenItem.Data.Icon);
+                        haveInfoArray[i].lblInfo.text = strengthenItem.Data.Multiple + "x income for " + GameTools.TimeToString(out string hour, out string minute, out string second, strengthenItem.Data.Time)+" in all farm";
                         // Here the count goes in lblNum, while currency rewards put the amount in
                         // lblInfo and a fixed "X 1" in lblNum.
                         haveInfoArray[i].lblNum.text = data.listReward[i].num.ToString();
