@@ -92,8 +92,8 @@ public class ViewManager:Singletons<ViewManager>
         int order = baseOrder;
         for (int i = 0; i < listView.Count; i++)
         {
-            bool isJsong = listView[i] is MoneyAnimationView;
-            if (listView[i].Canvas != null && !isJsong)
+            bool isMoneyAnimation = listView[i] is MoneyAnimationView;
+            if (listView[i].Canvas != null && !isMoneyAnimation)
             {
                 if (listView[i].Canvas.sortingOrder> order)
                 {
