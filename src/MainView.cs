@@ -272,8 +272,8 @@ public class MainView : ViewBase
 
     public void CheckOfflineReward()
     {
-        int itemId = GameTools.GetNowMine.Data.ID;
-        int offLineTime = GameTools.GetOffLineTime(itemId, GameTools.GetNowMainland.Data.ID);
+        int mineId = GameTools.GetNowMine.Data.ID;
+        int offLineTime = GameTools.GetOffLineTime(mineId, GameTools.GetNowMainland.Data.ID);
         int doubleUpTime = Singletons<Playerinfo>.Instance.DoubleUpTime;
         //道具的加成,用于计算道具的收益
         Dictionary<float, int> dicStrengthenItemCopy = Singletons<Playerinfo>.Instance.DicUseStrengthenItemCopy;
@@ -289,12 +289,12 @@ public class MainView : ViewBase
         List<float[]> listValue = new List<float[]>();
         foreach (var item in dicStrengthenItemCopy)
         {
-            float[] dic = new float[2];
+            float[] multipleAndTime = new float[2];
             if (item.Key > 0 && item.Value > 0)
             {
-                dic[0] = item.Key;
-                dic[1] = item.Value;
-                listValue.Add(dic);
+                multipleAndTime[0] = item.Key;
+                multipleAndTime[1] = item.Value;
+                listValue.Add(multipleAndTime);
             }
         }
         listValue.Sort((x, y) =>
@@ -423,8 +423,8 @@ public class MainView : ViewBase
                 }
                 if (miningArea.ListMiner[i].Layer >= 2)
                 {
-                    bool isFive = PlayerPrefsTools.GetBool(GuideGameState.IsMinerLevelTen, false);
-                    if (isFive == false)
+                    bool isMinerLevelTen = PlayerPrefsTools.GetBool(GuideGameState.IsMinerLevelTen, false);
+                    if (isMinerLevelTen == false)
                     {
                         continue;
                     }
