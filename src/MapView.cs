@@ -260,11 +260,11 @@ public class MapView : ViewBase
         // gold covers the cost.
         for (int i = 0; i < listData.Count; i++)
         {
-            bool behindIsTrue = true;
+            bool isPreviousUnlocked = true;
             if (i > 0)
             {
-                behindIsTrue = listData[i - 1].IsUnlock;
-                if (behindIsTrue)
+                isPreviousUnlocked = listData[i - 1].IsUnlock;
+                if (isPreviousUnlocked)
                 {
                     btnMineUnlockArray[i].interactable = (Singletons<Playerinfo>.Instance.GetGoldByMainID(listData[i].MainlandId) >= listData[i].UnlockValue);
                 }
@@ -308,13 +308,13 @@ public class MapView : ViewBase
         {
             // A mine is shown only once the mine before it is unlocked. The first mine is always
             // shown, and the rest open one at a time.
-            bool behindIsTrue = true;
+            bool isPreviousUnlocked = true;
             if (i > 0)
             {
-                behindIsTrue = listData[i - 1].IsUnlock;
+                isPreviousUnlocked = listData[i - 1].IsUnlock;
             }
-            btnMineArray[i].gameObject.SetActive(behindIsTrue);
-            if (behindIsTrue)
+            btnMineArray[i].gameObject.SetActive(isPreviousUnlocked);
+            if (isPreviousUnlocked)
             {
                 btnMineUnlockArray[i].gameObject.SetActive(!listData[i].IsUnlock);
                 btnMineGoArray[i].gameObject.SetActive(listData[i].IsUnlock);
@@ -328,8 +328,8 @@ public class MapView : ViewBase
                     lblMineTextArray[i].gameObject.SetActive(!(listData[i].Data.ID == GameTools.GetNowMine.Data.ID));
                     if (listData[i].Data.ID != GameTools.GetNowMine.Data.ID)
                     {
-                        double minGold = NumericalFormula.GetScendGoldByMine(listData[i].Data.ID, true) * GameTools.GetOffLineTime(listData[i].Data.ID, listData[i].MainlandId);
-                        lblMineTextArray[i].text = GameTools.GoldToString(minGold);
+                        double mineGold = NumericalFormula.GetScendGoldByMine(listData[i].Data.ID, true) * GameTools.GetOffLineTime(listData[i].Data.ID, listData[i].MainlandId);
+                        lblMineTextArray[i].text = GameTools.GoldToString(mineGold);
                     }
                     picMineLock[i].gameObject.SetActive(false);
                 }
