@@ -44,10 +44,10 @@ public class GroupOpenCardItem : ItemBase
         //显示插件
         Vector3 from = new Vector3(0, -460, 0);
         transform.localPosition = from;
-        float _x = (index % 3 - 1) * 340;
-        float _y = 390 - (index / 3) * 365;
+        float toX = (index % 3 - 1) * 340;
+        float toY = 390 - (index / 3) * 365;
         twnPos.from = from;
-        twnPos.to = new Vector3(_x, _y, 0);
+        twnPos.to = new Vector3(toX, toY, 0);
         // Resetting before PlayForward replays the tween when the item is reused.
         twnPos.ResetToBeginning(false);
         twnPos.PlayForward();
