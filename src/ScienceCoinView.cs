@@ -236,18 +236,18 @@ public class ScienceCoinView : ViewBase
                 // half-fills the next one. For example, Level 5 gives stars 0 and 1 full, star 2
                 // at 0.5 and the rest empty, while Level 4 gives two full stars and star 2 empty.
                 // Five stars cover levels up to 10.
-                int fillAmount = selectItem.Data.Level / 2;
+                int fullStarCount = selectItem.Data.Level / 2;
                 for (int i = 0; i < picSelectItemSart.Length; i++)
                 {
-                    if (i < fillAmount)
+                    if (i < fullStarCount)
                     {
                         picSelectItemSart[i].fillAmount = 1;
                     }
-                    else if (i == fillAmount && selectItem.Data.Level % 2 == 0)
+                    else if (i == fullStarCount && selectItem.Data.Level % 2 == 0)
                     {
                         picSelectItemSart[i].fillAmount = 0;
                     }
-                    else if (i == fillAmount)
+                    else if (i == fullStarCount)
                     {
                         picSelectItemSart[i].fillAmount = 0.5f;
                     }
