@@ -396,27 +396,27 @@ public class LevelUpView : ViewBase
         }
         //刷新进度条和数值//
         //等级进度
-        KeyValuePair<int, int[]> dicData;
+        KeyValuePair<int, int[]> bracket;
         //当前等级的数值
         float sliderValue = 0;
         //升级之后的数值
         float addsliderValue = 0;
         // The out pair's Value[1] is read as the next boost level. Its Key later selects the
         // diamond table entry.
-        sliderValue = NumericalFormula.GetLevelProgress(level, out dicData, layer, actorType);
-        int value = dicData.Value[1];
-        lblLevelUpPrompt.text = "Next boost at level " + value + ".";
+        sliderValue = NumericalFormula.GetLevelProgress(level, out bracket, layer, actorType);
+        int nextBoostLevel = bracket.Value[1];
+        lblLevelUpPrompt.text = "Next boost at level " + nextBoostLevel + ".";
         // When the preview level reaches or passes the next boost, the added bar is shown full.
-        // The call below is still needed only for its out value: it moves dicData to the preview
+        // The call below is still needed only for its out value: bracket becomes the preview
         // level's bracket.
-        if (addLevel >= value)
+        if (addLevel >= nextBoostLevel)
         {
             addsliderValue = 1;
-            NumericalFormula.GetLevelProgress(addLevel, out dicData, layer, actorType);
+            NumericalFormula.GetLevelProgress(addLevel, out bracket, layer, actorType);
         }
         else
         {
-            addsliderValue = NumericalFormula.GetLevelProgress(addLevel, out dicData, layer, actorType);
+            addsliderValue = NumericalFormula.GetLevelProgress(addLevel, out bracket, layer, actorType);
         }
         sldAddLevel.value = addsliderValue;
         sldLevel.value = sliderValue;
@@ -431,15 +431,15 @@ public class LevelUpView : ViewBase
                     ElevatorWorkerDataModule dataElevatorWorkerDataModule = GameTools.GetNowActor<ElevatorWorker>(ActorType.ElevatorWorker).DataTemp;
                     // The key comes from the last GetLevelProgress call, which is the bracket of
                     // addLevel, not of the current level. A key missing from the table throws.
-                    addDiamondVlaue = dataElevatorWorkerDataModule.DicRewardDiamondValue[dicData.Key];
+                    addDiamondVlaue = dataElevatorWorkerDataModule.DicRewardDiamondValue[bracket.Key];
                     break;
                 case ActorType.MiningArea:
                     MineWorkerDataModule mineWorkerDataModule = GameTools.GetNowActor<MiningArea>(ActorType.MiningArea).GetMinerByLayer(layer).DataTemp;
-                    addDiamondVlaue = mineWorkerDataModule.DicRewardDiamondValue[dicData.Key];
+                    addDiamondVlaue = mineWorkerDataModule.DicRewardDiamondValue[bracket.Key];
                     break;
                 case ActorType.WarehouseWorker:
                     WarehouseWorkerDataModule warehouseWorkerDataModule = GameTools.GetNowActor<WarehouseWorker>(ActorType.WarehouseWorker).DataTemp;
-                    addDiamondVlaue = warehouseWorkerDataModule.DicRewardDiamondValue[dicData.Key];
+                    addDiamondVlaue = warehouseWorkerDataModule.DicRewardDiamondValue[bracket.Key];
                     break;
             }
         }
