@@ -90,8 +90,8 @@ public class GroupSellView : MonoBehaviour
         // "20" in place of "###".
         if(data.AdministratorsTemp.SkillType == SkillType.LevelUpCost)
         {
-            float temp = data.AdministratorsTemp.GetSkillValue() * 100;
-            str = data.AdministratorsTemp.Data.SkillDes.Replace("###", temp.ToString());
+            float percent = data.AdministratorsTemp.GetSkillValue() * 100;
+            str = data.AdministratorsTemp.Data.SkillDes.Replace("###", percent.ToString());
         }
         else
         {
