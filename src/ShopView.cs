@@ -473,12 +473,12 @@ public class ShopView : ViewBase
             {
                 groupInfoNum.SetActive(false);
                 lblInfoDes.gameObject.SetActive(true);
-                ShopStrengthenItem tempItem = shop as ShopStrengthenItem;
+                ShopStrengthenItem strengthenItem = shop as ShopStrengthenItem;
                 string hour, minute, second;
                 // TimeToString's out parts are not used here; only the returned string is.
-                lblInfoDes.text = tempItem.DataTemp.Data.Multiple + "x income for " + GameTools.TimeToString(out hour, out minute, out second, tempItem.DataTemp.Data.Time) + "in all farmer";
-                picInfoIcon.sprite = ResourceManager.LoadTexture(tempItem.DataTemp.Data.Icon);
-                lblInfoBuy.text = "Buy for          " + tempItem.ShopData.Data.DiamondPrice + "?";
+                lblInfoDes.text = strengthenItem.DataTemp.Data.Multiple + "x income for " + GameTools.TimeToString(out hour, out minute, out second, strengthenItem.DataTemp.Data.Time) + "in all farmer";
+                picInfoIcon.sprite = ResourceManager.LoadTexture(strengthenItem.DataTemp.Data.Icon);
+                lblInfoBuy.text = "Buy for          " + strengthenItem.ShopData.Data.DiamondPrice + "?";
             }
         }
     }
