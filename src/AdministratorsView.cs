@@ -102,8 +102,6 @@ public class AdministratorsView : ViewBase
         actorType = (ActorType)value[0];
         layer = (int)value[1];
 
-        string title = string.Empty;
-
         switch (actorType)
         {
             case ActorType.ElevatorWorker:
@@ -135,9 +133,7 @@ public class AdministratorsView : ViewBase
                 break;
         }
 
-        title = GameConfigs.DicActorName[actorType] + "Manager";
-
-        lblTitle.text = title;
+        lblTitle.text = GameConfigs.DicActorName[actorType] + "Manager";
 
         picGoldIcon.sprite = ResourceManager.LoadTextureByMainland("UI_Icon_Cu02");
 
