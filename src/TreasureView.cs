@@ -204,8 +204,7 @@ public class GroupBoxItem : ItemBase
         spine.canvas = Singletons<ViewManager>.Instance.GetView<OpenBoxView>().Canvas;
         this.id = id;
         data = Singletons<DataModuleManger>.Instance.GetDataModule<BoxItemDataModule>().GetDataByID(id);
-        string content = data.Data.Icon;
-        picIcon.sprite = ResourceManager.LoadTexture(content);
+        picIcon.sprite = ResourceManager.LoadTexture(data.Data.Icon);
         lblNum.text = num.ToString();
 
         ShowBox();
