@@ -135,14 +135,14 @@ public class GroupBoxInfo : ItemBase
             PlaySoundManager.PlayButtonSound();
             Singletons<Playerinfo>.Instance.Diamond -= price;
             Singletons<Playerinfo>.Instance.AddBoxItem(data.Data.ID, 1);
-            WindownBoxView windownBoxView = Singletons<ViewManager>.Instance.OpenView<WindownBoxView>(new object[] { WindowBoxType.GroupBuyBox });
+            WindownBoxView windownBoxView = Singletons<ViewManager>.Instance.OpenView<WindownBoxView>(WindowBoxType.GroupBuyBox);
             // The info panel stays open behind the result window and closes only when that window
             // is closed, after which the card view opens for the elevator worker.
-            windownBoxView.CloseCallBack = new System.Action(() =>
+            windownBoxView.CloseCallBack = () =>
             {
                 OnClose();
-                Singletons<ViewManager>.Instance.OpenView<RoleCardView>(new object[] { ActorType.ElevatorWorker });
-            });
+                Singletons<ViewManager>.Instance.OpenView<RoleCardView>(ActorType.ElevatorWorker);
+            };
             SDKManager.LogEvent("Buy_chest", string.Empty);
             SDKManager.LogEvent("Itemnum", data.Data.ID.ToString());
             SDKManager.LogQuest(data.Data.ID, QuestStatus.START, QuestType.MAIN, "Itemnum", string.Empty);
