@@ -71,8 +71,8 @@ public class GuideManager : MonoBehaviour
     private void CreateGuide(GuideItem item)
     {
         //生成指引预设体
-        GameObject GuideFingerPrefab = ResourceManager.LoadItem<GameObject>("GuideFinger");
-        GameObject obj = GameObject.Instantiate(GuideFingerPrefab);
+        GameObject fingerPrefab = ResourceManager.LoadItem<GameObject>("GuideFinger");
+        GameObject finger = GameObject.Instantiate(fingerPrefab);
 
         //获取目标transform
         Transform targetTransform = Singletons<ViewManager>.Instance.UIRoot.Find(item.FingerPath);
@@ -80,24 +80,24 @@ public class GuideManager : MonoBehaviour
         // is not set.
         if(targetTransform == null)
         {
-            Destroy(obj);
+            Destroy(finger);
             return;
         }
-        obj.transform.parent = targetTransform;
+        finger.transform.parent = targetTransform;
 
-        TweenPosition tween = obj.GetComponent<TweenPosition>();
+        TweenPosition tween = finger.GetComponent<TweenPosition>();
 
-        obj.transform.localScale = Vector2.one;
+        finger.transform.localScale = Vector2.one;
         // This places the finger at the top edge of the target. The tween then moves it up and
         // down 20 units from there.
-        obj.transform.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, targetTransform.GetComponent<RectTransform>().sizeDelta.y / 2);
+        finger.transform.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, targetTransform.GetComponent<RectTransform>().sizeDelta.y / 2);
 
-        tween.from = new Vector2(obj.transform.localPosition.x, obj.transform.localPosition.y);
-        tween.to = new Vector2(obj.transform.localPosition.x, obj.transform.localPosition.y+20);
+        tween.from = new Vector2(finger.transform.localPosition.x, finger.transform.localPosition.y);
+        tween.to = new Vector2(finger.transform.localPosition.x, finger.transform.localPosition.y+20);
 
-        item.GuideFinger = obj;
+        item.GuideFinger = finger;
 
-        StartCoroutine(YieldSetPos(obj, targetTransform, item));
+        StartCoroutine(YieldSetPos(finger, targetTransform, item));
     }
 
     IEnumerator YieldSetPos(GameObject obj, Transform target, GuideItem item)
