@@ -12,7 +12,7 @@ public class ResetGameItem : ItemBase
     //重生次数
     private Text lblResetCount;
     //重生按钮
-    private Button btnResetGold;
+    private Button btnResetGame;
 
     //数据
     private MineDataItem data;
@@ -25,17 +25,17 @@ public class ResetGameItem : ItemBase
         lblMultiple = GameTools.FindComponent<Text>(transform, "Group1/lblValue");
         lblScendGold = GameTools.FindComponent<Text>(transform, "Group2/lblValue");
         lblResetCount = GameTools.FindComponent<Text>(transform, "Group3/picIcon/lblValue");
-        btnResetGold = GameTools.FindComponent<Button>(transform, "Group3/btnResetGame");
+        btnResetGame = GameTools.FindComponent<Button>(transform, "Group3/btnResetGame");
     }
 
     protected override void RegisterEvent()
     {
-        btnResetGold.onClick.AddListener(OnBtnResetGameClick);
+        btnResetGame.onClick.AddListener(OnBtnResetGameClick);
     }
 
     protected override void CancelEvent()
     {
-        btnResetGold.onClick.RemoveAllListeners();
+        btnResetGame.onClick.RemoveAllListeners();
     }
 
     /// <summary>
