@@ -139,10 +139,10 @@ public class RestartGameView : ViewBase
             Singletons<ViewManager>.Instance.OpenView<MoneyAnimationView>(CurrencyType.Diamond);
             SDKManager.LogEvent("resetnum", mineID + "_" + (resetCount + 1));
             SDKManager.LogQuest(resetCount + 1, QuestStatus.START, QuestType.MAIN, "resetnum", mineID.ToString());
-            WindownBoxView wv = Singletons<ViewManager>.Instance.OpenView<WindownBoxView>(WindowBoxType.GroupReset);
+            WindownBoxView window = Singletons<ViewManager>.Instance.OpenView<WindownBoxView>(WindowBoxType.GroupReset);
             // The mine reset is deferred until the confirmation box closes, after currency and
             // count are already updated.
-            wv.CloseCallBack = () =>
+            window.CloseCallBack = () =>
             {
                 GameManager.Instance.ResetGame(data.Data.MineID);
             };
