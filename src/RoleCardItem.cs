@@ -162,11 +162,11 @@ public class RoleCardItem : ItemBase
         // data would throw.
         if (data != null)
         {
-            var item = (RoleCard)value;
-            int itemId = item.DataTemp.Data.ID;
+            var card = (RoleCard)value;
+            int cardId = card.DataTemp.Data.ID;
             // Compares by table ID rather than by reference, so only the card whose ID matches the
             // payload shows as selected.
-            picSelect.gameObject.SetActive(data.DataTemp.Data.ID == itemId);
+            picSelect.gameObject.SetActive(data.DataTemp.Data.ID == cardId);
         }
     }
     #endregion
