@@ -39,9 +39,9 @@ public class  GameObjectPool<T> : MonoBehaviour where T : Object {
 	protected virtual void Awake()
 	{
 		// Every pooled object is parented under this root while idle.
-		GameObject obj = AddChildNew(transform);
-		obj.name = string.Format("PoolRoot({0})", GetType().Name);
-		root = obj.transform;
+		GameObject poolRoot = AddChildNew(transform);
+		poolRoot.name = string.Format("PoolRoot({0})", GetType().Name);
+		root = poolRoot.transform;
 		initInfo();
 	}
 	private GameObject AddChildNew(Transform parent)
@@ -63,9 +63,9 @@ public class  GameObjectPool<T> : MonoBehaviour where T : Object {
 		// Instantiate of null then throws.
 		if (!listPrefabName.ContainsKey(mName))
         {
-            T t2 = Resources.Load<T>(string.Format("{0}{1}", mPath, mName));
-            listPrefab.Add(t2);
-			listPrefabName.Add(mName, t2);
+            T prefab = Resources.Load<T>(string.Format("{0}{1}", mPath, mName));
+            listPrefab.Add(prefab);
+			listPrefabName.Add(mName, prefab);
 		}
 		T result = null;
 		// Always true after the load above, so the error branch is never reached.
@@ -143,9 +143,9 @@ public class  GameObjectPool<T> : MonoBehaviour where T : Object {
 	{
 		if (!listPrefabName.ContainsKey(mName))
 		{
-            T t2 = Resources.Load<T>(string.Format("{0}{1}", mPath, mName));
-            listPrefab.Add(t2);
-            listPrefabName.Add(mName, t2);
+            T prefab = Resources.Load<T>(string.Format("{0}{1}", mPath, mName));
+            listPrefab.Add(prefab);
+            listPrefabName.Add(mName, prefab);
 		}
 		T result = null;
 		if (listPrefabName.ContainsKey(mName))
@@ -223,23 +223,23 @@ public class  GameObjectPool<T> : MonoBehaviour where T : Object {
 		{
 			return;
 		}
-		string mName01 = mObj.name;
-		if (dicOpen.ContainsKey(mName01))
+		string mName = mObj.name;
+		if (dicOpen.ContainsKey(mName))
 		{
 			//If this object has been opened by ObjectPool.
             //确认这个物体已经在开启Prefab的集合里面时
-            if (dicOpen[mName01].Contains(mObj))
+            if (dicOpen[mName].Contains(mObj))
             {
 
                 //将此物体从打开的Prefab中移出来
-                dicOpen[mName01].Remove(mObj);
+                dicOpen[mName].Remove(mObj);
 
                 //为这个物体保存一个集合
-                if (!dicPool.ContainsKey(mName01))
+                if (!dicPool.ContainsKey(mName))
                 {
-                    dicPool[mName01] = new List<T>();
+                    dicPool[mName] = new List<T>();
                 }
-                dicPool[mName01].Add(mObj);
+                dicPool[mName].Add(mObj);
 
                 //设置父级和摆放位置和方向
 
