@@ -81,7 +81,7 @@ public class  GameObjectPool<T> : MonoBehaviour where T : Object {
 			else
 			{
 				//如果缓存池中没有休眠中的单位，实例化对象
-				result = Instantiate(listPrefabName[mName]) as T;
+				result = Instantiate(listPrefabName[mName]);
 				// The name is set to the pool key because Despwan finds the list by mObj.name;
 				// renaming a spawned object stops it from going back into the pool.
 				result.name = mName;
@@ -152,7 +152,7 @@ public class  GameObjectPool<T> : MonoBehaviour where T : Object {
 		{
 			if (mObject == null)
 			{
-				result = Instantiate(listPrefabName[mName]) as T;
+				result = Instantiate(listPrefabName[mName]);
 			}
 			else
 			{
