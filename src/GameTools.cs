@@ -85,8 +85,7 @@ public static class GameTools
     /// <returns></returns>
     public static int GetRandomForInt(int min, int max)
     {
-        int val = UnityEngine.Random.Range(min, max);//这个是随机获取并且不以一定的倍伸缩比例
-        return val;
+        return UnityEngine.Random.Range(min, max);//这个是随机获取并且不以一定的倍伸缩比例
     }
     /// <summary>
     /// 获取一个浮点随机数字,浮点为一位
@@ -103,8 +102,7 @@ public static class GameTools
 
     public static float GetRandomForFloat(float min, float max)
     {
-        float val = UnityEngine.Random.Range(min, max);//这个是随机获取并且不以一定的倍伸缩比例
-        return val;
+        return UnityEngine.Random.Range(min, max);//这个是随机获取并且不以一定的倍伸缩比例
     }
 
     public static int GetOffLineTime()
@@ -156,13 +154,11 @@ public static class GameTools
             {
                 // 621355968000000000 ticks is the Unix epoch, so this gives Unix seconds; dividing
                 // by 10000 instead gives milliseconds.
-                long sccendValue = (DateTime.Now.Ticks - 621355968000000000) / 10000000;
-                return sccendValue;
+                return (DateTime.Now.Ticks - 621355968000000000) / 10000000;
             }
             else
             {
-                long sccendValue = (DateTime.Now.Ticks - 621355968000000000) / 10000;
-                return sccendValue;
+                return (DateTime.Now.Ticks - 621355968000000000) / 10000;
             }
         }
         else
@@ -172,14 +168,11 @@ public static class GameTools
             {
 
                 // Calling ToUniversalTime on UtcNow leaves the value unchanged.
-                long sccendValue = (DateTime.UtcNow.ToUniversalTime().Ticks - 621355968000000000) / 10000000;
-
-                return sccendValue;
+                return (DateTime.UtcNow.ToUniversalTime().Ticks - 621355968000000000) / 10000000;
             }
             else
             {
-                long sccendValue = (DateTime.UtcNow.ToUniversalTime().Ticks - 621355968000000000) / 10000;
-                return sccendValue;
+                return (DateTime.UtcNow.ToUniversalTime().Ticks - 621355968000000000) / 10000;
             }
         }
     }
@@ -221,8 +214,7 @@ public static class GameTools
         float yt = viewpos.y / Screen.height;
         // Maps onto a 1080×1920 reference canvas with its origin at the centre, e.g. the screen
         // centre becomes (0,0).
-        Vector2 temp = new Vector2((xr * 1080) - 540, (yt * 1920) - 960);
-        return temp;
+        return new Vector2((xr * 1080) - 540, (yt * 1920) - 960);
     }
     /// <summary>
     /// 打乱列表顺序
@@ -253,8 +245,7 @@ public static class GameTools
     public static T FindComponent<T>(this Transform trans, string path)
     {
         // Find returns null for a bad path, which makes GetComponent throw.
-        T t = trans.Find(path).GetComponent<T>();
-        return t;
+        return trans.Find(path).GetComponent<T>();
     }
 
     /// <summary>
@@ -319,8 +310,7 @@ public static class GameTools
     public static string DesValueString(int desValue, int level)
     {
         // The value is scaled by level and wrapped in rich text red colour tags.
-        string tempValue = "<color=#FF0000>" + (desValue * level).ToString() + "</color>";
-        return tempValue;
+        return "<color=#FF0000>" + (desValue * level).ToString() + "</color>";
     }
     /// <summary>
     /// 播放动画
@@ -480,14 +470,11 @@ public static class GameTools
         switch (type)
         {
             case ActorType.ElevatorWorker:
-                var elevatorWorker = GetNowMine.elevatorWorker;
-                return elevatorWorker as T;
+                return GetNowMine.elevatorWorker as T;
             case ActorType.MiningArea:
-                var miningArea = GetNowMine.miningArea;
-                return miningArea as T;
+                return GetNowMine.miningArea as T;
             case ActorType.WarehouseWorker:
-                var warehouseWorker = GetNowMine.warehouseWorker;
-                return warehouseWorker as T;
+                return GetNowMine.warehouseWorker as T;
         }
         return null;
     }
@@ -503,14 +490,11 @@ public static class GameTools
         switch (type)
         {
             case ActorType.ElevatorWorker:
-                var elevatorWorker = GetMineByID(mineID).elevatorWorker;
-                return elevatorWorker as T;
+                return GetMineByID(mineID).elevatorWorker as T;
             case ActorType.MiningArea:
-                var miningArea = GetMineByID(mineID).miningArea;
-                return miningArea as T;
+                return GetMineByID(mineID).miningArea as T;
             case ActorType.WarehouseWorker:
-                var warehouseWorker = GetMineByID(mineID).warehouseWorker;
-                return warehouseWorker as T;
+                return GetMineByID(mineID).warehouseWorker as T;
         }
         return null;
     }
@@ -559,8 +543,7 @@ public static class GameTools
         }
         // A type or level not listed in the switches leaves that digit out, which shifts the
         // value.
-        int adminValue = int.Parse(adminID);
-        return adminValue;
+        return int.Parse(adminID);
     }
     /// <summary>
     /// 取得当前的矿
