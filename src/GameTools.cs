@@ -262,14 +262,14 @@ public static class GameTools
         {
             // Shows about three significant digits: 1234 gives 1.23K, 12345 gives 12.3K, and
             // 123456 gives 123K.
-            double count1 = Math.Floor(tempGold);
-            if (count1.ToString().Length >= 3)
+            double wholePart = Math.Floor(tempGold);
+            if (wholePart.ToString().Length >= 3)
             {
-                goldStr = string.Format("{0}{1}", count1.ToString(), dicUnitAbbreviate[count]);
+                goldStr = string.Format("{0}{1}", wholePart.ToString(), dicUnitAbbreviate[count]);
             }
             else
             {
-                switch (count1.ToString().Length)
+                switch (wholePart.ToString().Length)
                 {
                     case 1:
                         goldStr = string.Format("{0}{1}", tempGold.ToString("0.00"), dicUnitAbbreviate[count]);
