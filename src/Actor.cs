@@ -240,23 +240,23 @@ public abstract class Actor : IActor
     {
         // Managers are joined with ';'. Their own fields use ',', so neither separator may appear
         // inside a field.
-        string lis = string.Empty;
+        string adminStr = string.Empty;
         for (int i = 0; i < ListAdmin.Count; i++)
         {
             if (i != ListAdmin.Count - 1)
             {
-                lis += ListAdmin[i].GetSaveStr() + ";";
+                adminStr += ListAdmin[i].GetSaveStr() + ";";
             }
             else
             {
-                lis += ListAdmin[i].GetSaveStr();
+                adminStr += ListAdmin[i].GetSaveStr();
             }
         }
-        string la = Level + "|";
-        string lt = CreateAdminCount.ToString();
+        string levelStr = Level + "|";
+        string countStr = CreateAdminCount.ToString();
         // The format is "admins|level|count", which splits into three or more '|' parts.
         // Subclasses add their own fields after it.
-        string str = lis + "|" + la + lt;
+        string str = adminStr + "|" + levelStr + countStr;
         return str;
     }
     /// <summary>
@@ -265,28 +265,28 @@ public abstract class Actor : IActor
     protected string[] SetData(string saveStr)
     {
         string[] arr = saveStr.Split('|');
-        string l = string.Empty;
-        string la = string.Empty;
-        string lt = string.Empty;
+        string adminStr = string.Empty;
+        string levelStr = string.Empty;
+        string countStr = string.Empty;
         // Any string with two or more parts is read as far as index 2, so exactly two parts
         // throws.
         if (arr.Length > 1)
         {
-            l = arr[0];
-            la = arr[1];
-            lt = arr[2];
+            adminStr = arr[0];
+            levelStr = arr[1];
+            countStr = arr[2];
             // This runs while isInit is still true, so the saved level is restored without being
             // capped and without events.
-            Level = int.Parse(la);
-            CreateAdminCount = int.Parse(lt);
-            string[] arrArray = l.Split(';');
-            for (int i = 0; i < arrArray.Length; i++)
+            Level = int.Parse(levelStr);
+            CreateAdminCount = int.Parse(countStr);
+            string[] adminArray = adminStr.Split(';');
+            for (int i = 0; i < adminArray.Length; i++)
             {
-                if (!string.IsNullOrEmpty(arrArray[i]))
+                if (!string.IsNullOrEmpty(adminArray[i]))
                 {
                     // Passing the mine and mainland IDs lets the manager's timers subtract the
                     // offline time.
-                    ListAdmin.Add(new Administrators(arrArray[i], mineID, mainlandID));
+                    ListAdmin.Add(new Administrators(adminArray[i], mineID, mainlandID));
                 }
             }
         }

@@ -145,16 +145,16 @@ public class ElevatorWorker : Actor
     /// </summary>
     public string GetSaveStr()
     {
-        string s = NowLoadVlaue.ToString(CultureInfo.InvariantCulture) + "|";
-        string nullstr = "NULL" + "|";       
+        string loadStr = NowLoadVlaue.ToString(CultureInfo.InvariantCulture) + "|";
+        string adminStr = "NULL" + "|";       
         if (NowWorkAdmin != null)
         {
-            nullstr = NowWorkAdmin.AdminId + "|";
+            adminStr = NowWorkAdmin.AdminId + "|";
         }
-        string st = CumulativeLoadValue.ToString(CultureInfo.InvariantCulture);
+        string cumulativeStr = CumulativeLoadValue.ToString(CultureInfo.InvariantCulture);
         // The full layout is admins|level|count|load|adminID-or-NULL|cumulative, so the fields are
         // at indices 3 to 5.
-        string str = base.GetSaveStr() + "|" + s + nullstr + st;
+        string str = base.GetSaveStr() + "|" + loadStr + adminStr + cumulativeStr;
         return str;
     }
 
@@ -164,28 +164,28 @@ public class ElevatorWorker : Actor
     public void SetData(string saveStr)
     {
         string[] arr = base.SetData(saveStr);
-        string s = string.Empty; string n = string.Empty;string c = string.Empty; 
+        string loadStr = string.Empty; string adminStr = string.Empty;string cumulativeStr = string.Empty; 
         // Saves with only the base fields skip this part and keep load 0 and no manager.
         if (arr.Length > 3)
         {
-            s = arr[3];
-            n = arr[4];
-            c = arr[5];
-            NowLoadVlaue = double.Parse(s, CultureInfo.InvariantCulture);
-            if (n == "NULL")
+            loadStr = arr[3];
+            adminStr = arr[4];
+            cumulativeStr = arr[5];
+            NowLoadVlaue = double.Parse(loadStr, CultureInfo.InvariantCulture);
+            if (adminStr == "NULL")
             {
                 NowWorkAdmin = null;
             }
             else
             {
-                int adminId = int.Parse(n);
+                int adminId = int.Parse(adminStr);
                 // This looks up only managers restored by base.SetData. An unknown ID leaves the
                 // slot null.
                 NowWorkAdmin = GetAdminByID(adminId);
             }
-            if (c!=string.Empty)
+            if (cumulativeStr!=string.Empty)
             {
-                CumulativeLoadValue = double.Parse(c, CultureInfo.InvariantCulture);
+                CumulativeLoadValue = double.Parse(cumulativeStr, CultureInfo.InvariantCulture);
             }
         }
     }

@@ -242,19 +242,19 @@ public class Miner
     /// </summary>
     public string GetSaveStr()
     {
-        string str = Layer.ToString() + ","; //层数
-        string str1 = ((int)MineLockType).ToString() + ","; //锁类型
-        string str2 = UnLockTime.ToString() + ","; //辅助解锁剩余时间
-        string str3 = CumulativeMine.ToString(CultureInfo.InvariantCulture) + ","; //累计产出煤矿
-        string str4 = "NULL" + ","; //现在处理该Miner的Admin
+        string layerStr = Layer.ToString() + ","; //层数
+        string lockTypeStr = ((int)MineLockType).ToString() + ","; //锁类型
+        string unLockTimeStr = UnLockTime.ToString() + ","; //辅助解锁剩余时间
+        string cumulativeStr = CumulativeMine.ToString(CultureInfo.InvariantCulture) + ","; //累计产出煤矿
+        string adminStr = "NULL" + ","; //现在处理该Miner的Admin
         if (NowWorkAdmin != null)
         {
-            str4 = NowWorkAdmin.AdminId.ToString() + ",";
+            adminStr = NowWorkAdmin.AdminId.ToString() + ",";
         }
-        string str5 = Level.ToString(); //等级
+        string levelStr = Level.ToString(); //等级
 
-        string str6 = str + str1 + str2 + str3 + str4 + str5;
-        return str6;
+        string saveStr = layerStr + lockTypeStr + unLockTimeStr + cumulativeStr + adminStr + levelStr;
+        return saveStr;
     }
 
     public void SetData(string saveStr, MiningArea miningArea)
@@ -268,7 +268,7 @@ public class Miner
             MineLockType mineLockType = (MineLockType)int.Parse(strs[1]);
             int unLockTime = int.Parse(strs[2]);
             double cumulativeMine = double.Parse(strs[3], CultureInfo.InvariantCulture);
-            string nowWorkAdmin = strs[4];
+            string adminStr = strs[4];
             int level = int.Parse(strs[5]);
 
             Layer = layer;
@@ -276,13 +276,13 @@ public class Miner
             UnLockTime = unLockTime;
             CumulativeMine = cumulativeMine;
 
-            if (nowWorkAdmin == "NULL")
+            if (adminStr == "NULL")
             {
                 NowWorkAdmin = null;
             }
             else
             {
-                int workAdminID = int.Parse(nowWorkAdmin);
+                int workAdminID = int.Parse(adminStr);
                 NowWorkAdmin = miningArea.GetAdminByID(workAdminID);
             }
 

@@ -116,20 +116,20 @@ public class MiningArea : Actor
     {
         // The miners are joined with ';' and carry no trailing separator. SetData skips empty
         // pieces anyway.
-        string str = string.Empty;
+        string minerStr = string.Empty;
         for (int i = 0; i < ListMiner.Count; i++)
         {
             if (i != ListMiner.Count - 1)
             {
-                str += ListMiner[i].GetSaveStr() + ";";
+                minerStr += ListMiner[i].GetSaveStr() + ";";
             }
             else
             {
-                str += ListMiner[i].GetSaveStr();
+                minerStr += ListMiner[i].GetSaveStr();
             }
         }
 
-        string saveStr = base.GetSaveStr() + "|" + str;
+        string saveStr = base.GetSaveStr() + "|" + minerStr;
         return saveStr;
     }
 
@@ -144,17 +144,17 @@ public class MiningArea : Actor
         if (strs.Length > 2)
         {
             // strs[3] holds the miner list that GetSaveStr appended after the base fields.
-            string str = strs[3];
+            string minerStr = strs[3];
 
-            string[] strs1 = str.Split(new string[] { ";" }, System.StringSplitOptions.None);
+            string[] minerStrs = minerStr.Split(new string[] { ";" }, System.StringSplitOptions.None);
 
-            for (int i = 0; i < strs1.Length; i++)
+            for (int i = 0; i < minerStrs.Length; i++)
             {
-                if (!string.IsNullOrEmpty(strs1[i]))
+                if (!string.IsNullOrEmpty(minerStrs[i]))
                 {
                     // Each Miner receives this area, so it can resolve its admin ID and offline
                     // time while it loads.
-                    ListMiner.Add(new Miner(strs1[i], this));
+                    ListMiner.Add(new Miner(minerStrs[i], this));
                 }
             }
         }

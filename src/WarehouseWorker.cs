@@ -163,13 +163,13 @@ public class WarehouseWorker : Actor
 
     public override string GetSaveStr()
     {
-        string str = "NULL"; //现在处理正在处理的管理员
+        string adminStr = "NULL"; //现在处理正在处理的管理员
         if (NowWorkAdmin != null)
         {
-            str = NowWorkAdmin.AdminId.ToString();
+            adminStr = NowWorkAdmin.AdminId.ToString();
         }
 
-        string saveStr = base.GetSaveStr() + "|" + str;
+        string saveStr = base.GetSaveStr() + "|" + adminStr;
         return saveStr;
     }
 
@@ -178,16 +178,16 @@ public class WarehouseWorker : Actor
         string[] strs = base.SetData(str); //基类赋值
 
         // The admin ID follows the base fields as the fourth '|' field, as written by GetSaveStr.
-        string nowWorkAdmin = strs[3]; //现在处理正在处理的管理员
+        string adminStr = strs[3]; //现在处理正在处理的管理员
 
 
-        if (nowWorkAdmin == "NULL")
+        if (adminStr == "NULL")
         {
             NowWorkAdmin = null;
         }
         else
         {
-            int workAdminID = int.Parse(nowWorkAdmin);
+            int workAdminID = int.Parse(adminStr);
             NowWorkAdmin = GetAdminByID(workAdminID);
         }
     }
