@@ -256,8 +256,7 @@ public abstract class Actor : IActor
         string countStr = CreateAdminCount.ToString();
         // The format is "admins|level|count", which splits into three or more '|' parts.
         // Subclasses add their own fields after it.
-        string str = adminStr + "|" + levelStr + countStr;
-        return str;
+        return adminStr + "|" + levelStr + countStr;
     }
     /// <summary>
     ///  读取工人相关属性存档方法

@@ -70,8 +70,7 @@ public class ElevatorWorker : Actor
     {
         get
         {
-            var data=GetDataTempByLevel(Level);
-            return data;
+            return GetDataTempByLevel(Level);
         }
     }
 
@@ -154,8 +153,7 @@ public class ElevatorWorker : Actor
         string cumulativeStr = CumulativeLoadValue.ToString(CultureInfo.InvariantCulture);
         // The full layout is admins|level|count|load|adminID-or-NULL|cumulative, so the fields are
         // at indices 3 to 5.
-        string str = base.GetSaveStr() + "|" + loadStr + adminStr + cumulativeStr;
-        return str;
+        return base.GetSaveStr() + "|" + loadStr + adminStr + cumulativeStr;
     }
 
     /// <summary>

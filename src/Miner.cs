@@ -253,8 +253,7 @@ public class Miner
         }
         string levelStr = Level.ToString(); //等级
 
-        string saveStr = layerStr + lockTypeStr + unLockTimeStr + cumulativeStr + adminStr + levelStr;
-        return saveStr;
+        return layerStr + lockTypeStr + unLockTimeStr + cumulativeStr + adminStr + levelStr;
     }
 
     public void SetData(string saveStr, MiningArea miningArea)

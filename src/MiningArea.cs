@@ -129,8 +129,7 @@ public class MiningArea : Actor
             }
         }
 
-        string saveStr = base.GetSaveStr() + "|" + minerStr;
-        return saveStr;
+        return base.GetSaveStr() + "|" + minerStr;
     }
 
     /// <summary>

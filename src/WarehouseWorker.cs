@@ -107,9 +107,7 @@ public class WarehouseWorker : Actor
     public bool OnUseSkill()
     {
         // Needs an assigned admin. With none, this throws.
-        bool result = NowWorkAdmin.OnUseSkill();
-
-        return result;
+        return NowWorkAdmin.OnUseSkill();
     }
 
     /// <summary>
@@ -169,8 +167,7 @@ public class WarehouseWorker : Actor
             adminStr = NowWorkAdmin.AdminId.ToString();
         }
 
-        string saveStr = base.GetSaveStr() + "|" + adminStr;
-        return saveStr;
+        return base.GetSaveStr() + "|" + adminStr;
     }
 
     public void SetData(string str)
