@@ -122,15 +122,15 @@ public class WarehouseWorker : Actor
         double loadPower = NumericalFormula.GetWorkerAbility(ActorType.WarehouseWorker, 1, Level); //单次装载值
         double preLoadValue = 0f;
 
-        double GetAllLoadValue = loadCount * loadPower; //预装的值
+        double reservedLoadValue = loadCount * loadPower; //预装的值
         // When the reservations already reach the total, nothing is reserved and loadCount is not
         // raised.
-        if (GetAllLoadValue >= allLoadValue)
+        if (reservedLoadValue >= allLoadValue)
         {
             loadValue = 0f;
             return false;
         }
-        preLoadValue = allLoadValue - GetAllLoadValue;
+        preLoadValue = allLoadValue - reservedLoadValue;
 
 
         if (preLoadValue >= loadPower)
