@@ -167,34 +167,34 @@ public class MineItem : ItemBase
     {
         // The level is read back from the MiningArea actor by layer rather than from the cached
         // miner, so the arrows follow the area's current state.
-        int layer = GameTools.GetNowActor<MiningArea>(ActorType.MiningArea).GetMinerByLayer(miner.Layer).Level;
+        int level = GameTools.GetNowActor<MiningArea>(ActorType.MiningArea).GetMinerByLayer(miner.Layer).Level;
         // Thresholds are the cost to reach level+1, +10 and +50; e.g. at level 7 the costs for
         // levels 8, 17 and 57 decide whether one, two or three arrows show.
-        int value0 = layer + 1;
-        int value1 = layer + 10;
-        int value2 = layer + 50;
+        int nextLevel = level + 1;
+        int tenLevelsUp = level + 10;
+        int fiftyLevelsUp = level + 50;
 
-        double js0 = NumericalFormula.GetLevelUpSpend(miner.Layer, value0, ActorType.MiningArea);
-        double js1 = NumericalFormula.GetLevelUpSpend(miner.Layer, value1, ActorType.MiningArea);
-        double js2 = NumericalFormula.GetLevelUpSpend(miner.Layer, value2, ActorType.MiningArea);
+        double nextLevelSpend = NumericalFormula.GetLevelUpSpend(miner.Layer, nextLevel, ActorType.MiningArea);
+        double tenLevelsSpend = NumericalFormula.GetLevelUpSpend(miner.Layer, tenLevelsUp, ActorType.MiningArea);
+        double fiftyLevelsSpend = NumericalFormula.GetLevelUpSpend(miner.Layer, fiftyLevelsUp, ActorType.MiningArea);
 
         // Checked from the most expensive tier down, so the first match lights the most arrows the
         // gold can afford.
-        if (Singletons<Playerinfo>.Instance.Gold >= js2)
+        if (Singletons<Playerinfo>.Instance.Gold >= fiftyLevelsSpend)
         {
             objArrow.SetActive(true);
             picArrowArray[0].gameObject.SetActive(true);
             picArrowArray[1].gameObject.SetActive(true);
             picArrowArray[2].gameObject.SetActive(true);
         }
-        else if (Singletons<Playerinfo>.Instance.Gold >= js1)
+        else if (Singletons<Playerinfo>.Instance.Gold >= tenLevelsSpend)
         {
             objArrow.SetActive(true);
             picArrowArray[0].gameObject.SetActive(true);
             picArrowArray[1].gameObject.SetActive(true);
             picArrowArray[2].gameObject.SetActive(false);
         }
-        else if (Singletons<Playerinfo>.Instance.Gold >= js0)
+        else if (Singletons<Playerinfo>.Instance.Gold >= nextLevelSpend)
         {
             objArrow.SetActive(true);
             picArrowArray[0].gameObject.SetActive(true);
