@@ -215,23 +215,23 @@ public class GroupWarehouse : GroupTopBase<WarehouseWorker>
     private void OnNowAdminChange(object value)
     {
         ActorType type;
-        int sceneType;
-        // A null value means a local refresh and is treated as this warehouse in scene type 1.
+        int index;
+        // A null value means a local refresh and is treated as this warehouse at index 1.
         if (value == null)
         {
             type = ActorType.WarehouseWorker;
-            sceneType = 1;
+            index = 1;
         }
         else
         {
             object[] array = (object[])value;
             type = (ActorType)array[0];
-            sceneType = (int)array[1];
+            index = (int)array[1];
         }
         bool isNowAdmin = Data.NowWorkAdmin == null ? false : true;
 
-        // Only changes for the warehouse worker in scene type 1 update this panel.
-        if (type == ActorType.WarehouseWorker && sceneType == 1)
+        // Only changes for the warehouse worker at index 1 update this panel.
+        if (type == ActorType.WarehouseWorker && index == 1)
         {
             RefreshAdminColor(isNowAdmin);
             btnUseSkill.gameObject.SetActive(isNowAdmin && Data.NowWorkAdmin.IsCanUseSkill);
