@@ -299,7 +299,7 @@ public class GroupWarehouse : GroupTopBase<WarehouseWorker>
         if (Singletons<Playerinfo>.Instance.AllMultiple > 1)
         {
             lblAllMultiple.text = "x" + Singletons<Playerinfo>.Instance.AllMultiple;
-            int function = 0;
+            int shownCount = 0;
             for (int i = 0; i < picStrengthenItemArray.Length; i++)
             {
                 picStrengthenItemArray[i].gameObject.SetActive(false);
@@ -309,16 +309,16 @@ public class GroupWarehouse : GroupTopBase<WarehouseWorker>
             {
                 if (item.Value > 0)
                 {
-                    picStrengthenItemArray[function].gameObject.SetActive(true);
-                    picStrengthenItemArray[function].sprite = ResourceManager.LoadTexture(GameConfigs.DicStrengthenItemIcon[item.Key]);
-                    function++;
+                    picStrengthenItemArray[shownCount].gameObject.SetActive(true);
+                    picStrengthenItemArray[shownCount].sprite = ResourceManager.LoadTexture(GameConfigs.DicStrengthenItemIcon[item.Key]);
+                    shownCount++;
                 }
             }
-            picGroupStrengthenItemBg.gameObject.SetActive(function > 0);
-            if (function >= 0)
+            picGroupStrengthenItemBg.gameObject.SetActive(shownCount > 0);
+            if (shownCount >= 0)
             {
                 // The background grows 20 units per shown icon, e.g. 3 icons give a height of 150.
-                picGroupStrengthenItemBg.rectTransform.sizeDelta = new Vector2(88, 90 + function * 20);
+                picGroupStrengthenItemBg.rectTransform.sizeDelta = new Vector2(88, 90 + shownCount * 20);
             }
         }
     }
