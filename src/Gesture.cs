@@ -9,7 +9,7 @@ public class Gesture : MonoBehaviour
     private Touch oldTouch2;//上次触摸点2(手指2)
     private Vector2 touchPos1;
     private Vector2 touchPos2;
-    private bool isTrue;
+    private bool isDragging;
     public bool isFinger = true;
 
     private RectTransform map;
@@ -44,7 +44,7 @@ public class Gesture : MonoBehaviour
     {
         // This resets the drag state so that re-enabling does not continue from an old touch
         // point.
-        isTrue = false;
+        isDragging = false;
     }
 	
 	// Update is called once per frame
@@ -63,12 +63,12 @@ public class Gesture : MonoBehaviour
         {
             if (Input.GetTouch(0).phase == TouchPhase.Moved)
             {
-                if (!isTrue)
+                if (!isDragging)
                 {
                     // The first Moved frame only records a start point and does not move the map,
                     // so the first frame of each drag is dropped.
                     touchPos1 = Input.mousePosition;
-                    isTrue = true;
+                    isDragging = true;
                 }
                 else
                 {
@@ -111,14 +111,14 @@ public class Gesture : MonoBehaviour
             {
                 // Clearing this means the next drag starts from a new reference point. Otherwise
                 // the map would jump by the distance between the two drags.
-                isTrue = false;
+                isDragging = false;
             }
         }
         //多点 缩小 放大
         else
         {
             // A finger left after the pinch starts a new drag from where it is.
-            isTrue = false;
+            isDragging = false;
             //获取多个触摸点中的 两个个触摸点
             Touch t1 = Input.GetTouch(0);
             Touch t2 = Input.GetTouch(1);
