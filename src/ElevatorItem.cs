@@ -101,15 +101,15 @@ public class ElevatorItem : MonoBehaviour
                 // down; a worker stopped mid-trip resumes its state.
                 if (workerState == WorkerState.Forward)
                 {
-                    float tem = 1;
+                    float timeScale = 1;
                     // A running WorkSpeed skill speeds up the animation by its skill value;
                     // otherwise it plays at normal speed.
                     if (Data.NowWorkAdmin != null && Data.NowWorkAdmin.IsUseSkill && Data.NowWorkAdmin.AdministratorsTemp.SkillType == SkillType.WorkSpeed)
                     {
-                        tem = Data.NowWorkAdmin.AdministratorsTemp.GetSkillValue();
+                        timeScale = Data.NowWorkAdmin.AdministratorsTemp.GetSkillValue();
                     }
                     Spine.OnChangeSkin(RoleData.DataTemp.Data.SpineSkin + "a");
-                    Spine.OnPlay(RoleData.DataTemp.Data.SpineWalkForward, tem);
+                    Spine.OnPlay(RoleData.DataTemp.Data.SpineWalkForward, timeScale);
                 }
                 // This reads the spine field directly, so it relies on InitView having already
                 // filled it through Spine.
@@ -237,24 +237,24 @@ public class ElevatorItem : MonoBehaviour
                     if (nowLayer < GameTools.GetNowMine.NowLayerCount && Data.NowLoadVlaue < workerAbility)
                     {
                         nowLayer++;
-                        float tem = 1;
+                        float timeScale = 1;
                         if (Data.NowWorkAdmin != null && Data.NowWorkAdmin.IsUseSkill && Data.NowWorkAdmin.AdministratorsTemp.SkillType == SkillType.WorkSpeed)
                         {
-                            tem = Data.NowWorkAdmin.AdministratorsTemp.GetSkillValue();
+                            timeScale = Data.NowWorkAdmin.AdministratorsTemp.GetSkillValue();
                         }
                         Spine.OnChangeSkin(RoleData.DataTemp.Data.SpineSkin + "a");
-                        Spine.OnPlay(RoleData.DataTemp.Data.SpineWalkForward, tem);
+                        Spine.OnPlay(RoleData.DataTemp.Data.SpineWalkForward, timeScale);
                         workerState = WorkerState.Forward;
                     }
                     else
                     {
-                        float tem = 1;
+                        float timeScale = 1;
                         if (Data.NowWorkAdmin != null && Data.NowWorkAdmin.IsUseSkill && Data.NowWorkAdmin.AdministratorsTemp.SkillType == SkillType.WorkSpeed)
                         {
-                            tem = Data.NowWorkAdmin.AdministratorsTemp.GetSkillValue();
+                            timeScale = Data.NowWorkAdmin.AdministratorsTemp.GetSkillValue();
                         }
                         Spine.OnChangeSkin(RoleData.DataTemp.Data.SpineSkin + "b");
-                        Spine.OnPlay(RoleData.DataTemp.Data.SpineWalkReverse, tem);
+                        Spine.OnPlay(RoleData.DataTemp.Data.SpineWalkReverse, timeScale);
                         workerState = WorkerState.Reverse;
 
                         picImage.gameObject.SetActive(data.NowLoadVlaue > 0);
@@ -306,13 +306,13 @@ public class ElevatorItem : MonoBehaviour
                     {
                         IsWork = false;
                     }
-                    float tem = 1;
+                    float timeScale = 1;
                     if (Data.NowWorkAdmin != null && Data.NowWorkAdmin.IsUseSkill && Data.NowWorkAdmin.AdministratorsTemp.SkillType == SkillType.WorkSpeed)
                     {
-                        tem = Data.NowWorkAdmin.AdministratorsTemp.GetSkillValue();
+                        timeScale = Data.NowWorkAdmin.AdministratorsTemp.GetSkillValue();
                     }
                     Spine.OnChangeSkin(RoleData.DataTemp.Data.SpineSkin + "a");
-                    Spine.OnPlay(RoleData.DataTemp.Data.SpineWalkForward, tem);
+                    Spine.OnPlay(RoleData.DataTemp.Data.SpineWalkForward, timeScale);
                 }
             }
         }
@@ -351,24 +351,24 @@ public class ElevatorItem : MonoBehaviour
     }
     private void OnSelectRoleCard(object value)
     {
-        RoleCard tem = (RoleCard)value;
-        if (tem.DataTemp.ActorType == ActorType.ElevatorWorker)
+        RoleCard roleCard = (RoleCard)value;
+        if (roleCard.DataTemp.ActorType == ActorType.ElevatorWorker)
         {
-            float tem2 = 1;
+            float timeScale = 1;
             if (Data.NowWorkAdmin != null && Data.NowWorkAdmin.IsUseSkill && Data.NowWorkAdmin.AdministratorsTemp.SkillType == SkillType.WorkSpeed)
             {
-                tem2 = Data.NowWorkAdmin.AdministratorsTemp.GetSkillValue();
+                timeScale = Data.NowWorkAdmin.AdministratorsTemp.GetSkillValue();
             }
-            roleData = tem;
+            roleData = roleCard;
             switch (workerState)
             {
                 case WorkerState.Forward:
                     Spine.OnChangeSkin(RoleData.DataTemp.Data.SpineSkin + "a");
-                    Spine.OnPlay(RoleData.DataTemp.Data.SpineWalkForward, tem2);
+                    Spine.OnPlay(RoleData.DataTemp.Data.SpineWalkForward, timeScale);
                     break;
                 case WorkerState.Reverse:
                     Spine.OnChangeSkin(RoleData.DataTemp.Data.SpineSkin + "b");
-                    Spine.OnPlay(RoleData.DataTemp.Data.SpineWalkReverse, tem2);
+                    Spine.OnPlay(RoleData.DataTemp.Data.SpineWalkReverse, timeScale);
                     break;
                 case WorkerState.UnWorking:
                     // Unloading and loading stand idle, as Update plays them.
