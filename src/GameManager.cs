@@ -317,11 +317,11 @@ public class GameManager
             // Keys are copied to an array so values can be changed without breaking the
             // enumeration.
             int[] intarr = new int[Singletons<Playerinfo>.Instance.DicUseStrengthenItem.Count];
-            int kk = 0;
+            int keyIndex = 0;
             foreach (KeyValuePair<int, int> item in Singletons<Playerinfo>.Instance.DicUseStrengthenItem)
             {
-                intarr[kk] = item.Key;
-                kk++;
+                intarr[keyIndex] = item.Key;
+                keyIndex++;
             }
             for (int i = 0; i < intarr.Length; i++)
             {
@@ -394,8 +394,8 @@ public class GameManager
     {
         // Pays out the reward matching the ad that was just watched; the view has to be open
         // already, since GetView returns null otherwise.
-        ZALBEDORPoints.ADTrigger t = (ZALBEDORPoints.ADTrigger)value;
-        switch (t)
+        ZALBEDORPoints.ADTrigger trigger = (ZALBEDORPoints.ADTrigger)value;
+        switch (trigger)
         {
             case ZALBEDORPoints.ADTrigger.BoxItem:
 
