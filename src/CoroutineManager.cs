@@ -14,9 +14,9 @@ public static class CoroutineManager
     {
         if (!dicScript.ContainsKey(type) || dicScript[type] == null)
         {
-            GameObject obj = new GameObject("CoroutineScript_" + type);
-            Object.DontDestroyOnLoad(obj);
-            dicScript[type] = obj.AddComponent<CoroutineScript>();
+            GameObject scriptObject = new GameObject("CoroutineScript_" + type);
+            Object.DontDestroyOnLoad(scriptObject);
+            dicScript[type] = scriptObject.AddComponent<CoroutineScript>();
         }
         return dicScript[type].CreateCoroutine(routine);
     }
