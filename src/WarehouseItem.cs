@@ -168,9 +168,9 @@ public class WarehouseItem : MonoBehaviour
         {
             // The speed is a fraction of the route per second. For example, a GetMoveSpeed of 5
             // gives 0.5, so a full leg takes about 2 s whatever the distance.
-            float value = (data.GetNowLevelDataTemp.GetMoveSpeed(data.NowWorkAdmin) / 10);
+            float speedValue = (data.GetNowLevelDataTemp.GetMoveSpeed(data.NowWorkAdmin) / 10);
             var actualSpeed = moveDistance * Time.deltaTime;
-            actualSpeed *= value;
+            actualSpeed *= speedValue;
             if (workerState == WorkerState.Forward)
             {
                 if (sldValue.gameObject.activeSelf == true)
