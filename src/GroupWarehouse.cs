@@ -215,23 +215,24 @@ public class GroupWarehouse : GroupTopBase<WarehouseWorker>
     private void OnNowAdminChange(object value)
     {
         ActorType type;
-        int index;
-        // A null value means a local refresh and is treated as this warehouse at index 1.
+        int layer;
+        // A null value means a local refresh and is treated as this warehouse, whose events pass
+        // layer 1.
         if (value == null)
         {
             type = ActorType.WarehouseWorker;
-            index = 1;
+            layer = 1;
         }
         else
         {
             object[] array = (object[])value;
             type = (ActorType)array[0];
-            index = (int)array[1];
+            layer = (int)array[1];
         }
         bool isNowAdmin = Data.NowWorkAdmin == null ? false : true;
 
-        // Only changes for the warehouse worker at index 1 update this panel.
-        if (type == ActorType.WarehouseWorker && index == 1)
+        // Only changes for the warehouse worker at layer 1 update this panel.
+        if (type == ActorType.WarehouseWorker && layer == 1)
         {
             RefreshAdminColor(isNowAdmin);
             btnUseSkill.gameObject.SetActive(isNowAdmin && Data.NowWorkAdmin.IsCanUseSkill);
