@@ -109,15 +109,12 @@ public class ScienceCoinAttribute
         }
     }
 
-    private void ReadData(string saveStr)
+    /// <summary>
+    /// The "key,value" pairs of a dictionary section, each followed by '|' as SaveData writes them.
+    /// </summary>
+    private static IEnumerable<KeyValuePair<int, float>> ReadPairs(string section)
     {
-        // The sections are split on ';', in the order SaveData writes them. Each dictionary section
-        // holds "key,value" pairs, each followed by '|'.
-        string[] sections = saveStr.Split(new string[] { ";" }, StringSplitOptions.None);
-
-        //矿井机收益
-        string mineIncomeStr = sections[0];
-        string[] entries = mineIncomeStr.Split(new string[] { "|" }, StringSplitOptions.None);
+        string[] entries = section.Split(new string[] { "|" }, StringSplitOptions.None);
         for (int i = 0; i < entries.Length; i++)
         {
             if (string.IsNullOrEmpty(entries[i]))
@@ -125,8 +122,19 @@ public class ScienceCoinAttribute
                 continue;
             }
             string[] pair = entries[i].Split(new string[] { "," }, StringSplitOptions.None);
+            yield return new KeyValuePair<int, float>(int.Parse(pair[0]), float.Parse(pair[1], CultureInfo.InvariantCulture));
+        }
+    }
 
-            DicMineIncome[int.Parse(pair[0])] = float.Parse(pair[1], CultureInfo.InvariantCulture);
+    private void ReadData(string saveStr)
+    {
+        // The sections are split on ';', in the order SaveData writes them.
+        string[] sections = saveStr.Split(new string[] { ";" }, StringSplitOptions.None);
+
+        //矿井机收益
+        foreach (KeyValuePair<int, float> pair in ReadPairs(sections[0]))
+        {
+            DicMineIncome[pair.Key] = pair.Value;
         }
 
         //修改解锁障碍物时间数值
@@ -145,86 +153,38 @@ public class ScienceCoinAttribute
         OffLineRewardGold = float.Parse(sections[7], CultureInfo.InvariantCulture);
 
         //管理员移动速度
-        string moveSpeedStr = sections[8];
-        entries = moveSpeedStr.Split(new string[] { "|" }, StringSplitOptions.None);
-        for (int i = 0; i < entries.Length; i++)
+        foreach (KeyValuePair<int, float> pair in ReadPairs(sections[8]))
         {
-            if (string.IsNullOrEmpty(entries[i]))
-            {
-                continue;
-            }
-            string[] pair = entries[i].Split(new string[] { "," }, StringSplitOptions.None);
-
-            DicAdmiMoveSpeed[(ActorType)int.Parse(pair[0])] = float.Parse(pair[1], CultureInfo.InvariantCulture);
+            DicAdmiMoveSpeed[(ActorType)pair.Key] = pair.Value;
         }
         //管理员工作速度
-        string workSpeedStr = sections[9];
-        entries = workSpeedStr.Split(new string[] { "|" }, StringSplitOptions.None);
-        for (int i = 0; i < entries.Length; i++)
+        foreach (KeyValuePair<int, float> pair in ReadPairs(sections[9]))
         {
-            if (string.IsNullOrEmpty(entries[i]))
-            {
-                continue;
-            }
-            string[] pair = entries[i].Split(new string[] { "," }, StringSplitOptions.None);
-
-            DicAdmiWorkSpeed[(ActorType)int.Parse(pair[0])] = float.Parse(pair[1], CultureInfo.InvariantCulture);
+            DicAdmiWorkSpeed[(ActorType)pair.Key] = pair.Value;
         }
         //管理员工作能力
-        string workAbilityStr = sections[10];
-        entries = workAbilityStr.Split(new string[] { "|" }, StringSplitOptions.None);
-        for (int i = 0; i < entries.Length; i++)
+        foreach (KeyValuePair<int, float> pair in ReadPairs(sections[10]))
         {
-            if (string.IsNullOrEmpty(entries[i]))
-            {
-                continue;
-            }
-            string[] pair = entries[i].Split(new string[] { "," }, StringSplitOptions.None);
-
-            DicAdmiWorkAbility[(ActorType)int.Parse(pair[0])] = float.Parse(pair[1], CultureInfo.InvariantCulture);
+            DicAdmiWorkAbility[(ActorType)pair.Key] = pair.Value;
         }
         //管理员技能时间
-        string skillTimeStr = sections[11];
-        entries = skillTimeStr.Split(new string[] { "|" }, StringSplitOptions.None);
-        for (int i = 0; i < entries.Length; i++)
+        foreach (KeyValuePair<int, float> pair in ReadPairs(sections[11]))
         {
-            if (string.IsNullOrEmpty(entries[i]))
-            {
-                continue;
-            }
-            string[] pair = entries[i].Split(new string[] { "," }, StringSplitOptions.None);
-
-            DicAdmiSkillTime[(ActorType)int.Parse(pair[0])] = float.Parse(pair[1], CultureInfo.InvariantCulture);
+            DicAdmiSkillTime[(ActorType)pair.Key] = pair.Value;
         }
         //管理员CD时间
-        string cdTimeStr = sections[12];
-        entries = cdTimeStr.Split(new string[] { "|" }, StringSplitOptions.None);
-        for (int i = 0; i < entries.Length; i++)
+        foreach (KeyValuePair<int, float> pair in ReadPairs(sections[12]))
         {
-            if (string.IsNullOrEmpty(entries[i]))
-            {
-                continue;
-            }
-            string[] pair = entries[i].Split(new string[] { "," }, StringSplitOptions.None);
-
-            DicAdmiCDTime[(ActorType)int.Parse(pair[0])] = float.Parse(pair[1], CultureInfo.InvariantCulture);
+            DicAdmiCDTime[(ActorType)pair.Key] = pair.Value;
         }
 
         //雇佣管理员 花费金币倍数
         HireAdminSpend = float.Parse(sections[13], CultureInfo.InvariantCulture);
 
         //管理员升级花费
-        string levelUpSpendStr = sections[14];
-        entries = levelUpSpendStr.Split(new string[] { "|" }, StringSplitOptions.None);
-        for (int i = 0; i < entries.Length; i++)
+        foreach (KeyValuePair<int, float> pair in ReadPairs(sections[14]))
         {
-            if (string.IsNullOrEmpty(entries[i]))
-            {
-                continue;
-            }
-            string[] pair = entries[i].Split(new string[] { "," }, StringSplitOptions.None);
-
-            DicAdmiLevelUpSpend[(ActorType)int.Parse(pair[0])] = float.Parse(pair[1], CultureInfo.InvariantCulture);
+            DicAdmiLevelUpSpend[(ActorType)pair.Key] = pair.Value;
         }
     }
 
